@@ -1,0 +1,126 @@
+using System;
+using System.ServiceModel;
+using System.Threading;
+
+/// <summary>
+///  Bildirim servisine kaydı temsil eder.
+/// </summary>
+internal sealed class ServiceRegistration : ManagedDisposable {
+   /// <summary>
+   ///    Ana nesne.
+   /// </summary>
+   private AgentContext _übject;
+
+   /// <summary>
+   ///    Kaynakların serbest bırakılıp bırakılmadığı.
+   /// </summary>
+   private Boolean _disposed;
+
+   private WiSeVNC.Agent.WcfProxy.ServiceClient _proxy;
+
+   private ManualResetEvent _manualReset = new ManualResetEvent(true);
+
+   /// ----------------------------------------------------------------------------
+   /// <summary>
+   ///    Sınıfın yeni bir örneği oluşturulur.
+   /// </summary>
+   /// 
+   /// <param name="übject">
+   ///    Ana nesne.
+   /// </param>
+   /// ----------------------------------------------------------------------------
+   public ServiceRegistration(AgentContext übject)
+      : base() {
+      if (übject == null)
+         throw new ArgumentNullException(StringResources.LookupString(1835758052));
+
+      this._übject = übject;
+   }
+
+   /// <summary>
+   ///    Kaynakları serbest bırakır..
+   /// </summary>
+   /// 
+   /// <param name="disposing">
+   ///    <b>true</b>ise yönetilen kaynaklar serbest bırakılır.
+   /// </param>
+   protected override void Dispose(Boolean disposing) {
+      if (!this._disposed) {
+         if (disposing) {/* dispose managed resources */
+            if (this._manualReset != null) {
+               this._manualReset.Dispose();
+               this._manualReset = null;
+            }
+            this.Unregister();
+         }
+
+         this._disposed = true;
+      }
+   }
+
+   /// ----------------------------------------------------------------------------
+   /// <summary>
+   ///    Bildirim sunucusuna bağlanılıp kayıt olunur.
+   /// </summary>
+   /// ----------------------------------------------------------------------------
+   public void Register() {
+      // The instance context wraps a RegistrationCallback, so the service can call back into the
+      // agent over this channel.
+      this.SetServiceClient(new WiSeVNC.Agent.WcfProxy.ServiceClient(new System.ServiceModel.InstanceContext(new RegistrationCallback(this._übject))));
+      // Only the base URI of the configured address is replaced, and the timeout is read as whole
+      // seconds, as in MasterDataSession.
+      this.GetServiceClient().Endpoint.Address = new EndpointAddress(String.Format(StringResources.LookupString(1835761662), this._übject.GetUriBase(), this.GetServiceClient().Endpoint.Address.Uri.AbsolutePath));
+      this.GetServiceClient().Endpoint.Binding.OpenTimeout = this.GetServiceClient().Endpoint.Binding.CloseTimeout = this.GetServiceClient().Endpoint.Binding.ReceiveTimeout = this.GetServiceClient().Endpoint.Binding.SendTimeout = new TimeSpan(0, 0, this._übject.GetServiceTimeout());
+      this.GetServiceClient().Open();
+
+      // The handler is attached before RegisterClient, so a fault during registration already
+      // triggers the quit handler.
+      this.GetServiceClient().InnerChannel.Faulted += this.OnChannelFaulted;
+
+      this.GetServiceClient().RegisterClient();
+   }
+
+   /// ----------------------------------------------------------------------------
+   /// <summary>
+   ///    Bildirim sunucusundaki kaydı siler ve bağlantıyı keser.
+   /// </summary>
+   /// ----------------------------------------------------------------------------
+   public void Unregister() {
+      try {
+         if (this.GetServiceClient() != null) {
+            this.GetServiceClient().InnerChannel.Faulted -= this.OnChannelFaulted;
+
+            // A faulted channel is aborted without any attempt to unregister.
+            if (this.GetServiceClient().State == CommunicationState.Faulted) {
+               this.GetServiceClient().Abort();
+            } else {
+               try {
+                  // Unregistering comes before Close because it needs the open channel. Failures
+                  // of either are ignored, and the proxy is cleared anyway.
+                  this.GetServiceClient().UnregisterClient();
+                  this.GetServiceClient().Close();
+               } catch (Exception) {}
+            }
+         }
+      } finally {
+         this.SetServiceClient(null);
+      }
+   }
+
+   public WiSeVNC.Agent.WcfProxy.ServiceClient GetServiceClient() {
+      return this._proxy;
+   }
+
+   private void SetServiceClient(WiSeVNC.Agent.WcfProxy.ServiceClient value) {
+      this._proxy = value;
+   }
+
+   private void OnChannelFaulted(Object sender, EventArgs e) {
+      // The client is unregistered only while the interface is started, but quitting is always
+      // requested, with no window handle.
+      if (this._übject.IsUserInterfaceStarted())
+         this.Unregister();
+
+      AcceptanceService.GetInstance().Quit(IntPtr.Zero);
+   }
+}

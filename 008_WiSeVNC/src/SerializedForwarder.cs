@@ -1,0 +1,74 @@
+#region Using directives
+
+
+#endregion
+
+/// <summary>
+/// Wraps one client callback so that only one notification call runs at a time. A call that
+/// overlaps a running one is dropped.
+/// </summary>
+internal sealed class SerializedForwarder
+{
+    #region Properties
+    private readonly IClientCallback _callback;
+
+    private readonly System.Threading.ManualResetEvent _mre = new System.Threading.ManualResetEvent(true);
+
+    #endregion
+
+    #region Constructors
+    public SerializedForwarder(IClientCallback callback)
+    {
+        _callback = callback;
+    }
+    #endregion
+
+    #region Methods
+    public void Forward(string message)
+    {
+        /* Protect against multiple invocations */
+        try
+        {
+            // Waits at most 10 ms for a running call to finish. If it has not finished, this
+            // message is dropped, not queued.
+            if (_mre.WaitOne(10) == false)
+            {
+                return;
+            }
+
+            _mre.Reset();
+            _callback.Notify(message);
+            _mre.Set();
+        }
+        catch (System.ServiceModel.CommunicationException)
+        {
+            /* Ignored */
+        }
+    }
+
+    public void Forward()
+    {
+        /* Protect against multiple invocations */
+        try
+        {
+            if (_mre.WaitOne(10) == false)
+            {
+                return;
+            }
+
+            _mre.Reset();
+            _callback.Notify();
+            _mre.Set();
+        }
+        catch (System.ServiceModel.CommunicationException)
+        {
+            /* Ignored */
+        }
+    }
+
+    public IClientCallback GetTarget()
+    {
+        return _callback;
+    }
+    #endregion
+}
