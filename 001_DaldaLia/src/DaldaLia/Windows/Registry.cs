@@ -157,6 +157,13 @@ namespace DaldaLia.Windows
         }
 
         /// <summary>
+        /// The raw value as it is stored, or null when there is none.
+        /// </summary>
+        public object GetValue(string value)
+        {
+            return GetValue(value, (object)null);
+        }
+        /// <summary>
         /// A bool default is stored as an integer, so the result is an int (or the converted
         /// default), not a bool.
         /// </summary>
@@ -411,6 +418,19 @@ namespace DaldaLia.Windows
             NativeMethods.CopySubKey(KeyType.HKLM, KeyType.HKCU, regKey, cputype, cputype);
         }
 
+        /// <summary>
+        /// A key that could not be opened gives null, and its remote base key is closed.
+        /// </summary>
+        private static Registry Opened(UIntPtr hKey, UIntPtr rKey)
+        {
+            if (hKey != UIntPtr.Zero)
+            {
+                return new Registry(hKey, rKey);
+            }
+            NativeMethods.RegCloseKey(rKey);
+            return null;
+        }
+
         #endregion
 
         #region "structs, classes"
@@ -439,7 +459,7 @@ namespace DaldaLia.Windows
                 {
                     RemoteKey = NativeMethods.OpenRemoteBaseKey(remoteHost, KeyType.HKCR);
                     OpenedKey = NativeMethods.OpenSubKey(RemoteKey, cpu, regKey);
-                    return new Registry(OpenedKey, RemoteKey);
+                    return Opened(OpenedKey, RemoteKey);
                 }
                 public static void DeleteSubKey(string regKey)
                 {
@@ -537,7 +557,7 @@ namespace DaldaLia.Windows
                 
                     RemoteKey = NativeMethods.OpenRemoteBaseKey(remoteHost, KeyType.HKCR);
                     OpenedKey = NativeMethods.OpenSubKey(RemoteKey, CPUType.KEY_WOW64_64KEY, @"Wow6432Node\" + regKey);
-                    return new Registry(OpenedKey, RemoteKey);
+                    return Opened(OpenedKey, RemoteKey);
                 }
                 public static void DeleteSubKey(string regKey)
                 {
@@ -624,12 +644,12 @@ namespace DaldaLia.Windows
                 if (!Registry.Is64Bit) { throw new System.ComponentModel.Win32Exception(0x3fbd, String.Format(StringResources.LocalizedText04(), regKey)); }
                 // Copies within the same view by name: the source is read from the 64-bit view and
                 // written to the 32-bit view.
-                NativeMethods.CopySubKey(KeyType.HKCU, KeyType.HKLM, regKey, CPUType.KEY_WOW64_64KEY, CPUType.KEY_WOW64_32KEY);
+                NativeMethods.CopySubKey(KeyType.HKCU, KeyType.HKCU, regKey, CPUType.KEY_WOW64_64KEY, CPUType.KEY_WOW64_32KEY);
             }
             public static void CopyFromWow64(string regKey)
             {
                 if (!Registry.Is64Bit) { throw new System.ComponentModel.Win32Exception(0x3fbd, String.Format(StringResources.LocalizedText03(), regKey)); }
-                NativeMethods.CopySubKey(KeyType.HKCU, KeyType.HKLM, regKey, CPUType.KEY_WOW64_32KEY, CPUType.KEY_WOW64_64KEY);
+                NativeMethods.CopySubKey(KeyType.HKCU, KeyType.HKCU, regKey, CPUType.KEY_WOW64_32KEY, CPUType.KEY_WOW64_64KEY);
             }
 
             public static class Default
@@ -643,7 +663,7 @@ namespace DaldaLia.Windows
                 public static Registry OpenSubKey(string regKey)
                 {
                     OpenedKey = NativeMethods.OpenSubKey(KeyType.HKCU, cpu, regKey);
-                    return new Registry(OpenedKey, UIntPtr.Zero);
+                    return Opened(OpenedKey, UIntPtr.Zero);
                 }
                 /// <summary>
                 /// Unlike the HKCR and HKLM variants, this does not clear values and subkeys before
@@ -709,7 +729,7 @@ namespace DaldaLia.Windows
                     if (!Registry.Is64Bit) { throw new System.ComponentModel.Win32Exception(0x3fbd, String.Format(StringResources.LocalizedText10(), regKey)); }
                 
                     OpenedKey = NativeMethods.OpenSubKey(KeyType.HKCU, CPUType.KEY_WOW64_64KEY, regKey);
-                    return new Registry(OpenedKey, UIntPtr.Zero);
+                    return Opened(OpenedKey, UIntPtr.Zero);
                 }
                 public static void DeleteSubKey(string regKey)
                 {
@@ -791,7 +811,7 @@ namespace DaldaLia.Windows
                 {
                     RemoteKey = NativeMethods.OpenRemoteBaseKey(remoteHost, KeyType.HKLM);
                     OpenedKey = NativeMethods.OpenSubKey(RemoteKey, cpu, regKey);
-                    return new Registry(OpenedKey, RemoteKey);
+                    return Opened(OpenedKey, RemoteKey);
                 }
                 public static void DeleteSubKey(string regKey)
                 {
@@ -874,7 +894,7 @@ namespace DaldaLia.Windows
                 
                     RemoteKey = NativeMethods.OpenRemoteBaseKey(remoteHost, KeyType.HKLM);
                     OpenedKey = NativeMethods.OpenSubKey(RemoteKey, CPUType.KEY_WOW64_64KEY, @"Wow6432Node\" + regKey);
-                    return new Registry(OpenedKey, RemoteKey);
+                    return Opened(OpenedKey, RemoteKey);
                 }
                 public static void DeleteSubKey(string regKey)
                 {

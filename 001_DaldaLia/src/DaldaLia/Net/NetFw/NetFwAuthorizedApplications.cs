@@ -1,0 +1,54 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+
+namespace DaldaLia.Net.NetFw
+{
+    ///<summary>
+    /// The applications a firewall profile lets through.
+    ///</summary>
+    public sealed class NetFwAuthorizedApplications : IEnumerable
+    {
+        private IAuthorizedApplications applications;
+        private bool disposed;
+
+        /// <summary>
+        /// Wraps an existing COM object; this instance then releases it on Dispose.
+        /// </summary>
+        internal NetFwAuthorizedApplications(IAuthorizedApplications NetFw)
+        {
+            applications = NetFw;
+        }
+        ~NetFwAuthorizedApplications()
+        {
+            Dispose(false);
+        }
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        public void Dispose(bool disposing)
+        {
+            if (!disposed)
+            {
+                Marshal.ReleaseComObject(applications);
+                applications = null;
+                disposed = true;
+            }
+        }
+        #region "Properties"
+        public int Count
+        {
+            get
+            {
+                return (int)typeof(object).InvokeMember("Count", System.Reflection.BindingFlags.GetProperty, null, applications, null);
+            }
+        }
+        public IEnumerator GetEnumerator()
+        {
+            return (IEnumerator)typeof(object).InvokeMember("_NewEnum", System.Reflection.BindingFlags.InvokeMethod, null, applications, null);
+        }
+        #endregion
+    }
+}

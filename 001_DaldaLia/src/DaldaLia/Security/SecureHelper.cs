@@ -1,0 +1,75 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace DaldaLia.Security
+{
+    /// <summary>
+    /// Encrypts keys and the licence store with AES under the key installed by
+    /// SecureString.SetKey, covered (XOR) by this helper's key cover.
+    /// </summary>
+    public sealed class SecureHelper : IDisposable
+    {
+        private readonly Aes aes;
+
+        public SecureHelper(byte[] keyCover)
+        {
+            if (SecureString.Key == null || SecureString.IV == null)
+            {
+                throw new InvalidOperationException("SecureString.SetKey");
+            }
+            byte[] key = (byte[])SecureString.Key.Clone();
+            for (int index = 0; index < key.Length; index++)
+            {
+                key[index] ^= keyCover[index % keyCover.Length];
+            }
+            aes = Aes.Create();
+            aes.Key = key;
+            aes.IV = (byte[])SecureString.IV.Clone();
+        }
+
+        /// <summary>
+        /// The text encrypted, as Base64.
+        /// </summary>
+        public SecureString SetEnc(SecureString plain)
+        {
+            SecureString result = SecureString.Empty;
+            result.String = Convert.ToBase64String(SetEnc(Encoding.UTF8.GetBytes(plain.String)));
+            return result;
+        }
+
+        /// <summary>
+        /// The inverse of SetEnc(SecureString); text that is not its output throws.
+        /// </summary>
+        public SecureString SetDec(SecureString encrypted)
+        {
+            SecureString result = SecureString.Empty;
+            result.String = Encoding.UTF8.GetString(toHex(Convert.FromBase64String(encrypted.String)));
+            return result;
+        }
+
+        public byte[] SetEnc(byte[] plain)
+        {
+            using (ICryptoTransform transform = aes.CreateEncryptor())
+            {
+                return transform.TransformFinalBlock(plain, 0, plain.Length);
+            }
+        }
+
+        /// <summary>
+        /// The inverse of SetEnc(byte[]).
+        /// </summary>
+        public byte[] toHex(byte[] encrypted)
+        {
+            using (ICryptoTransform transform = aes.CreateDecryptor())
+            {
+                return transform.TransformFinalBlock(encrypted, 0, encrypted.Length);
+            }
+        }
+
+        public void Dispose()
+        {
+            aes.Dispose();
+        }
+    }
+}
