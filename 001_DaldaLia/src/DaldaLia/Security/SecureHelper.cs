@@ -10,9 +10,18 @@ namespace DaldaLia.Security
     /// </summary>
     public sealed class SecureHelper : IDisposable
     {
-        private readonly Aes aes;
+        private readonly byte[] keyCover;
 
+        /// <summary>
+        /// Keeps only the cover: RegManager makes its helper before its static constructor has
+        /// called SecureString.SetKey, so the key is read at each use.
+        /// </summary>
         public SecureHelper(byte[] keyCover)
+        {
+            this.keyCover = (byte[])keyCover.Clone();
+        }
+
+        private Aes CreateAes()
         {
             if (SecureString.Key == null || SecureString.IV == null)
             {
@@ -23,9 +32,10 @@ namespace DaldaLia.Security
             {
                 key[index] ^= keyCover[index % keyCover.Length];
             }
-            aes = Aes.Create();
+            Aes aes = Aes.Create();
             aes.Key = key;
             aes.IV = (byte[])SecureString.IV.Clone();
+            return aes;
         }
 
         /// <summary>
@@ -50,6 +60,7 @@ namespace DaldaLia.Security
 
         public byte[] SetEnc(byte[] plain)
         {
+            using (Aes aes = CreateAes())
             using (ICryptoTransform transform = aes.CreateEncryptor())
             {
                 return transform.TransformFinalBlock(plain, 0, plain.Length);
@@ -61,6 +72,7 @@ namespace DaldaLia.Security
         /// </summary>
         public byte[] toHex(byte[] encrypted)
         {
+            using (Aes aes = CreateAes())
             using (ICryptoTransform transform = aes.CreateDecryptor())
             {
                 return transform.TransformFinalBlock(encrypted, 0, encrypted.Length);
@@ -69,7 +81,7 @@ namespace DaldaLia.Security
 
         public void Dispose()
         {
-            aes.Dispose();
+            Array.Clear(keyCover, 0, keyCover.Length);
         }
     }
 }
