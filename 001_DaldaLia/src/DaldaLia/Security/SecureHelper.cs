@@ -11,6 +11,7 @@ namespace DaldaLia.Security
     public sealed class SecureHelper : IDisposable
     {
         private readonly byte[] keyCover;
+        private bool disposed;
 
         /// <summary>
         /// Keeps only the cover: RegManager makes its helper before its static constructor has
@@ -23,6 +24,10 @@ namespace DaldaLia.Security
 
         private Aes CreateAes()
         {
+            if (disposed)
+            {
+                throw new ObjectDisposedException("SecureHelper");
+            }
             if (SecureString.Key == null || SecureString.IV == null)
             {
                 throw new InvalidOperationException("SecureString.SetKey");
@@ -82,6 +87,7 @@ namespace DaldaLia.Security
         public void Dispose()
         {
             Array.Clear(keyCover, 0, keyCover.Length);
+            disposed = true;
         }
     }
 }
