@@ -144,22 +144,22 @@ namespace DaldaLia.Windows
             {
                 return ERROR_MORE_DATA;
             }
-            name.Length = 0;
-            name.Append(valueName);
-            cchName = (uint)valueName.Length;
-
             byte[] bytes = ToNative(key, valueName, out type);
             uint capacity = cbData;
             cbData = (uint)bytes.Length;
-            if (data == IntPtr.Zero)
-            {
-                return ERROR_SUCCESS;
-            }
-            if (bytes.Length > capacity)
+            // Too small a data buffer leaves cchName as it was, so the caller can retry with the
+            // same name buffer and only a larger data buffer.
+            if (data != IntPtr.Zero && bytes.Length > capacity)
             {
                 return ERROR_MORE_DATA;
             }
-            Marshal.Copy(bytes, 0, data, bytes.Length);
+            name.Length = 0;
+            name.Append(valueName);
+            cchName = (uint)valueName.Length;
+            if (data != IntPtr.Zero)
+            {
+                Marshal.Copy(bytes, 0, data, bytes.Length);
+            }
             return ERROR_SUCCESS;
         }
 
