@@ -148,7 +148,7 @@ namespace DaldaLia.Net.UPnP
             // An empty type name is rejected before any network lookup.
             if (String.IsNullOrEmpty(str))
                 throw new ArgumentNullException("Device Services Name");
-            return(this.lookForService(str, Services, ClientServices)); 
+            return(this.lookForService(str, ClientServices, Services)); 
         }
         /// <summary>
         /// Searches nested device lists recursively and returns the first service found.

@@ -1,15 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml;
 
 namespace DaldaLia.Net.UPnP
 {
     /// <summary>
-    /// The UPnP settings, the requests the devices and services send over TCP, and the local
-    /// endpoints that devices call back.
+    /// The UPnP settings, the discovery of devices, the requests the devices and services send
+    /// over TCP, and the local endpoints that devices call back.
     /// </summary>
     public sealed class UPnPDevices
     {
@@ -17,6 +20,7 @@ namespace DaldaLia.Net.UPnP
 
         private int timeout = 5;
         private string userAgent = Environment.OSVersion.VersionString + " UPnP/1.1 DaldaLia/1.0";
+        private IPEndPoint searchEndPoint = new IPEndPoint(IPAddress.Parse("239.255.255.250"), 1900);
 
         private UPnPDevices()
         {
@@ -43,8 +47,64 @@ namespace DaldaLia.Net.UPnP
         }
 
         /// <summary>
-        /// Sends the request over TCP and parses the reply, read until the peer closes the
-        /// connection; null when there is no reply.
+        /// Where Discover sends its search: the SSDP multicast group and port unless set otherwise.
+        /// </summary>
+        public IPEndPoint SearchEndPoint
+        {
+            get { return searchEndPoint; }
+            set { searchEndPoint = value; }
+        }
+
+        /// <summary>
+        /// Sends an SSDP search for the target ("ssdp:all", "upnp:rootdevice" or a device or
+        /// service type) and collects the answers for Timeout seconds. Each device location that
+        /// answers gives one UPnPDevice; a device whose description cannot be loaded is left out.
+        /// </summary>
+        public List<UPnPDevice> Discover(string searchTarget)
+        {
+            Dictionary<string, UPnPMessage> answers = new Dictionary<string, UPnPMessage>();
+            string request = "M-SEARCH * HTTP/1.1\r\nHOST: " + searchEndPoint + "\r\nMAN: \"ssdp:discover\"\r\nMX: " + Math.Max(1, timeout - 1) + "\r\nST: " + searchTarget + "\r\nUSER-AGENT: " + userAgent + "\r\n\r\n";
+            byte[] bytes = Encoding.UTF8.GetBytes(request);
+            using (UdpClient client = new UdpClient(searchEndPoint.AddressFamily))
+            {
+                client.Send(bytes, bytes.Length, searchEndPoint);
+                DateTime end = DateTime.UtcNow.AddSeconds(timeout);
+                for (TimeSpan left = end - DateTime.UtcNow; left > TimeSpan.Zero; left = end - DateTime.UtcNow)
+                {
+                    client.Client.ReceiveTimeout = Math.Max(1, (int)left.TotalMilliseconds);
+                    IPEndPoint sender = null;
+                    UPnPMessage answer;
+                    try
+                    {
+                        answer = new UPnPMessage(client.Receive(ref sender));
+                    }
+                    catch (SocketException)
+                    {
+                        break;
+                    }
+                    if (answer.GetStatusCode() == 200 && answer.GetLocation() != null && !answers.ContainsKey(answer.GetLocation().AbsoluteUri))
+                    {
+                        answers.Add(answer.GetLocation().AbsoluteUri, answer);
+                    }
+                }
+            }
+            List<UPnPDevice> devices = new List<UPnPDevice>();
+            foreach (UPnPMessage answer in answers.Values)
+            {
+                try
+                {
+                    devices.Add(new UPnPDevice(answer));
+                }
+                catch (Exception ex) when (ex is UPnPException || ex is XmlException)
+                {
+                }
+            }
+            return devices;
+        }
+
+        /// <summary>
+        /// Sends the request over TCP and parses the reply, read up to its Content-Length (without
+        /// one, until the peer closes the connection); null when there is no reply.
         /// </summary>
         public UPnPMessage GetTcpResponse(IPEndPoint endpoint, string request)
         {
@@ -60,7 +120,17 @@ namespace DaldaLia.Net.UPnP
                     stream.Write(bytes, 0, bytes.Length);
                     using (MemoryStream reply = new MemoryStream())
                     {
-                        stream.CopyTo(reply);
+                        byte[] buffer = new byte[4096];
+                        long length = -1;
+                        int read;
+                        while ((length < 0 || reply.Length < length) && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            reply.Write(buffer, 0, read);
+                            if (length < 0)
+                            {
+                                length = MessageLength(reply.ToArray());
+                            }
+                        }
                         return reply.Length == 0 ? null : new UPnPMessage(reply.ToArray());
                     }
                 }
@@ -72,6 +142,22 @@ namespace DaldaLia.Net.UPnP
         }
 
         /// <summary>
+        /// The length of a message whose head is complete: the head and Content-Length bytes, or
+        /// long.MaxValue when it names no length; -1 while the head is incomplete.
+        /// </summary>
+        private static long MessageLength(byte[] message)
+        {
+            string text = Encoding.ASCII.GetString(message);
+            int head = text.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+            if (head < 0)
+            {
+                return -1;
+            }
+            Match length = Regex.Match(text.Substring(0, head), @"^Content-Length:\s*(\d+)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            return length.Success ? head + 4 + long.Parse(length.Groups[1].Value) : long.MaxValue;
+        }
+
+        /// <summary>
         /// The same request as GetTcpResponse.
         /// </summary>
         public UPnPMessage rr(IPEndPoint endpoint, string request)
@@ -80,7 +166,8 @@ namespace DaldaLia.Net.UPnP
         }
 
         /// <summary>
-        /// This machine's IPv4 endpoint on the port, or null when it has no IPv4 address.
+        /// This machine's IPv4 endpoint on the port; on a machine without a network, the loopback
+        /// address.
         /// </summary>
         public IPEndPoint rr(int port)
         {
@@ -88,7 +175,8 @@ namespace DaldaLia.Net.UPnP
         }
 
         /// <summary>
-        /// This machine's IPv6 endpoint on the port, or null when it has no IPv6 address.
+        /// This machine's IPv6 endpoint on the port; on a machine without a network, the loopback
+        /// address.
         /// </summary>
         public IPEndPoint rs(int port)
         {
@@ -111,7 +199,7 @@ namespace DaldaLia.Net.UPnP
                     }
                 }
             }
-            return null;
+            return new IPEndPoint(family == AddressFamily.InterNetwork ? IPAddress.Loopback : IPAddress.IPv6Loopback, port);
         }
     }
 }
