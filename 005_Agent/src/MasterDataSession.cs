@@ -106,10 +106,10 @@ internal sealed class MasterDataSession : ManagedDisposable {
 
             this._manualReset.Reset();
 
-            this.SetServerData(this.GetMasterClient().ServerData);
-            this.SetClientData(this.GetMasterClient().ClientData);
-            this.SetSecurityData(this.GetMasterClient().SecurityData);
-            this.SetNotifyData(this.GetMasterClient().NotifyData);
+            this.SetServerData(this.GetMasterClient().get_ServerData());
+            this.SetClientData(this.GetMasterClient().get_ClientData());
+            this.SetSecurityData(this.GetMasterClient().get_SecurityData());
+            this.SetNotifyData(this.GetMasterClient().get_NotifyData());
 
          }
       } finally {

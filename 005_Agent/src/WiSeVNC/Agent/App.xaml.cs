@@ -4,6 +4,7 @@ using System.Windows;
 using DaldaLia.Data;
 using DaldaLia.Windows;
 using System.ComponentModel;
+using System.Messaging;
 
 namespace WiSeVNC.Agent
 {

@@ -1,0 +1,95 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.Windows.Threading;
+using DaldaLia.Data;
+using WiSeVNC.Agent.Views;
+
+/// <summary>
+/// The agent's main loop: it connects the agent to the service, lets the VNC server listen,
+/// asks the local user about new viewers and pumps the window messages until Quit.
+/// </summary>
+internal sealed class AcceptanceService
+{
+    private const uint WM_CLOSE = 0x0010;
+    private static readonly AcceptanceService instance = new AcceptanceService();
+    private Dispatcher dispatcher;
+    private DispatcherFrame frame;
+    private volatile bool started;
+
+    private AcceptanceService()
+    {
+    }
+
+    public static AcceptanceService GetInstance()
+    {
+        return instance;
+    }
+
+    /// <summary>
+    /// Runs the agent until Quit is called.
+    /// </summary>
+    public void Run(AgentContext agent)
+    {
+        agent.GetMasterDataSession().Connect();
+        agent.GetServiceRegistration().Register();
+        agent.SetUserInterfaceStarted(true);
+        dispatcher = Dispatcher.CurrentDispatcher;
+        frame = new DispatcherFrame();
+        try
+        {
+            if (agent.GetMasterDataSession().GetServerData().IsEnabled)
+            {
+                agent.GetVncServer().Start();
+            }
+            started = true;
+            Dispatcher.PushFrame(frame);
+        }
+        finally
+        {
+            started = false;
+            agent.SetUserInterfaceStarted(false);
+            agent.GetVncServer().Stop();
+        }
+    }
+
+    public bool IsUserInterfaceStarted()
+    {
+        return started;
+    }
+
+    /// <summary>
+    /// Ends Run; a window handle given is closed first.
+    /// </summary>
+    public void Quit(IntPtr hWnd)
+    {
+        if (hWnd != IntPtr.Zero)
+        {
+            PostMessage(hWnd, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
+        }
+        if (frame != null)
+        {
+            frame.Continue = false;
+        }
+    }
+
+    /// <summary>
+    /// Asks the local user whether the viewer may see the screen, waiting at most the timeout in
+    /// seconds.
+    /// </summary>
+    public AcceptanceResult AskUser(string session, int timeout)
+    {
+        return (AcceptanceResult)dispatcher.Invoke(new Func<AcceptanceResult>(() =>
+        {
+            // The window goes beside the taskbar corner of the working area.
+            System.Drawing.Rectangle area = Screen.PrimaryScreen.WorkingArea;
+            AskUserWindow window = new AskUserWindow(session, new RECT(area.Right, area.Bottom, area.Right + area.Left, area.Bottom + area.Top), timeout);
+            window.ShowDialog();
+            return window.GetResult();
+        }));
+    }
+
+    [DllImport("user32.dll", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    private static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+}
