@@ -281,12 +281,16 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 
 internal sealed class CopyRectEncoder : RectangleEncoder
 {
-	public CopyRectEncoder(EncodingSession _client, RegionSource _source) : base(_client, _source, RfbEncodingType.CopyRect) { }
+	public CopyRectEncoder(EncodingSession _client, RegionSource _source) : base(_client, _source, RfbEncodingType.CopyRect) { bounds = _source.GetBounds(); }
 
-	public override void GetUpdate()
+	public override void GetUpdate() { Encoders.Add(this); }
+
+	public override void WritePayload()
 	{
-		client.writer.Write((UInt16)bounds.Left);
-		client.writer.Write((UInt16)bounds.Top);
+		base.WritePayload();
+		client.writer.Write(Convert.ToUInt32(RfbEncodingType.CopyRect));
+		client.writer.Write((UInt16)source.GetRECT().Left);
+		client.writer.Write((UInt16)source.GetRECT().Top);
 	}
 
 	public override TimeSpan EncodeElapsed() { return TimeSpan.Zero; }
@@ -507,6 +511,7 @@ internal sealed class CoRreRectEncoder : RreEncoder
 			ex = Log.FindInnerException(ex);
 			Log.AuditError(ex);
 			Log.Error(Audit.MESSAGES.UPDATING_SCREEN + ex.Message);
+			throw;
 		}
 		finally
 		{
@@ -732,9 +737,9 @@ internal sealed class RawEncoder : RectangleEncoder
 		{
 			pixels.LockBits();
 
-			for (int rawIndi = 0; rawIndi < pixels.GetPixelCount(); rawIndi++)
+			for (int rawIndi = 0; rawIndi < bounds.Width * bounds.Height; rawIndi++)
 			{
-				output.WritePixel(pixels.GetBufferIndex(rawIndi));
+				output.WritePixel(pixels.GetBufferIndex((bounds.Top + rawIndi / bounds.Width) * pixels.GetFrameWidth() + bounds.Left + rawIndi % bounds.Width));
 			}
 		}
 		catch (Exception raw)
@@ -846,7 +851,7 @@ internal sealed class UpdateEncodingsMessage : RectangleEncoder
 		// An encoding value of 0 changes no state and only echoes the message.
 		if (encoding != 0)
 		{
-			if (enabled && client.encodingSet.Contains(encoding))
+			if (enabled && !client.encodingSet.Contains(encoding))
 			{
 				client.encodingSet.Add(encoding);
 			}
@@ -861,7 +866,7 @@ internal sealed class UpdateEncodingsMessage : RectangleEncoder
 			client.activeEncodings.Clear();
 		}
 
-		client.writer.Write(Convert.ToUInt16(encoding));
+		client.writer.Write(unchecked((UInt16)encoding));
 		client.writer.Write(enabled);
 
 		WriteTimer.Stop();
