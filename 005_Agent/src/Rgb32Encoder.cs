@@ -24,8 +24,9 @@ sealed class Rgb32Encoder : EncodeStream
     {
         byte[] buff;
 
-        // ZRLE returns before the yl/ym conversion, so its three bytes are the unconverted value
-        // with bits 24-31 discarded.
+        pixels = SessionState.alp().aiy() ? yl(pixels) : ym(pixels);
+
+        // ZRLE writes only the three low bytes of the converted value.
         if (yc == RfbEncodingType.ZRLE) // CPIXEL은 24비트 값만 유효하다. (ZRLE)
         {
             buff = new byte[3];
@@ -47,8 +48,6 @@ sealed class Rgb32Encoder : EncodeStream
             ye(buff);
             return;
         }
-
-        pixels = SessionState.alp().aiy() ? yl(pixels) : ym(pixels);
 
         buff = new byte[4];
 
