@@ -50,10 +50,11 @@ internal sealed class VncServer : IDisposable
     /// </summary>
     internal void Stop()
     {
-        if (listener != null)
+        TcpListener current = listener;
+        listener = null;
+        if (current != null)
         {
-            listener.Stop();
-            listener = null;
+            current.Stop();
         }
         foreach (ClientSession session in sessions.GetSessions())
         {
