@@ -189,7 +189,7 @@ internal abstract class EncodingSession
     {
         if (activeEncodings.Count == 0)
         {
-            activeEncodings.Add(clientEncodings.FirstOrDefault(e => e > RfbEncodingType.CopyRect && encodingSet.Contains(e)));
+            activeEncodings.Add(clientEncodings.FirstOrDefault(e => e == RfbEncodingType.Raw || (e > RfbEncodingType.CopyRect && encodingSet.Contains(e))));
         }
         switch (activeEncodings[0])
         {
