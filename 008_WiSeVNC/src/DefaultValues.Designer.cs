@@ -317,6 +317,38 @@ public sealed class DefaultValues {
     public static string Text69() {
         return GetResourceManager().GetString(StringDecoder.hv(2117030747), resourceCulture);
     }
+    
+    public static string InvalidUser() {
+        return GetResourceManager().GetString("InvalidUser", resourceCulture);
+    }
+    
+    public static string DefaultProtocol() {
+        return GetResourceManager().GetString("DefaultProtocol", resourceCulture);
+    }
+    
+    public static string ApplicationName() {
+        return GetResourceManager().GetString("ApplicationName", resourceCulture);
+    }
+    
+    public static string ServiceStarting() {
+        return GetResourceManager().GetString("ServiceStarting", resourceCulture);
+    }
+    
+    public static string ServiceStartInfo() {
+        return GetResourceManager().GetString("ServiceStartInfo", resourceCulture);
+    }
+    
+    public static string ServiceInitialized() {
+        return GetResourceManager().GetString("ServiceInitialized", resourceCulture);
+    }
+    
+    public static string ServiceTerminated() {
+        return GetResourceManager().GetString("ServiceTerminated", resourceCulture);
+    }
+    
+    public static string GetAppTitle() {
+        return GetResourceManager().GetString("GetAppTitle", resourceCulture);
+    }
 }
 
 #pragma warning restore 1591

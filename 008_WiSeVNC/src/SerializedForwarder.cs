@@ -37,7 +37,7 @@ internal sealed class SerializedForwarder
             }
 
             _mre.Reset();
-            _callback.Notify(message);
+            _callback.ShowMessage(message);
             _mre.Set();
         }
         catch (System.ServiceModel.CommunicationException)
@@ -57,7 +57,7 @@ internal sealed class SerializedForwarder
             }
 
             _mre.Reset();
-            _callback.Notify();
+            _callback.MasterDataChanged();
             _mre.Set();
         }
         catch (System.ServiceModel.CommunicationException)

@@ -112,6 +112,14 @@ internal sealed class WindowsServiceHost : ServiceBase
     }
 
     /// <summary>
+    /// Hands a session change (logon, connect, ...) to the manager that keeps the agent running.
+    /// </summary>
+    protected override void OnSessionChange(SessionChangeDescription changeDescription)
+    {
+        UserSessionManager.GetInstance().SessionChanged((SessionEventKind)changeDescription.Reason);
+    }
+
+    /// <summary>
     /// Clean up any resources being used.
     /// </summary>
     /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>

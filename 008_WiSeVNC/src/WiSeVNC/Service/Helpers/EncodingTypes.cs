@@ -77,7 +77,7 @@ namespace WiSeVNC.Service.Helpers
         }
 
         public bool IsPresent (EncodingType type)
-            => Find (x => x == type) == type;
+            => Contains (type);
 
         public byte[] ToBytes ()
         {

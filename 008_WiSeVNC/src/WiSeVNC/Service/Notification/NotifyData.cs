@@ -341,10 +341,10 @@ namespace WiSeVNC.Service.Notification
 					// Flags are stored as 1 or 0. ReadRegistry treats any nonzero value as true.
 					hKey.SetValue(LOGON_MSG_ENABLED, LogonMsgEnabled ? 1 : 0, DaldaLia.Windows.DataType.REG_DWORD);
 					hKey.SetValue(LOGON_MSG, LogonMsg, DaldaLia.Windows.DataType.REG_SZ);
-					// The invariant "u" pattern keeps the stored text independent of the machine's
-					// culture.
-					hKey.SetValue(LOGON_MSG_START, LogonMsgStart.ToString("u", CultureInfo.InvariantCulture), DaldaLia.Windows.DataType.REG_SZ);
-					hKey.SetValue(LOGON_MSG_END, LogonMsgEnd.ToString("u", CultureInfo.InvariantCulture), DaldaLia.Windows.DataType.REG_SZ);
+					// The invariant "yyyy.MM.dd.HHmm" pattern is the one GetValue(name, DateTime) reads
+					// back, independent of the machine's culture.
+					hKey.SetValue(LOGON_MSG_START, LogonMsgStart.ToString("yyyy.MM.dd.HHmm", CultureInfo.InvariantCulture), DaldaLia.Windows.DataType.REG_SZ);
+					hKey.SetValue(LOGON_MSG_END, LogonMsgEnd.ToString("yyyy.MM.dd.HHmm", CultureInfo.InvariantCulture), DaldaLia.Windows.DataType.REG_SZ);
 
 					hKey.SetValue(LOGON_MAIL_ENABLED, LogonMailEnabled ? 1 : 0, DaldaLia.Windows.DataType.REG_DWORD);
 					hKey.SetValue(LOGON_MAIL_SERVER, LogonMailServer, DaldaLia.Windows.DataType.REG_SZ);
