@@ -1,0 +1,18 @@
+using WiSeVNC.Service.WCF;
+using Xunit;
+
+namespace WiSeVNC.Tests.Service
+{
+    public class LicenceTests
+    {
+        [Fact]
+        public void KeysAreRefusedAndTheProductIsExpiredWithoutATrustedBuild()
+        {
+            TestEnvironment.Prepare();
+            Contract contract = new Contract();
+
+            Assert.Equal(1030, contract.SaveKey(SettingsStoreTests.Password("203012312359Someone")));
+            Assert.True(contract.IsExpired);
+        }
+    }
+}
