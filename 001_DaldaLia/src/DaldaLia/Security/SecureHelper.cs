@@ -6,26 +6,40 @@ namespace DaldaLia.Security
 {
     /// <summary>
     /// Encrypts keys and the licence store with AES under the key installed by
-    /// SecureString.SetKey, covered (XOR) by this helper's key cover.
+    /// SecureString.SetKey, covered (XOR) by this helper's key cover. The key is taken at the
+    /// first use, so a helper made before SetKey (as RegManager's singleton is) works.
     /// </summary>
     public sealed class SecureHelper : IDisposable
     {
-        private readonly Aes aes;
+        private readonly byte[] keyCover;
+        private Aes aes;
 
         public SecureHelper(byte[] keyCover)
         {
-            if (SecureString.Key == null || SecureString.IV == null)
+            this.keyCover = (byte[])keyCover.Clone();
+        }
+
+        private Aes Cipher
+        {
+            get
             {
-                throw new InvalidOperationException("SecureString.SetKey");
+                if (aes == null)
+                {
+                    if (SecureString.Key == null || SecureString.IV == null)
+                    {
+                        throw new InvalidOperationException("SecureString.SetKey");
+                    }
+                    byte[] key = (byte[])SecureString.Key.Clone();
+                    for (int index = 0; index < key.Length; index++)
+                    {
+                        key[index] ^= keyCover[index % keyCover.Length];
+                    }
+                    aes = Aes.Create();
+                    aes.Key = key;
+                    aes.IV = (byte[])SecureString.IV.Clone();
+                }
+                return aes;
             }
-            byte[] key = (byte[])SecureString.Key.Clone();
-            for (int index = 0; index < key.Length; index++)
-            {
-                key[index] ^= keyCover[index % keyCover.Length];
-            }
-            aes = Aes.Create();
-            aes.Key = key;
-            aes.IV = (byte[])SecureString.IV.Clone();
         }
 
         /// <summary>
@@ -50,7 +64,7 @@ namespace DaldaLia.Security
 
         public byte[] SetEnc(byte[] plain)
         {
-            using (ICryptoTransform transform = aes.CreateEncryptor())
+            using (ICryptoTransform transform = Cipher.CreateEncryptor())
             {
                 return transform.TransformFinalBlock(plain, 0, plain.Length);
             }
@@ -61,7 +75,7 @@ namespace DaldaLia.Security
         /// </summary>
         public byte[] toHex(byte[] encrypted)
         {
-            using (ICryptoTransform transform = aes.CreateDecryptor())
+            using (ICryptoTransform transform = Cipher.CreateDecryptor())
             {
                 return transform.TransformFinalBlock(encrypted, 0, encrypted.Length);
             }
@@ -69,7 +83,10 @@ namespace DaldaLia.Security
 
         public void Dispose()
         {
-            aes.Dispose();
+            if (aes != null)
+            {
+                aes.Dispose();
+            }
         }
     }
 }
