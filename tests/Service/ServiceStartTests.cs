@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using DaldaLia.Windows;
 using WiSeVNC.Service.WCF;
 using Xunit;
@@ -10,7 +11,7 @@ namespace WiSeVNC.Tests.Service
     public class ServiceStartTests
     {
         [Fact]
-        public void MonoServiceRunsOnStartUntilTheHiddenResourcesStopIt()
+        public async Task MonoServiceRunsOnStartUntilTheHiddenResourcesStopIt()
         {
             TestEnvironment.Prepare();
             string folder = Path.Combine(TestEnvironment.Folder, "service");
@@ -26,15 +27,16 @@ namespace WiSeVNC.Tests.Service
 
             using (Process service = Process.Start(start))
             {
-                string trace = service.StandardOutput.ReadToEndAsync().Result;
+                Task<string> trace = service.StandardOutput.ReadToEndAsync();
                 if (!service.WaitForExit(60000))
                 {
                     Process.Start("kill", "-TERM " + File.ReadAllText(Path.Combine(folder, "lock")).Trim()).WaitForExit();
                     Assert.True(service.WaitForExit(60000), "no stop on SIGTERM");
                 }
                 // As root OnStart passes the account check and stops at its first DefaultValues lookup.
-                Assert.Contains("at DefaultValues.DefaultProtocol ()", trace);
-                Assert.Contains("at WindowsServiceHost.OnStart", trace);
+                string output = await trace;
+                Assert.Contains("at DefaultValues.DefaultProtocol ()", output);
+                Assert.Contains("at WindowsServiceHost.OnStart", output);
                 Assert.Empty(Directory.GetFiles(folder, "*.log", SearchOption.AllDirectories));
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using DaldaLia.Security;
+using DaldaLia.Windows;
 using WiSeVNC.Library.Helpers;
 using WiSeVNC.Service.Notification;
 using WiSeVNC.Service.Settings;
@@ -53,7 +54,7 @@ namespace WiSeVNC.Tests.Service
 
             contract.Write();
 
-            DaldaLia.Windows.Registry key = DaldaLia.Windows.Registry.LocalMachine.Default.OpenSubKey(Constants.RegAppHome, null);
+            Registry key = Registry.LocalMachine.Default.OpenSubKey(Constants.RegAppHome, null);
             string basic = (string)key.GetValue(SecurityData.AUTH_BASIC_PASSWORD, "");
             string mail = (string)key.GetValue(NotifyData.LOGON_MAIL_PASSWORD, "");
             key.Close();

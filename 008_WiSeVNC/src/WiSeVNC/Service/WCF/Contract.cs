@@ -222,7 +222,7 @@ namespace WiSeVNC.Service.WCF
          try
          {
             IClientCallback me = OperationContext.Current.GetCallbackChannel<IClientCallback>();
-            var cl = _clients.Find(cc => cc.GetTarget() == me);
+            var cl = _clients.Find(cc => ((IContextChannel)cc.GetTarget()).SessionId == ((IContextChannel)me).SessionId);
             if (cl != null)
                _clients.Remove(cl);
          }
