@@ -446,7 +446,7 @@ namespace WiSeVNC.Library.Registration
             {
                 // Retrieve from registry
                 regKey = Registry.LocalMachine.Default.OpenSubKey(Constants.RegAppHome, null);
-                byte[] serialisedBlob = (regKey == null) ? new byte[0] : (byte[])regKey.GetValue("P!licenseCache", new byte[0]);
+                byte[] serialisedBlob = (byte[])regKey.GetValue("P!licenseCache", new byte[0]);
 
                 // Deserialize object
                 if (serialisedBlob.Length != 0)
