@@ -194,8 +194,17 @@ using System.Windows.Threading;
             // Startup refresh runs on a background worker unless the skip option was given. The
             // main window becomes the owner of any error box.
             if (!IsSkipRefresh())
-                CommandRefresh.Execute(Application.Current.MainWindow);
+                CommandRefresh.Execute(GetMainWindow());
         }//end constructor
+
+        /// <summary>
+        /// Kept out of the constructor so that the constructor runs where PresentationFramework
+        /// is absent (Mono): a method naming a missing assembly's type fails as a whole.
+        /// </summary>
+        private static object GetMainWindow()
+        {
+            return Application.Current.MainWindow;
+        }//end GetMainWindow
 
         public Dispatcher GetDispatcher()
         {
@@ -738,13 +747,15 @@ using System.Windows.Threading;
             }
         }
 
-        Visibility visibility = Visibility.Hidden;
+        // A flag rather than a Visibility field, so that the class loads where PresentationCore is
+        // absent (Mono). Only Visible and Hidden are ever set.
+        bool visible;
         public Visibility Visibility
         {
-            get { return visibility; }
+            get { return visible ? Visibility.Visible : Visibility.Hidden; }
             set
             {
-                Action action = delegate { visibility = value; };
+                Action action = delegate { visible = (value == Visibility.Visible); };
                 owner.GetDispatcher().Invoke(DispatcherPriority.Normal, action);
             }
         }
