@@ -296,7 +296,7 @@ using System.Windows.Threading;
             get { return selectedTab; }
             set
             {
-                Action action = delegate { selectedTab = value; };
+                Action action = delegate { selectedTab = value; RaisePropertyChanged("SelectedTab"); };
                 // Invoke is synchronous, so the field is updated before the setter returns to the
                 // worker thread.
                 GetDispatcher().Invoke(DispatcherPriority.Normal, action);
@@ -515,11 +515,11 @@ using System.Windows.Threading;
                     Boolean? result = null;
                     Action action = delegate
                     {
-                        SaveFileDialog dialog = new SaveFileDialog();
+                        OpenFileDialog dialog = new OpenFileDialog();
                         dialog.Title = ProductName;
                         dialog.Filter = AppResources.SaveDialogFilter;
                         dialog.FileName = GetPackagePath();
-                        dialog.CheckFileExists = false;
+                        dialog.CheckFileExists = true;
                         result = dialog.ShowDialog(owner);
                         if (result == true)
                             SetPackagePath(dialog.FileName);
@@ -742,7 +742,7 @@ using System.Windows.Threading;
             get { return text; }
             set
             {
-                Action action = delegate { text = value; };
+                Action action = delegate { text = value; RaisePropertyChanged("Text"); };
                 owner.GetDispatcher().Invoke(DispatcherPriority.Normal, action);
             }
         }
@@ -755,7 +755,7 @@ using System.Windows.Threading;
             get { return visible ? Visibility.Visible : Visibility.Hidden; }
             set
             {
-                Action action = delegate { visible = (value == Visibility.Visible); };
+                Action action = delegate { visible = (value == Visibility.Visible); RaisePropertyChanged("Visibility"); };
                 owner.GetDispatcher().Invoke(DispatcherPriority.Normal, action);
             }
         }
@@ -765,7 +765,7 @@ using System.Windows.Threading;
             get { return value; }
             set
             {
-                Action action = delegate { this.value = value; };
+                Action action = delegate { this.value = value; RaisePropertyChanged("Value"); };
                 owner.GetDispatcher().Invoke(DispatcherPriority.Normal, action);
             }
         }
@@ -775,7 +775,7 @@ using System.Windows.Threading;
             get { return maximum; }
             set
             {
-                Action action = delegate { this.maximum = value; };
+                Action action = delegate { this.maximum = value; RaisePropertyChanged("Maximum"); };
                 owner.GetDispatcher().Invoke(DispatcherPriority.Normal, action);
             }
         }
