@@ -194,8 +194,17 @@ using System.Windows.Threading;
             // Startup refresh runs on a background worker unless the skip option was given. The
             // main window becomes the owner of any error box.
             if (!IsSkipRefresh())
-                CommandRefresh.Execute(Application.Current.MainWindow);
+                CommandRefresh.Execute(GetMainWindow());
         }//end constructor
+
+        /// <summary>
+        /// Kept out of the constructor so that the constructor runs where PresentationFramework
+        /// is absent (Mono): a method naming a missing assembly's type fails as a whole.
+        /// </summary>
+        private static object GetMainWindow()
+        {
+            return Application.Current.MainWindow;
+        }//end GetMainWindow
 
         public Dispatcher GetDispatcher()
         {
@@ -287,7 +296,7 @@ using System.Windows.Threading;
             get { return selectedTab; }
             set
             {
-                Action action = delegate { selectedTab = value; };
+                Action action = delegate { selectedTab = value; RaisePropertyChanged("SelectedTab"); };
                 // Invoke is synchronous, so the field is updated before the setter returns to the
                 // worker thread.
                 GetDispatcher().Invoke(DispatcherPriority.Normal, action);
@@ -506,11 +515,11 @@ using System.Windows.Threading;
                     Boolean? result = null;
                     Action action = delegate
                     {
-                        SaveFileDialog dialog = new SaveFileDialog();
+                        OpenFileDialog dialog = new OpenFileDialog();
                         dialog.Title = ProductName;
                         dialog.Filter = AppResources.SaveDialogFilter;
                         dialog.FileName = GetPackagePath();
-                        dialog.CheckFileExists = false;
+                        dialog.CheckFileExists = true;
                         result = dialog.ShowDialog(owner);
                         if (result == true)
                             SetPackagePath(dialog.FileName);
@@ -733,18 +742,20 @@ using System.Windows.Threading;
             get { return text; }
             set
             {
-                Action action = delegate { text = value; };
+                Action action = delegate { text = value; RaisePropertyChanged("Text"); };
                 owner.GetDispatcher().Invoke(DispatcherPriority.Normal, action);
             }
         }
 
-        Visibility visibility = Visibility.Hidden;
+        // A flag rather than a Visibility field, so that the class loads where PresentationCore is
+        // absent (Mono). Only Visible and Hidden are ever set.
+        bool visible;
         public Visibility Visibility
         {
-            get { return visibility; }
+            get { return visible ? Visibility.Visible : Visibility.Hidden; }
             set
             {
-                Action action = delegate { visibility = value; };
+                Action action = delegate { visible = (value == Visibility.Visible); RaisePropertyChanged("Visibility"); };
                 owner.GetDispatcher().Invoke(DispatcherPriority.Normal, action);
             }
         }
@@ -754,7 +765,7 @@ using System.Windows.Threading;
             get { return value; }
             set
             {
-                Action action = delegate { this.value = value; };
+                Action action = delegate { this.value = value; RaisePropertyChanged("Value"); };
                 owner.GetDispatcher().Invoke(DispatcherPriority.Normal, action);
             }
         }
@@ -764,7 +775,7 @@ using System.Windows.Threading;
             get { return maximum; }
             set
             {
-                Action action = delegate { this.maximum = value; };
+                Action action = delegate { this.maximum = value; RaisePropertyChanged("Maximum"); };
                 owner.GetDispatcher().Invoke(DispatcherPriority.Normal, action);
             }
         }
