@@ -6,40 +6,41 @@ namespace DaldaLia.Security
 {
     /// <summary>
     /// Encrypts keys and the licence store with AES under the key installed by
-    /// SecureString.SetKey, covered (XOR) by this helper's key cover. The key is taken at the
-    /// first use, so a helper made before SetKey (as RegManager's singleton is) works.
+    /// SecureString.SetKey, covered (XOR) by this helper's key cover.
     /// </summary>
     public sealed class SecureHelper : IDisposable
     {
         private readonly byte[] keyCover;
-        private Aes aes;
+        private bool disposed;
 
+        /// <summary>
+        /// Keeps only the cover: RegManager makes its helper before its static constructor has
+        /// called SecureString.SetKey, so the key is read at each use.
+        /// </summary>
         public SecureHelper(byte[] keyCover)
         {
             this.keyCover = (byte[])keyCover.Clone();
         }
 
-        private Aes Cipher
+        private Aes CreateAes()
         {
-            get
+            if (disposed)
             {
-                if (aes == null)
-                {
-                    if (SecureString.Key == null || SecureString.IV == null)
-                    {
-                        throw new InvalidOperationException("SecureString.SetKey");
-                    }
-                    byte[] key = (byte[])SecureString.Key.Clone();
-                    for (int index = 0; index < key.Length; index++)
-                    {
-                        key[index] ^= keyCover[index % keyCover.Length];
-                    }
-                    aes = Aes.Create();
-                    aes.Key = key;
-                    aes.IV = (byte[])SecureString.IV.Clone();
-                }
-                return aes;
+                throw new ObjectDisposedException("SecureHelper");
             }
+            if (SecureString.Key == null || SecureString.IV == null)
+            {
+                throw new InvalidOperationException("SecureString.SetKey");
+            }
+            byte[] key = (byte[])SecureString.Key.Clone();
+            for (int index = 0; index < key.Length; index++)
+            {
+                key[index] ^= keyCover[index % keyCover.Length];
+            }
+            Aes aes = Aes.Create();
+            aes.Key = key;
+            aes.IV = (byte[])SecureString.IV.Clone();
+            return aes;
         }
 
         /// <summary>
@@ -64,7 +65,8 @@ namespace DaldaLia.Security
 
         public byte[] SetEnc(byte[] plain)
         {
-            using (ICryptoTransform transform = Cipher.CreateEncryptor())
+            using (Aes aes = CreateAes())
+            using (ICryptoTransform transform = aes.CreateEncryptor())
             {
                 return transform.TransformFinalBlock(plain, 0, plain.Length);
             }
@@ -75,7 +77,8 @@ namespace DaldaLia.Security
         /// </summary>
         public byte[] toHex(byte[] encrypted)
         {
-            using (ICryptoTransform transform = Cipher.CreateDecryptor())
+            using (Aes aes = CreateAes())
+            using (ICryptoTransform transform = aes.CreateDecryptor())
             {
                 return transform.TransformFinalBlock(encrypted, 0, encrypted.Length);
             }
@@ -83,10 +86,8 @@ namespace DaldaLia.Security
 
         public void Dispose()
         {
-            if (aes != null)
-            {
-                aes.Dispose();
-            }
+            Array.Clear(keyCover, 0, keyCover.Length);
+            disposed = true;
         }
     }
 }
