@@ -13,7 +13,7 @@ namespace WiSeVNC.Tests.DaldaLia
         {
             TestEnvironment.Prepare();
             Log.Protocol = "WiSeVNCTests";
-            Log.Source = "WiSeVNC.Tests";
+            Log.Source = "WiSeVNC.LogTests";
             Log.Info("info");
             Log.Warn("warn");
             Log.Error("error");
@@ -23,7 +23,7 @@ namespace WiSeVNC.Tests.DaldaLia
             using (EventLog log = new EventLog("WiSeVNCTests"))
             {
                 EventLogEntry[] entries = log.Entries.Cast<EventLogEntry>().ToArray();
-                Assert.All(entries, entry => Assert.Equal("WiSeVNC.Tests", entry.Source));
+                Assert.All(entries, entry => Assert.Equal("WiSeVNC.LogTests", entry.Source));
                 Assert.Equal("Information Warning Error SuccessAudit FailureAudit", String.Join(" ", entries.Select(entry => entry.EntryType)));
                 Assert.Equal(new[] { "info", "warn", "error", "audit" }, entries.Take(4).Select(entry => entry.Message));
                 Assert.Contains("failed", entries[4].Message);
