@@ -15,6 +15,7 @@ using DaldaLia.Settings;
 using WiSeVNC.Library.Registration;
 using WiSeVNC.Library.Security;
 using WiSeVNC.Manager.Views;
+using WiSeVNCplatform;
 
 namespace WiSeVNC.Manager
 {
@@ -84,6 +85,7 @@ namespace WiSeVNC.Manager
                     System.Windows.MessageBox.Show(String.Format(Strings.ApplicationUntrusted, Strings.ProductName), Strings.ProductName,
                         MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.None);
                     Current.Shutdown();
+                    return;
                 }
 
                 // The zero timeout tests without blocking: only the first instance gets ownership;

@@ -6,6 +6,7 @@ using System.Windows.Media;
 using System.Windows;
 using WiSeVNC.Library.Helper;
 using WiSeVNC.Library.Registration;
+using WiSeVNCplatform;
 
 namespace WiSeVNC.Manager.Converters
 {
@@ -35,14 +36,15 @@ namespace WiSeVNC.Manager.Converters
                     case "DaysToEnd":
                         string daystoend = string.Empty;
                         int dtend = RegManager.Instance.Days;
-                        // Zero or fewer days left counts as expired; exactly 1 uses the singular
-                        // text.
+                        // Zero or fewer days left counts as expired; exactly 1 uses the one-day
+                        // text, which the resources hold under TrialDaysToEndPlural ("{0} days" is
+                        // under TrialDaysToEndSingular).
                         if (dtend <= 0)
-                            daystoend = Strings.TrialDaysToEndExpired;
+                            daystoend = string.Format(Strings.TrialDaysToEndExpired, dtend);
                         else if (dtend == 1)
-                            daystoend = string.Format(Strings.TrialDaysToEndSingular, dtend);
-                        else
                             daystoend = string.Format(Strings.TrialDaysToEndPlural, dtend);
+                        else
+                            daystoend = string.Format(Strings.TrialDaysToEndSingular, dtend);
 
                         return daystoend;
 

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows.Resources;
 using System.Windows.Controls;
 using System.Windows;
+using WiSeVNCplatform;
 
 namespace WiSeVNC.Manager.Helpers
 {

@@ -5,6 +5,7 @@ using DaldaLia;
 using DaldaLia.Controls;
 using WiSeVNC.Library.Controllers;
 using WiSeVNC.Library.Helpers;
+using WiSeVNCplatform;
 
 namespace WiSeVNC.Manager.Views
 {
