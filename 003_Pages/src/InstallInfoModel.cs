@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using DaldaLia.Setup.Helpers;
-using DaldaLia.Setup.Properties;
+using WiSeVNC.Setup.Properties;
 
 #region class InstallInfoModel
 

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using DaldaLia.Setup.Helpers;
-using DaldaLia.Setup.Properties;
+using WiSeVNC.Setup.Properties;
 using DaldaLia.Windows;
 
 #region class PlanViewModel

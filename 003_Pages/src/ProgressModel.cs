@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
-using DaldaLia.Setup.Properties;
+using WiSeVNC.Setup.Properties;
 using DaldaLia.Setup.Helpers;
 
 #region class ProgressModel

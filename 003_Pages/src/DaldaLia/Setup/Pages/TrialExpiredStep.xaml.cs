@@ -42,8 +42,8 @@ namespace DaldaLia.Setup.Pages {
 		}
 
 		/// <summary>
-		/// Both text blocks share this handler, so the binding is set again and the text rewritten
-		/// on each Loaded event.
+		/// The info text's handler: the binding is set again and the text rewritten on each Loaded
+		/// event.
 		/// </summary>
 		private void OnInfoTextLoaded(object sender, System.Windows.RoutedEventArgs e) {
 			// The binding captures DataContext as it is at load time and does not follow later
@@ -58,7 +58,7 @@ namespace DaldaLia.Setup.Pages {
 
 			// The text is formatted once, using the UI culture, and is not updated if the date
 			// changes after loading.
-			this.infoText.Text = string.Format(CultureInfo.CurrentUICulture, DaldaLia.Setup.Properties.Strings.TrialExpiredStep_Info1, this.GetExpiryDate());
+			this.infoText.Text = string.Format(CultureInfo.CurrentUICulture, WiSeVNC.Setup.Properties.Strings.TrialExpiredStep_Info1, this.GetExpiryDate());
 		}
 	}
 }

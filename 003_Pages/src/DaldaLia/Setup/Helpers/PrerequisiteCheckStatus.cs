@@ -1,0 +1,11 @@
+namespace DaldaLia.Setup.Helpers
+{
+	public enum PrerequisiteCheckStatus
+	{
+		Unknown,
+		Run,
+		Pass,
+		Warn,
+		Fail
+	}
+}
