@@ -29,7 +29,7 @@ namespace WiSeVNC.Setup
         protected override void Run()
         {
             int days = WiSeVNC.Library.Registration.RegManager.Instance.Days;
-            string installerInfo = WinOS.Build.ToString() + "-bit " + (WinOS.Type == WinOSType.Workstation ? "Workstation" : (WinOS.Type == WinOSType.DomainController ? "DomainController" : "Server"));
+            string installerInfo = (WinOS.Is64Bit ? "64" : "32") + "-bit " + (WinOS.Type == WinOSType.Workstation ? "Workstation" : (WinOS.Type == WinOSType.DomainController ? "DomainController" : "Server"));
             string installerVersion = Utilities.GetVersion(typeof(WixBA), false);
             this.App = new App(this);
             this.App.Product.UpdateMinVersion = new Version("6.1");
@@ -163,7 +163,7 @@ namespace WiSeVNC.Setup
                     string programPath = Environment.ExpandEnvironmentVariables("%programfiles%");
                     string installPath = this.App.InstallLocation;
                     // A trailing separator keeps the argument uniform, so C:\App becomes "/t
-                    // C:\App\ /c".
+                    // "C:\App\\" /c": quoted for spaces, the separator doubled before the quote.
                     if (!installPath.EndsWith(@"\"))
                     {
                         installPath += @"\";
@@ -176,7 +176,7 @@ namespace WiSeVNC.Setup
                     // Redirecting the output streams requires UseShellExecute to be false.
                     startProgramInfo.UseShellExecute = false;
                     startProgramInfo.FileName = programPath + (WinOS.Is64Bit ? @"\CymeNixVNClib3_x64.x64\WiSeVNC.exe" : @"\CymeNixVNClib3_x86.x86\WiSeVNC.exe");
-                    startProgramInfo.Arguments = @"/t " + installPath + @" /c";
+                    startProgramInfo.Arguments = @"/t """ + installPath + @"\"" /c";
                     process = new Process();
                     process.StartInfo = startProgramInfo;
                     process.Start();
