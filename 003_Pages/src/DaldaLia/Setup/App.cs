@@ -49,6 +49,14 @@ namespace DaldaLia.Setup
 		}
 
 		/// <summary>
+		/// The wizard's state, the DataContext of its window.
+		/// </summary>
+		public SetupContext Context
+		{
+			get { return _context; }
+		}
+
+		/// <summary>
 		/// A reboot is pending (from detection) or chosen on the finish page.
 		/// </summary>
 		public bool RestartRequired { get; set; }
