@@ -68,6 +68,27 @@ namespace WiSeVNC.Tests.Agent
         }
 
         [Fact]
+        public void TheSharingRuleRefusesANewViewerOrDisconnectsTheOthers()
+        {
+            ServerData settings = agent.GetMasterDataSession().GetServerData();
+            settings.SharingRule = SharingRule.RefuseNew;
+            using (RfbClient first = new RfbClient(port))
+            using (RfbClient second = new RfbClient(port))
+            {
+                Assert.Null(first.Connect(1));
+                Assert.Throws<System.IO.EndOfStreamException>(() => second.Connect(1));
+            }
+            settings.SharingRule = SharingRule.DisconnectExisting;
+            using (RfbClient first = new RfbClient(port))
+            using (RfbClient second = new RfbClient(port))
+            {
+                Assert.Null(first.Connect(1));
+                Assert.Null(second.Connect(1));
+                Assert.Throws<System.IO.EndOfStreamException>(() => first.Read(1));
+            }
+        }
+
+        [Fact]
         public void FullUpdatesInEveryEncodingAndFormatShowTheScreen()
         {
             int[] screen = Capture();
