@@ -154,7 +154,7 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
          // Only a refused connection gets the short message naming the client. Every other socket
          // error goes through HandleException with its full text.
          if (ex.ErrorCode == 0x274D) { // No connection could be made because the target machine actively refused it
-            MessageBox.Show(String.Format(Strings.ClientConnectError, this._übject.GetMasterDataSession().GetClientData().ClientName), Strings.ProductName, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
+            ShowError(String.Format(Strings.ClientConnectError, this._übject.GetMasterDataSession().GetClientData().ClientName));
          } else {
             this.HandleException(ex);
          }
@@ -383,7 +383,16 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
       exception = Log.FindInnerException(exception);
       Log.AuditError(exception);
       Log.Error(exception.Message);
-      MessageBox.Show(exception.Message, Strings.ProductName, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
+      ShowError(exception.Message);
+   }
+
+   /// <summary>
+   ///    Shows an error to the user. The WPF dialog is called from here alone, so the methods above
+   ///    compile where WPF is missing.
+   /// </summary>
+   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+   private static void ShowError(String text) {
+      MessageBox.Show(text, Strings.ProductName, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
    }
 
    #endregion

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Windows.Threading;
 using WiSeVNC.Agent.Views;
 using WiSeVNC.Agent.WcfProxy;
@@ -16,13 +17,26 @@ internal sealed class RegistrationCallback : IServiceCallback
         this.agent = agent;
     }
 
+    /// <summary>
+    /// Shows the message in a MsgBoxWindow on the thread that registered (the agent's main
+    /// thread, which pumps the window messages).
+    /// </summary>
     public void ShowMessage(string message)
     {
-        dispatcher.BeginInvoke(new Action(() => new MsgBoxWindow(message).Show()));
+        dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<string>(Show), message);
     }
 
     public void MasterDataChanged()
     {
         agent.GetMasterDataSession().LoadMasterData();
+    }
+
+    /// <summary>
+    /// The WPF window is named here alone, so the callback itself runs where WPF is missing.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void Show(string message)
+    {
+        new MsgBoxWindow(message).Show();
     }
 }

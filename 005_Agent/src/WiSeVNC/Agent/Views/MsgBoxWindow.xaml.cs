@@ -51,7 +51,7 @@ namespace WiSeVNC.Agent.Views
     public string Message
     {
       get { return message; }
-      set { message = value; RaisePropertyChanged("StrBU_MESSAGE_04"); }
+      set { message = value; RaisePropertyChanged("Message"); }
     }
 
     #endregion Properties

@@ -4,7 +4,7 @@ namespace WiSeVNC.Agent.WcfProxy {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(ConfigurationName="WcfProxy.IMasterData")]
+    [System.ServiceModel.ServiceContractAttribute(ConfigurationName="WiSeVNC.Agent.WcfProxy.IMasterData, WiSeVNCAgent")]
     public interface IMasterData {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IMasterData/Read", ReplyAction="http://tempuri.org/IMasterData/ReadResponse")]
@@ -42,7 +42,7 @@ namespace WiSeVNC.Agent.WcfProxy {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(ConfigurationName="WcfProxy.IService", CallbackContract=typeof(IServiceCallback), SessionMode=System.ServiceModel.SessionMode.Required)]
+    [System.ServiceModel.ServiceContractAttribute(ConfigurationName="WiSeVNC.Agent.WcfProxy.IService, WiSeVNCAgent", CallbackContract=typeof(IServiceCallback), SessionMode=System.ServiceModel.SessionMode.Required)]
     public interface IService {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/RegisterClient", ReplyAction="http://tempuri.org/IService/RegisterClientResponse")]
