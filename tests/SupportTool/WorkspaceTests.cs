@@ -89,8 +89,7 @@ namespace WiSeVNC.Tests.SupportTool
             Assert.Contains("    Dword Port = 5900", collected[2]);
             Assert.Contains("|SupportToolReport|9|verification failed", collected[3]);
             Assert.StartsWith("2|", collected[3]);
-            Assert.Contains("3|", collected[4]);
-            Assert.Contains("|SupportToolApp|7|agent stopped\nby the user", collected[4]);
+            Assert.Matches(@"(^|\n)3\|[^|\n]*\|SupportToolApp\|7\|agent stopped\nby the user", collected[4]);
             Assert.Contains("|" + Process.GetCurrentProcess().Id + "|", collected[5]);
 
             WorkspaceViewModel loaded = Workspace("package", options);
