@@ -29,7 +29,7 @@ namespace WiSeVNC.Setup
         protected override void Run()
         {
             int days = WiSeVNC.Library.Registration.RegManager.Instance.Days;
-            string installerInfo = (WinOS.Is64Bit ? "64" : "32") + "-bit " + (WinOS.Type == WinOSType.Workstation ? "Workstation" : (WinOS.Type == WinOSType.DomainController ? "DomainController" : "Server"));
+            string installerInfo = WinOS.Build.ToString() + "-bit " + (WinOS.Type == WinOSType.Workstation ? "Workstation" : (WinOS.Type == WinOSType.DomainController ? "DomainController" : "Server"));
             string installerVersion = Utilities.GetVersion(typeof(WixBA), false);
             this.App = new App(this);
             this.App.Product.UpdateMinVersion = new Version("6.1");

@@ -40,7 +40,7 @@ namespace WiSeVNC.Tests.Library
         public void SaveSingleKey_untrusted_throws_1030()
         {
             SecureString key = SecureString.Empty;
-            key.String = "201512312359Someone";
+            key.String = "x";
 
             RegException error = Assert.Throws<RegException>(() => RegManager.Instance.SaveSingleKey(key));
 
@@ -62,7 +62,7 @@ namespace WiSeVNC.Tests.Library
             SecureString.SetKey(new byte[24], new byte[16]);
             byte[] blob = Encoding.UTF8.GetBytes("licence cache");
             SecureString key = SecureString.Empty;
-            key.String = "201512312359Someone";
+            key.String = "x";
 
             byte[] encrypted = helper.SetEnc(blob);
 

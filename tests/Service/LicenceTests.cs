@@ -11,7 +11,7 @@ namespace WiSeVNC.Tests.Service
             TestEnvironment.Prepare();
             Contract contract = new Contract();
 
-            Assert.Equal(1030, contract.SaveKey(SettingsStoreTests.Password("203012312359Someone")));
+            Assert.Equal(1030, contract.SaveKey(SettingsStoreTests.Password("x")));
             Assert.True(contract.IsExpired);
         }
     }

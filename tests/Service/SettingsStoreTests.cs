@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 using DaldaLia.Security;
 using DaldaLia.Windows;
 using WiSeVNC.Library.Helpers;
+using WiSeVNC.Server.Helpers;
 using WiSeVNC.Service.Notification;
 using WiSeVNC.Service.Settings;
 using WiSeVNC.Service.WCF;
@@ -75,6 +76,12 @@ namespace WiSeVNC.Tests.Service
             Assert.True(contract.Compare(readServer, SentClientData(), readSecurity, readNotify));
             readNotify.LogonMailPassword = Password("other");
             Assert.False(contract.Compare(readServer, SentClientData(), readSecurity, readNotify));
+
+            // Lists that differ only by Raw, the enum's zero value, are not equal.
+            ServerData withoutRaw = new ServerData();
+            withoutRaw.EncodingTypes.Remove(EncodingType.Raw);
+            withoutRaw.EncodingTypes.Add(EncodingType.CopyRect);
+            Assert.False(new ServerData() == withoutRaw);
         }
     }
 }

@@ -4,8 +4,8 @@ using System.Runtime.InteropServices;
 namespace DaldaLia.Security
 {
     /// <summary>
-    /// Native memory that holds an ACL or its entries. Memory it allocated is zeroed and freed on
-    /// Dispose; memory it only wraps is left to its owner.
+    /// Native memory that holds an ACL or its entries. Memory it allocates starts zeroed and is
+    /// freed on Dispose; memory it only wraps is left to its owner.
     /// </summary>
     internal sealed class AclHandle : IDisposable
     {

@@ -28,10 +28,6 @@ namespace DaldaLia.Security
             {
                 throw new ObjectDisposedException("SecureHelper");
             }
-            if (SecureString.Key == null || SecureString.IV == null)
-            {
-                throw new InvalidOperationException("SecureString.SetKey");
-            }
             byte[] key = (byte[])SecureString.Key.Clone();
             for (int index = 0; index < key.Length; index++)
             {

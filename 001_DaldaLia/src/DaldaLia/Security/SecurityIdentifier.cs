@@ -29,10 +29,6 @@ namespace DaldaLia.Security
         /// </summary>
         public SecurityIdentifier(IntPtr sid, bool copy)
         {
-            if (sid == IntPtr.Zero)
-            {
-                throw new ArgumentNullException("sid");
-            }
             if (!copy)
             {
                 handle = sid;

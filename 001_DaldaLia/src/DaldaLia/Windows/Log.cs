@@ -5,7 +5,7 @@ namespace DaldaLia.Windows
 {
     /// <summary>
     /// Writes the product's entries to the event log: Protocol names the log, Source the event
-    /// source that writes to it.
+    /// source that writes to it. Before a Source is set, entries go out under the program's name.
     /// </summary>
     public static class Log
     {
@@ -79,7 +79,7 @@ namespace DaldaLia.Windows
 
         private static void Write(string message, EventLogEntryType type)
         {
-            EventLog.WriteEntry(source, message, type);
+            EventLog.WriteEntry(source ?? AppDomain.CurrentDomain.FriendlyName, message, type);
         }
     }
 }

@@ -16,10 +16,6 @@ namespace DaldaLia.Windows
 
         public RelayCommand(Action<object> execute, Predicate<object> canExecute)
         {
-            if (execute == null)
-            {
-                throw new ArgumentNullException("execute");
-            }
             this.execute = execute;
             this.canExecute = canExecute;
         }

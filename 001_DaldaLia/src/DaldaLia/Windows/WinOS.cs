@@ -13,9 +13,12 @@ namespace DaldaLia.Windows
             get { return Environment.Is64BitOperatingSystem; }
         }
 
+        /// <summary>
+        /// The system's word size in bits, 64 or 32 (the setup shows it as "64-bit").
+        /// </summary>
         public static int Build
         {
-            get { return Environment.OSVersion.Version.Build; }
+            get { return Environment.Is64BitOperatingSystem ? 64 : 32; }
         }
 
         /// <summary>

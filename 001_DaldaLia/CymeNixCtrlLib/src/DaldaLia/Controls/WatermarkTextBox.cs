@@ -1,25 +1,11 @@
-using System.Windows;
 using System.Windows.Controls;
 
 namespace DaldaLia.Controls
 {
     /// <summary>
-    /// A TextBox that shows its Watermark while its text is empty (template in
-    /// Themes/Generic.xaml).
+    /// The product's text box; it keeps the look of a WPF TextBox.
     /// </summary>
     public class WatermarkTextBox : TextBox
     {
-        public static readonly DependencyProperty WatermarkProperty = Core.Watermark.WatermarkProperty.AddOwner(typeof(WatermarkTextBox));
-
-        static WatermarkTextBox()
-        {
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(WatermarkTextBox), new FrameworkPropertyMetadata(typeof(WatermarkTextBox)));
-        }
-
-        public string Watermark
-        {
-            get { return (string)GetValue(WatermarkProperty); }
-            set { SetValue(WatermarkProperty, value); }
-        }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Runtime.InteropServices;
 
 namespace DaldaLia.Net.NetFw
@@ -7,7 +6,7 @@ namespace DaldaLia.Net.NetFw
     ///<summary>
     /// The applications a firewall profile lets through.
     ///</summary>
-    public sealed class NetFwAuthorizedApplications : IEnumerable
+    public sealed class NetFwAuthorizedApplications
     {
         private IAuthorizedApplications applications;
         private bool disposed;
@@ -37,18 +36,5 @@ namespace DaldaLia.Net.NetFw
                 disposed = true;
             }
         }
-        #region "Properties"
-        public int Count
-        {
-            get
-            {
-                return (int)typeof(object).InvokeMember("Count", System.Reflection.BindingFlags.GetProperty, null, applications, null);
-            }
-        }
-        public IEnumerator GetEnumerator()
-        {
-            return (IEnumerator)typeof(object).InvokeMember("_NewEnum", System.Reflection.BindingFlags.InvokeMethod, null, applications, null);
-        }
-        #endregion
     }
 }

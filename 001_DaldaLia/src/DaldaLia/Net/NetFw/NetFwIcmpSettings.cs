@@ -36,18 +36,5 @@ namespace DaldaLia.Net.NetFw
                 disposed = true;
             }
         }
-        #region "Properties"
-        public bool AllowInboundEchoRequest
-        {
-            get
-            {
-                return (bool)typeof(object).InvokeMember("AllowInboundEchoRequest", System.Reflection.BindingFlags.GetProperty, null, settings, null);
-            }
-            set
-            {
-                typeof(object).InvokeMember("AllowInboundEchoRequest", System.Reflection.BindingFlags.SetProperty, null, settings, new object[] { value });
-            }
-        }
-        #endregion
     }
 }

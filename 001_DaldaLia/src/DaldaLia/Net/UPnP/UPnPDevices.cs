@@ -110,12 +110,10 @@ namespace DaldaLia.Net.UPnP
         {
             try
             {
-                using (TcpClient client = new TcpClient(endpoint.AddressFamily))
+                TcpSocket client = new TcpSocket(endpoint.AddressFamily, timeout, timeout, timeout);
+                client.Connect(endpoint);
+                using (Stream stream = client.GetStream())
                 {
-                    client.SendTimeout = timeout * 1000;
-                    client.ReceiveTimeout = timeout * 1000;
-                    client.Connect(endpoint);
-                    NetworkStream stream = client.GetStream();
                     byte[] bytes = Encoding.UTF8.GetBytes(request);
                     stream.Write(bytes, 0, bytes.Length);
                     using (MemoryStream reply = new MemoryStream())
