@@ -99,11 +99,12 @@ internal sealed class ClientSession : EncodingSession
     public void Stop()
     {
         stopped = true;
+        // Closed first: the update loop may hold sync while it writes to a stalled viewer.
+        stream.Close();
         lock (sync)
         {
             Monitor.PulseAll(sync);
         }
-        stream.Close();
     }
 
     private static int Timeout(int seconds)
