@@ -63,6 +63,7 @@ namespace WiSeVNC.Tests.Agent
         [Fact]
         public void RefreshStopsEveryRunningSession()
         {
+            agent.GetMasterDataSession().GetServerData().SharingRule = SharingRule.KeepExisting;
             using (RfbClient first = ConnectViewer())
             using (RfbClient second = ConnectViewer())
             {
