@@ -68,17 +68,18 @@ internal sealed class PixelFormat
     }
 
     /// <summary>
-    /// True colour at 8, 16 or 32 bits per pixel, each colour inside the pixel: the formats the
-    /// pixel writers can produce.
+    /// True colour at 8, 16 or 32 bits per pixel, each colour inside the pixel, at 32 bits inside
+    /// its low 24 bits with a depth of at most 24 (the fourth byte is always 0xFF and ZRLE's
+    /// CPIXEL has three bytes): the formats the pixel writers can produce.
     /// </summary>
     public bool IsSupported()
     {
-        return TrueColour && (BitsPerPixel == 8 || BitsPerPixel == 16 || BitsPerPixel == 32)
+        return TrueColour && (BitsPerPixel == 8 || BitsPerPixel == 16 || (BitsPerPixel == 32 && Depth <= 24))
             && Fits(RedMax, RedShift) && Fits(GreenMax, GreenShift) && Fits(BlueMax, BlueShift);
     }
 
     private bool Fits(int max, int shift)
     {
-        return max > 0 && ((long)max << shift) < (1L << BitsPerPixel);
+        return max > 0 && ((long)max << shift) < (1L << System.Math.Min(BitsPerPixel, 24));
     }
 }
