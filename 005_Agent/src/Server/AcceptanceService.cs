@@ -31,11 +31,12 @@ internal sealed class AcceptanceService
     /// </summary>
     public void Run(AgentContext agent)
     {
+        // Made first, so a Quit from a fault handler during Connect or Register ends the frame.
+        dispatcher = Dispatcher.CurrentDispatcher;
+        frame = new DispatcherFrame();
         agent.GetMasterDataSession().Connect();
         agent.GetServiceRegistration().Register();
         agent.SetUserInterfaceStarted(true);
-        dispatcher = Dispatcher.CurrentDispatcher;
-        frame = new DispatcherFrame();
         try
         {
             if (agent.GetMasterDataSession().GetServerData().IsEnabled)
