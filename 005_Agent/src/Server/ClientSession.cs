@@ -182,16 +182,16 @@ internal sealed class ClientSession : EncodingSession
     }
 
     /// <summary>
-    /// The security types of the SecurityData setting that can be offered: VNC authentication
-    /// only with a password, Windows logon from protocol 3.7 on.
+    /// The security types of the SecurityData setting that can be offered, in the order None,
+    /// Basic, Windows: VNC authentication only with a password, Windows logon from protocol 3.7 on.
     /// </summary>
     private List<SecurityType> GetSecurityTypes(int minor)
     {
         SecurityData security = masterData.GetSecurityData();
-        return (security.SecurityTypes ?? Enumerable.Empty<SecurityType>()).Where(t =>
+        return new[] { SecurityType.None, SecurityType.Basic, SecurityType.Windows }.Where(t => masterData.HasSecurityType(t) && (
             t == SecurityType.None
             || (t == SecurityType.Basic && security.AuthBasicPassword != null && security.AuthBasicPassword.Length > 0)
-            || (t == SecurityType.Windows && minor > 3)).Distinct().ToList();
+            || (t == SecurityType.Windows && minor > 3))).ToList();
     }
 
     private void WriteReason(RfbProtocolExceptionType reason)
