@@ -27,26 +27,14 @@ internal sealed class InflateStream {
 }
 
 /// <summary>
-///    The Adler-32 checksum (RFC 1950).
+///    The Adler-32 checksum (RFC 1950), as DotNetZip computes it.
 /// </summary>
 internal sealed class Adler32 {
-   private const Int32 Base = 65521;
-
    /// <summary>
    ///    Adds len bytes of buf from index to the checksum adler; a null buffer gives the start
    ///    value, 1.
    /// </summary>
    internal Int64 adler32(Int64 adler, Byte[] buf, Int32 index, Int32 len) {
-      if (buf == null) {
-         return 1L;
-      }
-
-      Int64 s1 = adler & 0xffff;
-      Int64 s2 = (adler >> 16) & 0xffff;
-      for (Int32 i = index; i < index + len; i++) {
-         s1 = (s1 + buf[i]) % Base;
-         s2 = (s2 + s1) % Base;
-      }
-      return (s2 << 16) | s1;
+      return Ionic.Zlib.Adler.Adler32((UInt32)adler, buf, index, len);
    }
 }
