@@ -39,11 +39,6 @@ internal sealed class ClientSession : EncodingSession
         reader = new BigEndianBinaryReader(stream);
     }
 
-    internal string GetName()
-    {
-        return name;
-    }
-
     /// <summary>
     /// True once the viewer got its ServerInit.
     /// </summary>

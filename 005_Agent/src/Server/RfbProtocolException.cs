@@ -10,8 +10,5 @@ internal sealed class RfbProtocolException : Exception
     internal RfbProtocolException(RfbProtocolExceptionType type)
         : base(type.ToString())
     {
-        Type = type;
     }
-
-    internal RfbProtocolExceptionType Type { get; private set; }
 }

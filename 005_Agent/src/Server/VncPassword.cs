@@ -16,7 +16,7 @@ internal static class VncPassword
         {
             key[i] = Reverse(key[i]);
         }
-        return Des(key, challenge, true);
+        return Des(key, challenge);
     }
 
     internal static byte Reverse(byte value)
@@ -30,15 +30,15 @@ internal static class VncPassword
     }
 
     /// <summary>
-    /// DES in ECB mode over whole blocks.
+    /// DES encryption in ECB mode over whole blocks.
     /// </summary>
-    internal static byte[] Des(byte[] key, byte[] data, bool encrypt)
+    internal static byte[] Des(byte[] key, byte[] data)
     {
         using (DES des = DES.Create())
         {
             des.Mode = CipherMode.ECB;
             des.Padding = PaddingMode.None;
-            using (ICryptoTransform transform = encrypt ? des.CreateEncryptor(key, null) : des.CreateDecryptor(key, null))
+            using (ICryptoTransform transform = des.CreateEncryptor(key, null))
             {
                 return transform.TransformFinalBlock(data, 0, data.Length);
             }

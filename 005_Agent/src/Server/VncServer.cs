@@ -108,7 +108,6 @@ internal sealed class VncServer : IDisposable
 internal sealed class SessionManager
 {
     private readonly List<ClientSession> sessions = new List<ClientSession>();
-    private bool fillBits, timings;
 
     internal IEnumerable<ClientSession> GetSessions()
     {
@@ -127,20 +126,13 @@ internal sealed class SessionManager
     }
 
     /// <summary>
-    /// Takes the session out; the desktop effects that sessions turned off come back with the
-    /// last one.
+    /// Takes the session out.
     /// </summary>
     internal void Remove(ClientSession session)
     {
         lock (sessions)
         {
             sessions.Remove(session);
-            fillBits |= session.SetPixelsFillBits;
-            timings |= session.SetPixelTimings;
-            if (sessions.Count > 0) return;
-            if (fillBits) DesktopEffects.NotSetPixelsFillBits();
-            if (timings) DesktopEffects.NotSetPixelTimings();
-            fillBits = timings = false;
         }
     }
 

@@ -27,11 +27,6 @@ namespace WiSeVNC.Library.Streams
             return bytes;
         }
 
-        public override short ReadInt16()
-        {
-            return BitConverter.ToInt16(ReadOrdered(2), 0);
-        }
-
         public override ushort ReadUInt16()
         {
             return BitConverter.ToUInt16(ReadOrdered(2), 0);

@@ -43,11 +43,6 @@ namespace WiSeVNC.Library.Streams
             BytesSent += (ulong)count;
         }
 
-        public override void Write(short value)
-        {
-            WriteOrdered(BitConverter.GetBytes(value));
-        }
-
         public override void Write(ushort value)
         {
             WriteOrdered(BitConverter.GetBytes(value));
