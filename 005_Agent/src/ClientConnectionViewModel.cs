@@ -387,8 +387,8 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
    }
 
    /// <summary>
-   ///    Shows an error to the user. The WPF dialog is called from here alone, so the methods above
-   ///    compile where WPF is missing.
+   ///    Shows an error to the user. The WPF dialog is called from here alone, so Mono's JIT does not
+   ///    load WPF when Connect or HandleException run.
    /// </summary>
    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
    private static void ShowError(String text) {
