@@ -11,6 +11,7 @@ using DaldaLia.Data;
 /// </summary>
 internal sealed class PixelBuffer
 {
+    private const int MaxScroll = 64;
     private readonly int width;
     private readonly int height;
     private readonly int[] data;
@@ -108,13 +109,13 @@ internal sealed class PixelBuffer
     }
 
     /// <summary>
-    /// The number of rows the content of area moved up (positive) or down (negative) since the
-    /// other frame, when all of it except the uncovered rows is the old content moved; 0 when it
-    /// did not scroll.
+    /// The number of rows, at most MaxScroll, the content of area moved up (positive) or down
+    /// (negative) since the other frame, when all of it except the uncovered rows is the old
+    /// content moved; 0 when it did not scroll.
     /// </summary>
     public int FindScroll(PixelBuffer other, RECT area)
     {
-        for (int dy = 1; dy < area.Height; dy++)
+        for (int dy = 1; dy < Math.Min(area.Height, MaxScroll + 1); dy++)
         {
             if (RowsEqual(other, area, area.Top + dy, area.Top, area.Height - dy)) return dy;
             if (RowsEqual(other, area, area.Top, area.Top + dy, area.Height - dy)) return -dy;
