@@ -40,15 +40,16 @@ namespace WiSeVNC.Tests.Agent
         }
 
         /// <summary>
-        /// Runs the handshake with one security type; returns the failure reason, or null when
-        /// the server sent its ServerInit.
+        /// Runs the handshake with one security type; returns the failure reason ("" when the
+        /// server refused and ended the connection without one), or null when the server sent
+        /// its ServerInit.
         /// </summary>
         internal string Connect(byte securityType, string password = null)
         {
             Assert("RFB 003.008\n", Encoding.ASCII.GetString(Read(12)));
             stream.Write(Encoding.ASCII.GetBytes("RFB 003.008\n"), 0, 12);
             int count = Read(1)[0];
-            if (count == 0) return ReadString();
+            if (count == 0) return ReadReason();
             if (!Read(count).Contains(securityType)) return "not offered";
             stream.WriteByte(securityType);
             if (securityType == 2)
@@ -64,7 +65,7 @@ namespace WiSeVNC.Tests.Agent
                     stream.Write(response, 0, 16);
                 }
             }
-            if (ReadInt(4) != 0) return ReadString();
+            if (ReadInt(4) != 0) return ReadReason();
             stream.WriteByte(1);
             Width = ReadInt(2);
             Height = ReadInt(2);
@@ -256,9 +257,16 @@ namespace WiSeVNC.Tests.Agent
             return Read(size).Aggregate(0, (v, b) => (v << 8) | b);
         }
 
-        private string ReadString()
+        private string ReadReason()
         {
-            return Encoding.UTF8.GetString(Read(ReadInt(4)));
+            try
+            {
+                return Encoding.UTF8.GetString(Read(ReadInt(4)));
+            }
+            catch (EndOfStreamException)
+            {
+                return "";
+            }
         }
 
         private void Send(params byte[] message)

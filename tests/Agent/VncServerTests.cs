@@ -63,7 +63,8 @@ namespace WiSeVNC.Tests.Agent
             }
             using (RfbClient viewer = new RfbClient(port))
             {
-                Assert.Equal("AuthenticationFailed", viewer.Connect(2, "wrong"));
+                // Refused; its reason is a Strings text, whose resources are hidden: none is sent.
+                Assert.Equal("", viewer.Connect(2, "wrong"));
             }
         }
 

@@ -127,7 +127,7 @@ internal sealed class ClientSession : EncodingSession
         if (refusal != RfbProtocolExceptionType.Undefined)
         {
             if (minor == 3) writer.Write(0u); else writer.Write((byte)0);
-            WriteReason(refusal);
+            WriteReason(refusal, SecurityType.None);
             throw new RfbProtocolException(refusal);
         }
 
@@ -156,7 +156,7 @@ internal sealed class ClientSession : EncodingSession
         if (type != SecurityType.None || minor == 8)
         {
             writer.Write(failure == RfbProtocolExceptionType.Undefined ? 0u : 1u);
-            if (failure != RfbProtocolExceptionType.Undefined && minor == 8) WriteReason(failure);
+            if (failure != RfbProtocolExceptionType.Undefined && minor == 8) WriteReason(failure, type);
             writer.Flush();
         }
         if (failure != RfbProtocolExceptionType.Undefined) throw new RfbProtocolException(failure);
@@ -189,9 +189,17 @@ internal sealed class ClientSession : EncodingSession
             || (t == SecurityType.Windows && minor > 3))).ToList();
     }
 
-    private void WriteReason(RfbProtocolExceptionType reason)
+    /// <summary>
+    /// Sends what is written (the refusal), then the reason: the Strings text of the refusal.
+    /// </summary>
+    private void WriteReason(RfbProtocolExceptionType reason, SecurityType type)
     {
-        byte[] text = Encoding.UTF8.GetBytes(reason.ToString());
+        writer.Flush();
+        byte[] text = Encoding.UTF8.GetBytes(reason == RfbProtocolExceptionType.TrialExpired ? Strings.TrialHasExpired
+            : reason == RfbProtocolExceptionType.ServiceDisabled ? Strings.ServiceIsDisabled
+            : reason == RfbProtocolExceptionType.UnsupportedAuthenticationType ? Strings.RfbVersionAuthNotSupported
+            : reason == RfbProtocolExceptionType.UserAcceptanceFailed ? Strings.SessionAcceptFailed
+            : type == SecurityType.Windows ? Strings.UserLogonFailed : Strings.WrongBasicPassword);
         writer.Write((uint)text.Length);
         writer.Write(text);
         writer.Flush();

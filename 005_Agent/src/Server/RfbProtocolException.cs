@@ -2,8 +2,8 @@ using System;
 using WiSeVNC.Agent.VNC.Common;
 
 /// <summary>
-/// Ends an RFB session; its type is the reason sent to the viewer when the protocol has room for
-/// one.
+/// Ends an RFB session; its type names why (the viewer gets the matching Strings text when the
+/// protocol has room for a reason).
 /// </summary>
 internal sealed class RfbProtocolException : Exception
 {
