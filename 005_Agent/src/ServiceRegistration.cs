@@ -20,6 +20,8 @@ internal sealed class ServiceRegistration : ManagedDisposable {
 
    private ManualResetEvent _manualReset = new ManualResetEvent(true);
 
+   private Boolean _expired;
+
    /// ----------------------------------------------------------------------------
    /// <summary>
    ///    Sınıfın yeni bir örneği oluşturulur.
@@ -78,6 +80,19 @@ internal sealed class ServiceRegistration : ManagedDisposable {
       this.GetServiceClient().InnerChannel.Faulted += this.OnChannelFaulted;
 
       this.GetServiceClient().RegisterClient();
+      this.AskExpired();
+   }
+
+   /// <summary>
+   ///    Asks the service whether the trial has expired; the VNC server refuses every viewer while
+   ///    it has.
+   /// </summary>
+   public void AskExpired() {
+      this._expired = this.GetServiceClient().get_IsExpired();
+   }
+
+   public Boolean IsExpired() {
+      return this._expired;
    }
 
    /// ----------------------------------------------------------------------------

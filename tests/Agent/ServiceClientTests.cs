@@ -114,5 +114,32 @@ namespace WiSeVNC.Tests.Agent
                 client.Abort();
             }
         }
+
+        [Fact]
+        public void TheRegisteredAgentRefusesViewersWhileTheServiceSaysTheTrialHasExpired()
+        {
+            global::DaldaLia.Windows.Log.Source = "WiSeVNC.Tests";
+            Assert.Throws<UriFormatException>(() => agent.GetMasterDataSession().Connect());
+            ServiceRegistration registration = agent.GetServiceRegistration();
+            Assert.Throws<UriFormatException>(() => registration.Register());
+            WiSeVNC.Agent.WcfProxy.ServiceClient client = registration.GetServiceClient();
+            client.Open();
+            client.RegisterClient();
+            try
+            {
+                // Register's last step: the service answers from ExpiryChecker, here expired.
+                registration.AskExpired();
+                agent.GetVncServer().Start();
+                using (RfbClient viewer = new RfbClient(5921))
+                {
+                    // No security types; the reason's Strings text is hidden, so none follows.
+                    Assert.Equal("", viewer.Connect(1));
+                }
+            }
+            finally
+            {
+                client.Abort();
+            }
+        }
     }
 }

@@ -29,7 +29,7 @@ internal sealed class AgentContext : ManagedDisposable
         }
         masterData = new MasterDataSession(this);
         registration = new ServiceRegistration(this);
-        server = new VncServer(masterData);
+        server = new VncServer(masterData, registration);
     }
 
     public MasterDataSession GetMasterDataSession()

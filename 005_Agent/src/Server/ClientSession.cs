@@ -122,7 +122,8 @@ internal sealed class ClientSession : EncodingSession
         minor = minor >= 8 ? 8 : minor == 7 ? 7 : 3;
 
         List<SecurityType> types = GetSecurityTypes(minor);
-        RfbProtocolExceptionType refusal = !settings.IsEnabled ? RfbProtocolExceptionType.ServiceDisabled
+        RfbProtocolExceptionType refusal = server.GetServiceRegistration().IsExpired() ? RfbProtocolExceptionType.TrialExpired
+            : !settings.IsEnabled ? RfbProtocolExceptionType.ServiceDisabled
             : types.Count == 0 ? RfbProtocolExceptionType.UnsupportedAuthenticationType : RfbProtocolExceptionType.Undefined;
         if (refusal != RfbProtocolExceptionType.Undefined)
         {

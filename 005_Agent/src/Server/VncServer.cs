@@ -16,18 +16,25 @@ using WiSeVNC.Agent.WcfProxy;
 internal sealed class VncServer : IDisposable
 {
     private readonly MasterDataSession masterData;
+    private readonly ServiceRegistration registration;
     private readonly SessionManager sessions = new SessionManager();
     private TcpListener listener;
     private int count;
 
-    internal VncServer(MasterDataSession masterData)
+    internal VncServer(MasterDataSession masterData, ServiceRegistration registration)
     {
         this.masterData = masterData;
+        this.registration = registration;
     }
 
     internal MasterDataSession GetMasterDataSession()
     {
         return masterData;
+    }
+
+    internal ServiceRegistration GetServiceRegistration()
+    {
+        return registration;
     }
 
     internal SessionManager GetSessionManager()
