@@ -100,11 +100,7 @@ namespace WiSeVNC.Tests.Agent
 
                 contract.ServerData = new ServerData { Port = 5922 };
                 contract.Write();
-                for (int i = 0; i < 100 && agent.GetMasterDataSession().GetServerData().Port != 5922; i++)
-                {
-                    Thread.Sleep(100);
-                }
-                Assert.Equal(5922, agent.GetMasterDataSession().GetServerData().Port);
+                Assert.True(SpinWait.SpinUntil(() => agent.GetMasterDataSession().GetServerData().Port == 5922, 10000));
                 client.UnregisterClient();
             }
             finally
