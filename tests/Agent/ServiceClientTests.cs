@@ -100,17 +100,40 @@ namespace WiSeVNC.Tests.Agent
 
                 contract.ServerData = new ServerData { Port = 5922 };
                 contract.Write();
-                for (int i = 0; i < 100 && agent.GetMasterDataSession().GetServerData().Port != 5922; i++)
-                {
-                    Thread.Sleep(100);
-                }
-                Assert.Equal(5922, agent.GetMasterDataSession().GetServerData().Port);
+                Assert.True(SpinWait.SpinUntil(() => agent.GetMasterDataSession().GetServerData().Port == 5922, 10000));
                 client.UnregisterClient();
             }
             finally
             {
                 // Mono's duplex Close waits a minute for the service; Unregister then finds the
                 // channel closed.
+                client.Abort();
+            }
+        }
+
+        [Fact]
+        public void TheRegisteredAgentRefusesViewersWhileTheServiceSaysTheTrialHasExpired()
+        {
+            global::DaldaLia.Windows.Log.Source = "WiSeVNC.Tests";
+            Assert.Throws<UriFormatException>(() => agent.GetMasterDataSession().Connect());
+            ServiceRegistration registration = agent.GetServiceRegistration();
+            Assert.Throws<UriFormatException>(() => registration.Register());
+            WiSeVNC.Agent.WcfProxy.ServiceClient client = registration.GetServiceClient();
+            client.Open();
+            client.RegisterClient();
+            try
+            {
+                // Register's last step: the service answers from ExpiryChecker, here expired.
+                registration.AskExpired();
+                agent.GetVncServer().Start();
+                using (RfbClient viewer = new RfbClient(5921))
+                {
+                    // No security types; the reason's Strings text is hidden, so none follows.
+                    Assert.Equal("", viewer.Connect(1));
+                }
+            }
+            finally
+            {
                 client.Abort();
             }
         }

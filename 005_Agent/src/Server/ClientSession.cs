@@ -39,11 +39,6 @@ internal sealed class ClientSession : EncodingSession
         reader = new BigEndianBinaryReader(stream);
     }
 
-    internal string GetName()
-    {
-        return name;
-    }
-
     /// <summary>
     /// True once the viewer got its ServerInit.
     /// </summary>
@@ -99,11 +94,12 @@ internal sealed class ClientSession : EncodingSession
     public void Stop()
     {
         stopped = true;
+        // Closed first: the update loop may hold sync while it writes to a stalled viewer.
+        stream.Close();
         lock (sync)
         {
             Monitor.PulseAll(sync);
         }
-        stream.Close();
     }
 
     private static int Timeout(int seconds)
@@ -126,12 +122,13 @@ internal sealed class ClientSession : EncodingSession
         minor = minor >= 8 ? 8 : minor == 7 ? 7 : 3;
 
         List<SecurityType> types = GetSecurityTypes(minor);
-        RfbProtocolExceptionType refusal = !settings.IsEnabled ? RfbProtocolExceptionType.ServiceDisabled
+        RfbProtocolExceptionType refusal = server.GetServiceRegistration().IsExpired() ? RfbProtocolExceptionType.TrialExpired
+            : !settings.IsEnabled ? RfbProtocolExceptionType.ServiceDisabled
             : types.Count == 0 ? RfbProtocolExceptionType.UnsupportedAuthenticationType : RfbProtocolExceptionType.Undefined;
         if (refusal != RfbProtocolExceptionType.Undefined)
         {
             if (minor == 3) writer.Write(0u); else writer.Write((byte)0);
-            WriteReason(refusal);
+            WriteReason(refusal, SecurityType.None);
             throw new RfbProtocolException(refusal);
         }
 
@@ -160,7 +157,7 @@ internal sealed class ClientSession : EncodingSession
         if (type != SecurityType.None || minor == 8)
         {
             writer.Write(failure == RfbProtocolExceptionType.Undefined ? 0u : 1u);
-            if (failure != RfbProtocolExceptionType.Undefined && minor == 8) WriteReason(failure);
+            if (failure != RfbProtocolExceptionType.Undefined && minor == 8) WriteReason(failure, type);
             writer.Flush();
         }
         if (failure != RfbProtocolExceptionType.Undefined) throw new RfbProtocolException(failure);
@@ -181,21 +178,29 @@ internal sealed class ClientSession : EncodingSession
     }
 
     /// <summary>
-    /// The security types of the SecurityData setting that can be offered: VNC authentication
-    /// only with a password, Windows logon from protocol 3.7 on.
+    /// The security types of the SecurityData setting that can be offered, in the order None,
+    /// Basic, Windows: VNC authentication only with a password, Windows logon from protocol 3.7 on.
     /// </summary>
     private List<SecurityType> GetSecurityTypes(int minor)
     {
         SecurityData security = masterData.GetSecurityData();
-        return (security.SecurityTypes ?? Enumerable.Empty<SecurityType>()).Where(t =>
+        return new[] { SecurityType.None, SecurityType.Basic, SecurityType.Windows }.Where(t => masterData.HasSecurityType(t) && (
             t == SecurityType.None
             || (t == SecurityType.Basic && security.AuthBasicPassword != null && security.AuthBasicPassword.Length > 0)
-            || (t == SecurityType.Windows && minor > 3)).Distinct().ToList();
+            || (t == SecurityType.Windows && minor > 3))).ToList();
     }
 
-    private void WriteReason(RfbProtocolExceptionType reason)
+    /// <summary>
+    /// Sends what is written (the refusal), then the reason: the Strings text of the refusal.
+    /// </summary>
+    private void WriteReason(RfbProtocolExceptionType reason, SecurityType type)
     {
-        byte[] text = Encoding.UTF8.GetBytes(reason.ToString());
+        writer.Flush();
+        byte[] text = Encoding.UTF8.GetBytes(reason == RfbProtocolExceptionType.TrialExpired ? Strings.TrialHasExpired
+            : reason == RfbProtocolExceptionType.ServiceDisabled ? Strings.ServiceIsDisabled
+            : reason == RfbProtocolExceptionType.UnsupportedAuthenticationType ? Strings.RfbVersionAuthNotSupported
+            : reason == RfbProtocolExceptionType.UserAcceptanceFailed ? Strings.SessionAcceptFailed
+            : type == SecurityType.Windows ? Strings.UserLogonFailed : Strings.WrongBasicPassword);
         writer.Write((uint)text.Length);
         writer.Write(text);
         writer.Flush();
