@@ -134,6 +134,8 @@ namespace WiSeVNC.Tests.Agent
             }
             finally
             {
+                // Unregistered, or the service's later broadcasts meet the aborted channel.
+                client.UnregisterClient();
                 client.Abort();
             }
         }

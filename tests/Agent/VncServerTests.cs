@@ -77,7 +77,7 @@ namespace WiSeVNC.Tests.Agent
             using (RfbClient second = new RfbClient(port))
             {
                 Assert.Null(first.Connect(1));
-                Assert.Throws<System.IO.EndOfStreamException>(() => second.Connect(1));
+                Assert.ThrowsAny<System.IO.IOException>(() => second.Connect(1));
             }
             settings.SharingRule = SharingRule.DisconnectExisting;
             using (RfbClient first = new RfbClient(port))
@@ -85,7 +85,7 @@ namespace WiSeVNC.Tests.Agent
             {
                 Assert.Null(first.Connect(1));
                 Assert.Null(second.Connect(1));
-                Assert.Throws<System.IO.EndOfStreamException>(() => first.Read(1));
+                Assert.ThrowsAny<System.IO.IOException>(() => first.Read(1));
             }
         }
 

@@ -164,6 +164,8 @@ internal sealed class ClientSession : EncodingSession
 
         bool shared = reader.ReadByte() != 0;
         server.GetSessionManager().Share(this, shared, settings.SharingRule);
+        // Active before ServerInit goes out: a viewer that has it may be followed at once by another.
+        active = true;
 
         System.Drawing.Rectangle screen = GetScreen(settings.ScreenRule);
         SetServerPixelFormat();
@@ -174,7 +176,6 @@ internal sealed class ClientSession : EncodingSession
         writer.Write((uint)desktop.Length);
         writer.Write(desktop);
         writer.Flush();
-        active = true;
     }
 
     /// <summary>
