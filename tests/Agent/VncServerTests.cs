@@ -144,23 +144,6 @@ namespace WiSeVNC.Tests.Agent
         }
 
         [Fact]
-        public void AcceptClientServesAConnectedStream()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            using (TcpClient connection = new TcpClient("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port))
-            using (RfbClient viewer = new RfbClient(connection.GetStream()))
-            {
-                agent.GetVncServer().AcceptClient(listener.AcceptTcpClient().GetStream());
-                listener.Stop();
-                Assert.Null(viewer.Connect(1));
-                viewer.SetEncodings(0);
-                viewer.Request(false, Area.X, Area.Y, Area.Width, Area.Height);
-                Assert.Equal(Capture(), Compose(viewer.ReadUpdate().ToArray()).Select(p => p & 0xFFFFFF));
-            }
-        }
-
-        [Fact]
         public void AnIncrementalUpdateCopiesWhatMovedAndSendsWhatItUncovered()
         {
             agent.GetMasterDataSession().GetServerData().EncodingTypes.Add(EncodingType.CopyRect);

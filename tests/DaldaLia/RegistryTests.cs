@@ -21,6 +21,7 @@ namespace WiSeVNC.Tests.DaldaLia
             key.SetValue("Name", "desk", DataType.REG_SZ);
             key.SetValue("Key", new byte[] { 1, 2, 3 }, DataType.Binary);
             key.SetValue("Start", "2024.03.15.0930", DataType.REG_SZ);
+            key.SetValue("Users", new[] { "Gerät", "Zoë" }, DataType.REG_MULTI_SZ);
             Registry.LocalMachine.Default.CreateSubKey(Root + @"\Server\clients").Close();
             key.Close();
 
@@ -28,8 +29,9 @@ namespace WiSeVNC.Tests.DaldaLia
             Assert.Equal(5900, key.GetValue("Port", 0));
             Assert.Equal("desk", key.GetValue("Name", ""));
             Assert.Equal(new byte[] { 1, 2, 3 }, key.GetValue("Key"));
+            Assert.Equal(new[] { "Gerät", "Zoë" }, key.GetValue("Users"));
             Assert.Equal(new DateTime(2024, 3, 15, 9, 30, 0), key.GetValue("Start", DateTime.MinValue));
-            Assert.Equal(new[] { "Key", "Name", "Port", "Start" }, Sorted(key.ValueNames.ToArray()));
+            Assert.Equal(new[] { "Key", "Name", "Port", "Start", "Users" }, Sorted(key.ValueNames.ToArray()));
             Assert.Equal(new[] { "clients" }, key.SubKeyNames.ToArray());
             key.DeleteValue("Name");
             Assert.False(key.IsValue("Name"));

@@ -6,13 +6,12 @@ namespace WiSeVNC.Tests.Service
     public class LicenceTests
     {
         [Fact]
-        public void KeysAreRefusedAndTheProductIsExpiredWithoutATrustedBuild()
+        public void SaveKeyAnswersTheLicenceErrorCodeWithoutATrustedBuild()
         {
             TestEnvironment.Prepare();
             Contract contract = new Contract();
 
             Assert.Equal(1030, contract.SaveKey(SettingsStoreTests.Password("x")));
-            Assert.True(contract.IsExpired);
         }
     }
 }

@@ -41,7 +41,7 @@ namespace WiSeVNC.Tests.Setup
         }
 
         [Fact]
-        public void Plan_requests_the_packages_of_this_platform_and_removes_the_others()
+        public void PlanRequestsThePackagesOfThisPlatformAndRemovesTheOthers()
         {
             string own = WinOS.Is64Bit ? "WiSeVNC_x64" : "WiSeVNC_x86";
             string other = WinOS.Is64Bit ? "WiSeVNC_x86" : "WiSeVNC_x64";
@@ -69,7 +69,7 @@ namespace WiSeVNC.Tests.Setup
         }
 
         [Fact]
-        public void Plan_complete_welcomes_an_install_and_reports_a_plan_without_one()
+        public void PlanCompleteWelcomesAnInstallAndReportsAPlanWithoutOne()
         {
             context.IsLicenseAgreed = true;
             ba.Raise(new PlanPackageCompleteEventArgs("WiSeVNC_x64", 0, PackageState.Absent, RequestState.Present, ActionState.Install, ActionState.Uninstall));
@@ -85,7 +85,7 @@ namespace WiSeVNC.Tests.Setup
         }
 
         [Fact]
-        public void Welcome_leads_to_the_conflict_step_once_the_licence_is_agreed()
+        public void WelcomeLeadsToTheConflictStepOnceTheLicenceIsAgreed()
         {
             context.Step = SetupStep.Welcome;
             Assert.False(context.ViewModel.FinishCommand.CanExecute(null));
@@ -99,7 +99,7 @@ namespace WiSeVNC.Tests.Setup
         }
 
         [Fact]
-        public void An_expired_trial_puts_the_licence_step_between_welcome_and_conflict()
+        public void AnExpiredTrialPutsTheLicenceStepBetweenWelcomeAndConflict()
         {
             app.Product.TrialExpired = DateTime.Now.AddDays(-1);
             context.Step = SetupStep.Welcome;
@@ -117,7 +117,7 @@ namespace WiSeVNC.Tests.Setup
         [InlineData(RelatedOperation.Downgrade, "7.0", false)]
         [InlineData(RelatedOperation.MajorUpgrade, "6.0", false)]
         [InlineData(RelatedOperation.MajorUpgrade, "6.2", true)]
-        public void Conflict_step_blocks_a_newer_or_too_old_installed_version(RelatedOperation operation, string installed, bool resolved)
+        public void ConflictStepBlocksANewerOrTooOldInstalledVersion(RelatedOperation operation, string installed, bool resolved)
         {
             Version version = new Version(installed);
             app.Product.UpdateMinVersion = new Version("6.1");
@@ -131,7 +131,7 @@ namespace WiSeVNC.Tests.Setup
         }
 
         [Fact]
-        public void Apply_does_not_start_when_package_validation_fails()
+        public void ApplyDoesNotStartWhenPackageValidationFails()
         {
             app.ValidatePackage += () => 5002;
             context.Step = SetupStep.PreApply;
@@ -143,7 +143,7 @@ namespace WiSeVNC.Tests.Setup
         }
 
         [Fact]
-        public void Prerequisite_check_stays_on_its_step_when_an_item_fails_or_the_installer_expired()
+        public void PrerequisiteCheckStaysOnItsStepWhenAnItemFailsOrTheInstallerExpired()
         {
             PrerequisiteItem item = new PrerequisiteItem { Id = "WindowsVersion" };
             app.Product.Prerequisites.Add(item);

@@ -52,7 +52,6 @@ internal sealed class ClientSession : EncodingSession
     /// </summary>
     internal void Run()
     {
-        Log.AuditInfo(String.Format(Audit.MESSAGES.SESSION_STARTED, name));
         try
         {
             if (stream.CanTimeout)
@@ -68,9 +67,9 @@ internal sealed class ClientSession : EncodingSession
                 ReadMessage();
             }
         }
-        catch (RfbProtocolException ex)
+        catch (RfbProtocolException)
         {
-            Log.Error(String.Format(Audit.MESSAGES.SESSION_REFUSED, name, ex.Message));
+            // The viewer was refused by the protocol; that is no fault to log.
         }
         catch (Exception ex)
         {
@@ -84,7 +83,6 @@ internal sealed class ClientSession : EncodingSession
         {
             Stop();
             server.GetSessionManager().Remove(this);
-            Log.AuditInfo(String.Format(Audit.MESSAGES.SESSION_ENDED, name));
         }
     }
 

@@ -341,20 +341,18 @@ namespace DaldaLia.Windows
                         break;
                     case DataType.REG_MULTI_SZ:
                         string[] s2 = (string[])data;
-                        // The size counts one separator null per string plus a final null, so {
-                        // "ab", "c" } gives 3 + 2 + 1 = 6 bytes.
+                        // The size counts each string's UTF-8 bytes and its separator null, plus a
+                        // final null, so { "ab", "c" } gives 3 + 2 + 1 = 6 bytes.
                         dataSize = 0;
                         for (int i = 0; i < s2.Length; i++)
                         {
-                            dataSize += s2[i].Length + 1;
+                            dataSize += System.Text.Encoding.UTF8.GetByteCount(s2[i]) + 1;
                         }
                         dataSize++;
                         byte[] dPtr = new byte[dataSize];
                         int offset = 0;
                         for (int i = 0; i < s2.Length; i++)
                         {
-                            // Bytes are UTF-8, while dataSize counts chars. Any non-ASCII string
-                            // produces more bytes than the size computed above.
                             byte[] arr = System.Text.Encoding.UTF8.GetBytes(s2[i]);
                             for (int j = 0; j < arr.Length; j++)
                             {
