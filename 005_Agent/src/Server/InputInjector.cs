@@ -30,6 +30,14 @@ internal static class InputInjector
         { 0xff13, Keys.Pause }, { 0xff14, Keys.Scroll }, { 0xff61, Keys.PrintScreen }, { 0xff67, Keys.Apps }, { 0xffe5, Keys.CapsLock }, { 0xff7f, Keys.NumLock },
     };
 
+    /// <summary>X keysyms of the keypad (digits aside), with their virtual keys.</summary>
+    private static readonly Dictionary<uint, Keys> KeypadSyms = new Dictionary<uint, Keys>
+    {
+        { 0xffaa, Keys.Multiply }, { 0xffab, Keys.Add }, { 0xffac, Keys.Separator }, { 0xffad, Keys.Subtract }, { 0xffae, Keys.Decimal }, { 0xffaf, Keys.Divide },
+        { 0xff8d, Keys.Return }, { 0xff95, Keys.Home }, { 0xff96, Keys.Left }, { 0xff97, Keys.Up }, { 0xff98, Keys.Right }, { 0xff99, Keys.Down },
+        { 0xff9a, Keys.PageUp }, { 0xff9b, Keys.PageDown }, { 0xff9c, Keys.End }, { 0xff9d, Keys.Clear }, { 0xff9e, Keys.Insert }, { 0xff9f, Keys.Delete },
+    };
+
     internal static void Key(uint keysym, bool down)
     {
         Keys key;
@@ -47,11 +55,35 @@ internal static class InputInjector
                 input.u.ki.dwFlags |= KEYEVENTF_EXTENDEDKEY;
             }
         }
+        else if (keysym >= 0xffb0 && keysym <= 0xffb9)
+        {
+            input.u.ki.wVk = (ushort)(Keys.NumPad0 + (int)(keysym - 0xffb0));
+        }
+        else if (KeypadSyms.TryGetValue(keysym, out key))
+        {
+            // The keypad's keys are not extended, but for its Enter and Divide.
+            input.u.ki.wVk = (ushort)key;
+            if (key == Keys.Return || key == Keys.Divide)
+            {
+                input.u.ki.dwFlags |= KEYEVENTF_EXTENDEDKEY;
+            }
+        }
         else if (keysym < 0x100 || (keysym & 0xff000000) == 0x01000000)
         {
-            // Latin-1 keysyms are their characters; 0x01000000 + n is Unicode character n.
-            input.u.ki.wScan = (ushort)(keysym & 0xffff);
-            input.u.ki.dwFlags |= KEYEVENTF_UNICODE;
+            // Latin-1 keysyms are their characters; 0x01000000 + n is Unicode character n. The
+            // layout's virtual key lets shortcuts such as Ctrl+C work; a character that it types
+            // with no key, or only with Ctrl and Alt (AltGr), goes as a Unicode packet.
+            char character = (char)(keysym & 0xffff);
+            short scan = VkKeyScan(character);
+            if (scan != -1 && (scan & 0x0600) == 0)
+            {
+                input.u.ki.wVk = (ushort)(scan & 0xff);
+            }
+            else
+            {
+                input.u.ki.wScan = character;
+                input.u.ki.dwFlags |= KEYEVENTF_UNICODE;
+            }
         }
         else
         {
@@ -130,6 +162,9 @@ internal static class InputInjector
         [FieldOffset(0)] public MOUSEINPUT mi;
         [FieldOffset(0)] public KEYBDINPUT ki;
     }
+
+    [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+    private static extern short VkKeyScan(char character);
 
     [DllImport("user32.dll", SetLastError = true)]
     private static extern uint SendInput(uint count, INPUT[] inputs, int size);
