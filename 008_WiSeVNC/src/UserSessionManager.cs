@@ -14,8 +14,8 @@ using DaldaLia.Windows;
 /// <summary>
 /// Keeps the agent (WiSeVNCAgent.exe, beside the service) running in the session of the user at
 /// the console: Run checks it every few seconds and on each logon or console connect, and starts
-/// it there as that user when it is missing. Where the session API is not there (not Windows),
-/// Run only waits until Stop.
+/// it there as that user when it is missing, with the service's address (/uri:). Where the
+/// session API is not there (not Windows), Run only waits until Stop.
 /// </summary>
 internal sealed class UserSessionManager
 {
@@ -104,7 +104,9 @@ internal sealed class UserSessionManager
 
             if (!NativeMethods.CreateEnvironmentBlock(out environment, token, false))
                 throw new Win32Exception();
-            if (!NativeMethods.CreateProcessAsUser(token, agent, new StringBuilder("\"" + agent + "\""), IntPtr.Zero, IntPtr.Zero, false,
+            // The agent puts the paths of its configured endpoints behind this base address.
+            string arguments = " /uri:net.tcp://" + ContractHostManager.GetInstance().GetAddress();
+            if (!NativeMethods.CreateProcessAsUser(token, agent, new StringBuilder("\"" + agent + "\"" + arguments), IntPtr.Zero, IntPtr.Zero, false,
                     NativeMethods.CREATE_UNICODE_ENVIRONMENT, environment, Path.GetDirectoryName(agent), ref startup, out info))
                 throw new Win32Exception();
 
