@@ -1,13 +1,18 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using DaldaLia.Data;
+using DaldaLia.Net.NetFw;
+using DaldaLia.Windows;
 using WiSeVNC.Agent.Views;
+using WiSeVNC.Agent.WcfProxy;
 
 /// <summary>
-/// The agent's main loop: it connects the agent to the service, lets the VNC server listen,
-/// asks the local user about new viewers and pumps the window messages until Quit.
+/// The agent's main loop: it connects the agent to the service, shows its dashboard, lets the
+/// VNC server listen (through the firewall where UseFirewall says so), asks the local user about
+/// new viewers and pumps the window messages until Quit.
 /// </summary>
 internal sealed class AcceptanceService
 {
@@ -37,10 +42,15 @@ internal sealed class AcceptanceService
         agent.GetMasterDataSession().Connect();
         agent.GetServiceRegistration().Register();
         agent.SetUserInterfaceStarted(true);
+        TrayView view = null;
+        string rule = null;
         try
         {
-            if (agent.GetMasterDataSession().GetServerData().IsEnabled)
+            view = new TrayView(agent);
+            ServerData settings = agent.GetMasterDataSession().GetServerData();
+            if (settings.IsEnabled)
             {
+                rule = OpenFirewall(settings);
                 agent.GetVncServer().Start();
             }
             started = true;
@@ -51,6 +61,60 @@ internal sealed class AcceptanceService
             started = false;
             agent.SetUserInterfaceStarted(false);
             agent.GetVncServer().Stop();
+            CloseFirewall(rule);
+            if (view != null)
+            {
+                view.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
+    /// With UseFirewall set, lets the server's TCP port in through a firewall rule of the agent's
+    /// own and returns its name for CloseFirewall; otherwise returns null.
+    /// </summary>
+    private static string OpenFirewall(ServerData settings)
+    {
+        if (!settings.UseFirewall)
+        {
+            Log.Info(Strings.FirewallIgnored);
+            return null;
+        }
+        NetFwPolicy2 policy = new NetFwPolicy2();
+        NetFwRule rule = new NetFwRule();
+        try
+        {
+            rule.Name = Strings.ProductName;
+            rule.Protocol = (int)NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_TCP;
+            rule.LocalPorts = settings.Port.ToString(CultureInfo.InvariantCulture);
+            rule.Direction = NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_IN;
+            rule.Action = NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
+            rule.Enabled = true;
+            policy.Rules.Add(rule);
+            Log.Info(Strings.FirewallOpened);
+            return rule.Name;
+        }
+        finally
+        {
+            rule.Dispose();
+            policy.Dispose();
+        }
+    }
+
+    private static void CloseFirewall(string rule)
+    {
+        if (rule != null)
+        {
+            NetFwPolicy2 policy = new NetFwPolicy2();
+            try
+            {
+                policy.Rules.Remove(rule);
+                Log.Info(Strings.FirewallClosed);
+            }
+            finally
+            {
+                policy.Dispose();
+            }
         }
     }
 
