@@ -80,11 +80,12 @@ internal sealed class AcceptanceService
             Log.Info(Strings.FirewallIgnored);
             return null;
         }
+        string name = Strings.ProductName;
         NetFwPolicy2 policy = new NetFwPolicy2();
         NetFwRule rule = new NetFwRule();
         try
         {
-            rule.Name = Strings.ProductName;
+            rule.Name = name;
             rule.Protocol = (int)NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_TCP;
             rule.LocalPorts = settings.Port.ToString(CultureInfo.InvariantCulture);
             rule.Direction = NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_IN;
@@ -92,7 +93,7 @@ internal sealed class AcceptanceService
             rule.Enabled = true;
             policy.Rules.Add(rule);
             Log.Info(Strings.FirewallOpened);
-            return rule.Name;
+            return name;
         }
         finally
         {
