@@ -49,10 +49,23 @@ internal sealed class PlanViewModel: SetupViewModelBase
 		{
 			if (nextCommand == null)
 			{
-				nextCommand = new RelayCommand(StepBack, CanStepForward);
+				nextCommand = new RelayCommand(StepForward, CanStepBack);
 			}
 
 			return nextCommand;
+		}
+	}
+
+	public RelayCommand BackCommand
+	{
+		get
+		{
+			if (backCommand == null)
+			{
+				backCommand = new RelayCommand(StepBack, CanStepForward);
+			}
+
+			return backCommand;
 		}
 	}
 

@@ -85,16 +85,16 @@ namespace WiSeVNC.Tests.Setup
         }
 
         [Fact]
-        public void WelcomeLeadsToTheConflictStepOnceTheLicenceIsAgreed()
+        public void NextLeadsFromWelcomeToTheConflictStepOnceTheLicenceIsAgreedAndBackReturns()
         {
             context.Step = SetupStep.Welcome;
-            Assert.False(context.ViewModel.FinishCommand.CanExecute(null));
+            Assert.False(context.ViewModel.NextCommand.CanExecute(null));
 
             context.IsLicenseAgreed = true;
-            context.ViewModel.FinishCommand.Execute(null);
+            context.ViewModel.NextCommand.Execute(null);
             Assert.Equal(SetupStep.RelatedVersionConflict, context.Step);
 
-            context.ViewModel.NextCommand.Execute(null);
+            context.ViewModel.BackCommand.Execute(null);
             Assert.Equal(SetupStep.Welcome, context.Step);
         }
 
@@ -109,7 +109,7 @@ namespace WiSeVNC.Tests.Setup
             Assert.Equal(SetupStep.License, context.Step);
             context.ViewModel.FinishCommand.Execute(null);
             Assert.Equal(SetupStep.RelatedVersionConflict, context.Step);
-            context.ViewModel.NextCommand.Execute(null);
+            context.ViewModel.BackCommand.Execute(null);
             Assert.Equal(SetupStep.License, context.Step);
         }
 
