@@ -161,6 +161,9 @@ namespace WiSeVNC.Tests.Agent
                 case -223:
                     r.Pixels = null;
                     break;
+                case -501:
+                    r.Pixels = new[] { ReadInt(2), ReadInt(1) };
+                    break;
                 default:
                     r.Pixels = Enumerable.Range(0, r.W * r.H).Select(i => Pixel(stream)).ToArray();
                     if (r.Encoding == -239) r.Mask = Read((r.W + 7) / 8 * r.H);

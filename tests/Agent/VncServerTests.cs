@@ -126,20 +126,26 @@ namespace WiSeVNC.Tests.Agent
         }
 
         [Fact]
-        public void PseudoEncodingsAreSentAndADisallowedEncodingIsNotUsed()
+        public void PseudoEncodingsAreSentAndAnEncodingIsUsedOnlyWhileAllowed()
         {
             agent.GetMasterDataSession().GetServerData().EncodingTypes.Remove(EncodingType.ZRLE);
             agent.GetMasterDataSession().GetServerData().SimulateCursor = true;
             using (RfbClient viewer = new RfbClient(port))
             {
                 Assert.Null(viewer.Connect(1));
-                viewer.SetEncodings(16, 5, -223, -239);
+                viewer.SetEncodings(16, 5, -223, -239, -501);
                 viewer.Request(false, Area.X, Area.Y, Area.Width, Area.Height);
                 var rects = viewer.ReadUpdate();
                 Assert.Equal(new[] { -223, -239, 5 }, rects.Select(r => r.Encoding));
                 Assert.Equal(new[] { viewer.Width, viewer.Height }, new[] { rects[0].W, rects[0].H });
                 Assert.Equal(SystemInformation.CursorSize, new Size(rects[1].W, rects[1].H));
                 Assert.Contains(rects[1].Mask, b => b != 0);
+                // ZRLE allowed again: the viewer is told (UpdateEncodings: ZRLE, enabled), then it is used.
+                agent.GetMasterDataSession().GetServerData().EncodingTypes.Add(EncodingType.ZRLE);
+                viewer.Request(false, Area.X, Area.Y, Area.Width, Area.Height);
+                rects = viewer.ReadUpdate().Where(r => r.Encoding != -239).ToList();
+                Assert.Equal(new[] { -501, 16 }, rects.Select(r => r.Encoding));
+                Assert.Equal(new[] { 16, 1 }, rects[0].Pixels);
             }
         }
 
