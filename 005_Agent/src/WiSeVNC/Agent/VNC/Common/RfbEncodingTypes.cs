@@ -106,10 +106,9 @@ namespace WiSeVNC.Agent.VNC.Common
 
         public bool Contains(RfbEncodingType et)
         {
-            RfbEncodingType type = this.encodingtypes.Find(delegate(RfbEncodingType arg) {
+            return this.encodingtypes.Exists(delegate(RfbEncodingType arg) {
                 return arg == et;
             });
-            return (type == et);
         }
 
         public void Clear()

@@ -152,7 +152,7 @@ namespace WiSeVNC.Agent.VNC.Common
         #region --- Contains ---
         public Boolean Contains( WcfProxy.SecurityType securitytype )
         {
-            return ( this.securitytypes.Find( delegate( WcfProxy.SecurityType other ) { return (WcfProxy.SecurityType)other == (WcfProxy.SecurityType)securitytype; } ) == securitytype )
+            return this.securitytypes.Exists( delegate( WcfProxy.SecurityType other ) { return (WcfProxy.SecurityType)other == (WcfProxy.SecurityType)securitytype; } )
                 ? true
                 : false;
         }
