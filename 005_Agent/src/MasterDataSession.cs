@@ -25,7 +25,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
    /// <summary>
    ///    Ana veri okumasını eşzamanlar.
    /// </summary>
-   private ManualResetEvent _manualReset = new ManualResetEvent(true);
+   private AutoResetEvent _manualReset = new AutoResetEvent(true);
 
    /// ----------------------------------------------------------------------------
    /// <summary>
@@ -85,8 +85,8 @@ internal sealed class MasterDataSession : ManagedDisposable {
          this.GetMasterClient().InnerChannel.Faulted += this.OnChannelFaulted;
       } finally {
          // Data is loaded even when opening failed, since LoadMasterData skips only a faulted
-         // channel. An exception from the steps above still propagates afterwards, unless the load
-         // throws too.
+         // channel or a missing proxy. An exception from the steps above still propagates
+         // afterwards, unless the load throws too.
          this.LoadMasterData();
       }
    }
@@ -97,23 +97,22 @@ internal sealed class MasterDataSession : ManagedDisposable {
    /// </summary>
    /// ----------------------------------------------------------------------------
    public void LoadMasterData() {
-      try {
-         // A faulted channel leaves the data held before in place.
-         if (this.GetMasterClient().State != CommunicationState.Faulted) {
-            // The event starts signaled. Waiting and then resetting it lets one load run at a
-            // time, and the finally block signals it again even when a service call throws.
-            this._manualReset.WaitOne();
-
-            this._manualReset.Reset();
-
+      // A faulted channel, or none (after Disconnect or a failed Connect), leaves the data held
+      // before in place.
+      if (this.GetMasterClient() != null && this.GetMasterClient().State != CommunicationState.Faulted) {
+         // The event starts signaled. WaitOne lets one load through and resets the event in the
+         // same step, so one load runs at a time; the finally block signals it again even when a
+         // service call throws.
+         this._manualReset.WaitOne();
+         try {
             this.SetServerData(this.GetMasterClient().get_ServerData());
             this.SetClientData(this.GetMasterClient().get_ClientData());
             this.SetSecurityData(this.GetMasterClient().get_SecurityData());
             this.SetNotifyData(this.GetMasterClient().get_NotifyData());
 
+         } finally {
+            this._manualReset.Set();
          }
-      } finally {
-         this._manualReset.Set();
       }
    }
 
@@ -135,7 +134,10 @@ internal sealed class MasterDataSession : ManagedDisposable {
             } else {
                try {
                   this.GetMasterClient().Close();
-               } catch (Exception) {}
+               } catch (Exception) {
+                  // A failed close (a timeout or communication error) leaves the channel open.
+                  this.GetMasterClient().Abort();
+               }
             }
          }
       } finally {

@@ -110,11 +110,13 @@ internal sealed class ServiceRegistration : ManagedDisposable {
                this.GetServiceClient().Abort();
             } else {
                try {
-                  // Unregistering comes before Close because it needs the open channel. Failures
-                  // of either are ignored, and the proxy is cleared anyway.
+                  // Unregistering comes before Close because it needs the open channel. A failure
+                  // of either aborts the channel, and the proxy is cleared anyway.
                   this.GetServiceClient().UnregisterClient();
                   this.GetServiceClient().Close();
-               } catch (Exception) {}
+               } catch (Exception) {
+                  this.GetServiceClient().Abort();
+               }
             }
          }
       } finally {
