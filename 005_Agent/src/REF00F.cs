@@ -1052,6 +1052,12 @@ internal sealed partial class ZrleEncoder : RectangleEncoder
 					if (update != null) output.Append(update.Update());
 				}
 			}
+
+			// Every band has signalled (or ran in this thread), so its wait handle is released.
+			foreach (ManualResetEvent resetEvent in resetEvents)
+			{
+				if (resetEvent != null) resetEvent.Close();
+			}
 		}
 		catch (ThreadAbortException) { }
 		catch (Exception ex) { Log.AuditError(ex); }
