@@ -106,8 +106,12 @@ namespace WiSeVNC.Agent.Views
     /// </summary>
     void Timeout_Resolved()
     {
-      SetResult(AcceptanceResult.TimedOut);
-      Close();
+      // An answer given by a button shortly before, while the window fades out, stays.
+      if (GetResult() == AcceptanceResult.None)
+      {
+        SetResult(AcceptanceResult.TimedOut);
+        Close();
+      }
     }
 
     /// <summary>
@@ -189,15 +193,12 @@ namespace WiSeVNC.Agent.Views
         {
           aW = ScreenEdge.Top;
         }
-        else
-        {
-          if (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Left > 0)
-          {
-            aW = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Left > 0 ?
-                ScreenEdge.Left :
-                ScreenEdge.Right;
-          }
-        }
+      }
+      else
+      {
+        aW = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Left > 0 ?
+            ScreenEdge.Left :
+            ScreenEdge.Right;
       }
       return aW;
     }
