@@ -21,7 +21,8 @@ namespace DaldaLia.Net
         }
 
         /// <summary>
-        /// Throws SocketException when the peer refuses or does not answer in time.
+        /// Throws SocketException when the peer refuses or does not answer in time; the socket is
+        /// closed then.
         /// </summary>
         public void Connect(IPEndPoint endpoint)
         {
@@ -31,7 +32,15 @@ namespace DaldaLia.Net
                 socket.Close();
                 throw new SocketException((int)SocketError.TimedOut);
             }
-            socket.EndConnect(pending);
+            try
+            {
+                socket.EndConnect(pending);
+            }
+            catch (SocketException)
+            {
+                socket.Close();
+                throw;
+            }
         }
 
         /// <summary>
