@@ -61,29 +61,26 @@ using System.Windows.Threading;
             return false;
         }//end PackageHasPart
 
+        /// <summary>
+        /// A package that cannot be opened or written throws, so Save shows the error.
+        /// </summary>
         public void WritePart(string pathName, string data)
         {
-            try
+            using (Package package = Package.Open(GetPackagePath(), FileMode.OpenOrCreate))
             {
-                using (Package package = Package.Open(GetPackagePath(), FileMode.OpenOrCreate))
-                {
-                    String uriString = @"/" + Path.GetFileName(pathName);
-                    Uri uri = new Uri(uriString, UriKind.Relative);
-                    // CreatePart throws when a part with the same URI already exists, so an
-                    // existing part is removed first and then replaced.
-                    if (package.PartExists(uri))
-                        package.DeletePart(uri);
-                    PackagePart part = package.CreatePart(uri, String.Empty, CompressionOption.Maximum);
-                    // Written as UTF-8 to match the reader in ReadPart; changing one encoding
-                    // without the other corrupts non-ASCII text.
-                    using (StreamWriter writer = new StreamWriter(part.GetStream(), Encoding.UTF8))
-                        writer.Write(data);
-                    package.Flush();
-                }
-            }//end try
-            catch
-            {
-            }//end catch
+                String uriString = @"/" + Path.GetFileName(pathName);
+                Uri uri = new Uri(uriString, UriKind.Relative);
+                // CreatePart throws when a part with the same URI already exists, so an
+                // existing part is removed first and then replaced.
+                if (package.PartExists(uri))
+                    package.DeletePart(uri);
+                PackagePart part = package.CreatePart(uri, String.Empty, CompressionOption.Maximum);
+                // Written as UTF-8 to match the reader in ReadPart; changing one encoding
+                // without the other corrupts non-ASCII text.
+                using (StreamWriter writer = new StreamWriter(part.GetStream(), Encoding.UTF8))
+                    writer.Write(data);
+                package.Flush();
+            }
         }//end WritePart
 
         public string ReadPart(string pathName)

@@ -99,9 +99,10 @@ namespace WiSeVNC.Tests.SupportTool
         }
 
         [Fact]
-        public void MissingKeyShowsAnErrorAndAPackageWithoutThePartEmptiesTheTab()
+        public void MissingKeyShowsAnErrorAPackageWithoutThePartEmptiesTheTabAndAnUnwritablePackageFailsTheSave()
         {
             Workspace("package").Tabs[0].Save();
+            Assert.Throws<DirectoryNotFoundException>(() => Workspace(Path.Combine("missing", "package")).Tabs[0].Save());
 
             WorkspaceViewModel workspace = Workspace("package", @"/export=HKEY_CURRENT_USER\Software\SupportToolMissing");
             WorkspaceTab tab = workspace.Tabs[1];

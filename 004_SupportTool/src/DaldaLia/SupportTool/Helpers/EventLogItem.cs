@@ -74,9 +74,8 @@ namespace DaldaLia.SupportTool.Helpers {
                 }
                 else {
                     // Level is used directly as the icon index, so it only shows an icon when it
-                    // is within 0 to 4. If Level is null, Value throws and the catch leaves the
-                    // remaining fields unset.
-                    ImageIndex = oEventLogRecord.Level.Value;
+                    // is within 0 to 4. A record without a Level takes 0.
+                    ImageIndex = oEventLogRecord.Level.GetValueOrDefault();
                 }
                 if (oEventLogRecord.TimeCreated.HasValue) {
                     TimeGenerated = oEventLogRecord.TimeCreated.Value;
