@@ -27,6 +27,12 @@ namespace WiSeVNC.Tests.Manager
         }
 
         [Fact]
+        public void ServersListThisComputerWhereNoForestAnswers()
+        {
+            Assert.Equal(global::DaldaLia.Windows.Utilities.FqDn, Assert.Single(new WiSeVNC.Manager.WcfProxy.SecurityData().Servers).Name);
+        }
+
+        [Fact]
         public void LoadsTheServiceSettingsAndSavesThemOnlyWhenChanged()
         {
             TestEnvironment.Prepare();

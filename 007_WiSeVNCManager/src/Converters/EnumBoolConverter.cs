@@ -29,9 +29,9 @@ namespace WiSeVNC.Manager.Converters
             {
             }
 
-            // Unchecking, or a name that does not parse, writes the first value returned by
-            // Enum.GetValues.
-            return Enum.GetValues(targetType).GetValue(0);
+            // Unchecking, or a name that does not parse, leaves the source unchanged: the button
+            // the user checked writes its own value.
+            return Binding.DoNothing;
         }
 
         #endregion

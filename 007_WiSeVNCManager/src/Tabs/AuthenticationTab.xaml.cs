@@ -35,11 +35,14 @@ namespace WiSeVNC.Manager.Tabs
                 // the query fails.
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                Forest currentForest = Forest.GetCurrentForest();
-
-                foreach (Domain domain in currentForest.Domains)
+                // The forest and its domains hold directory connections, so each is disposed.
+                using (Forest currentForest = Forest.GetCurrentForest())
                 {
-                    this.WatermarkComboBox.Items.Add(domain.Name.ToString());
+                    foreach (Domain domain in currentForest.Domains)
+                    {
+                        using (domain)
+                            this.WatermarkComboBox.Items.Add(domain.Name.ToString());
+                    }
                 }
             }
             catch (Exception ex)

@@ -55,8 +55,9 @@ namespace WiSeVNC.Manager.Views
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // Prompts only while CommandSave can execute, with No as the default button. The close
-            // is never cancelled, so answering No closes without saving.
-            if (_Controller.CommandSave.CanExecute(null) && DaldaLia.Controls.MessageBox.Show(Strings.SaveBeforeClosing, Strings.ProductName, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.Yes)
+            // is never cancelled, so answering No closes without saving. Without a controller
+            // (another DataContext) the window just closes.
+            if (_Controller != null && _Controller.CommandSave.CanExecute(null) && DaldaLia.Controls.MessageBox.Show(Strings.SaveBeforeClosing, Strings.ProductName, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.Yes)
             {
                 _Controller.CommandSave.Execute(null);
             }
@@ -65,7 +66,8 @@ namespace WiSeVNC.Manager.Views
         private void Window_Unloaded(object sender, RoutedEventArgs e)
         {
             // The cast picks the Window overload of LoadAll for the null argument.
-            _Controller.LoadAll((Window)null);
+            if (_Controller != null)
+                _Controller.LoadAll((Window)null);
         }
 
     }

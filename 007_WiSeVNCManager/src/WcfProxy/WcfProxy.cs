@@ -334,8 +334,14 @@ namespace WiSeVNC.Manager.WcfProxy {
                         new global::WiSeVNC.Manager.Helpers.Server(global::DaldaLia.Windows.Utilities.FqDn)
                     };
 
-                    foreach (global::System.DirectoryServices.ActiveDirectory.Domain d in global::System.DirectoryServices.ActiveDirectory.Forest.GetCurrentForest().Domains) {
-                        this.servers.Add(new global::WiSeVNC.Manager.Helpers.Server(d.Name));
+                    // Without a forest (no domain, or no domain controller answering) only this
+                    // computer is listed.
+                    try {
+                        foreach (global::System.DirectoryServices.ActiveDirectory.Domain d in global::System.DirectoryServices.ActiveDirectory.Forest.GetCurrentForest().Domains) {
+                            this.servers.Add(new global::WiSeVNC.Manager.Helpers.Server(d.Name));
+                        }
+                    }
+                    catch (global::System.Exception) {
                     }
                 }
 
