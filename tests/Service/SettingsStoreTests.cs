@@ -1,4 +1,5 @@
 using System;
+using System.Resources;
 using System.Runtime.Serialization;
 using DaldaLia.Security;
 using DaldaLia.Windows;
@@ -82,6 +83,22 @@ namespace WiSeVNC.Tests.Service
             withoutRaw.EncodingTypes.Remove(EncodingType.Raw);
             withoutRaw.EncodingTypes.Add(EncodingType.CopyRect);
             Assert.False(new ServerData() == withoutRaw);
+        }
+
+        [Fact]
+        public void ClientReadsAsDisabledWhereTheKeyHasNoEnabledValue()
+        {
+            TestEnvironment.Prepare();
+            Registry key = Registry.LocalMachine.Default.CreateSubKey(Constants.RegAppHome, null);
+            if (key.GetValue(ClientData.ENABLED) != null)
+                key.DeleteValue(ClientData.ENABLED);
+            key.Close();
+
+            // Disabled, as a fresh instance; the read stops after it at the default caption
+            // (DefaultValues, hidden resources: README).
+            ClientData client = (ClientData)FormatterServices.GetUninitializedObject(typeof(ClientData));
+            Assert.Throws<MissingManifestResourceException>(() => client.ReadRegistry());
+            Assert.False(client.IsEnabled);
         }
     }
 }

@@ -154,9 +154,9 @@ namespace WiSeVNC.Service.Settings
 			try {
 				hKey = DaldaLia.Windows.Registry.LocalMachine.Default.OpenSubKey(Library.Helpers.Constants.RegAppHome, null);
 				if (hKey != null) {
-					// The fallback is 1. When the key exists but lacks this value, the client
-					// reads as enabled, although a fresh instance starts disabled.
-					IsEnabled = (int)hKey.GetValue(ENABLED, 1) != 0;
+					// The fallback is 0, so a key without this value reads as disabled, like a
+					// fresh instance.
+					IsEnabled = (int)hKey.GetValue(ENABLED, 0) != 0;
 					// If the key is missing, nothing here runs and every current value is kept.
 					ClientName = (string)hKey.GetValue(CLIENT_NAME, string.Empty);
 					TimeoutConnect = (int)hKey.GetValue(TIMEOUT_CONNECT, 10);
