@@ -12,7 +12,7 @@ internal sealed class SerializedForwarder
     #region Properties
     private readonly IClientCallback _callback;
 
-    private readonly System.Threading.ManualResetEvent _mre = new System.Threading.ManualResetEvent(true);
+    private readonly System.Threading.AutoResetEvent _mre = new System.Threading.AutoResetEvent(true);
 
     #endregion
 
@@ -37,8 +37,14 @@ internal sealed class SerializedForwarder
             }
 
             _mre.Reset();
-            _callback.ShowMessage(message);
-            _mre.Set();
+            try
+            {
+                _callback.ShowMessage(message);
+            }
+            finally
+            {
+                _mre.Set();
+            }
         }
         catch (System.ServiceModel.CommunicationException)
         {
@@ -57,8 +63,14 @@ internal sealed class SerializedForwarder
             }
 
             _mre.Reset();
-            _callback.MasterDataChanged();
-            _mre.Set();
+            try
+            {
+                _callback.MasterDataChanged();
+            }
+            finally
+            {
+                _mre.Set();
+            }
         }
         catch (System.ServiceModel.CommunicationException)
         {

@@ -16,9 +16,14 @@ namespace WiSeVNC.Tests.Service
         private sealed class Client : IClientCallback
         {
             internal readonly BlockingCollection<string> Received = new BlockingCollection<string>();
+            internal Exception Fail;
 
             public void ShowMessage(string message)
             {
+                Exception fail = Fail;
+                Fail = null;
+                if (fail != null)
+                    throw fail;
                 Received.Add(message);
             }
 
@@ -86,6 +91,16 @@ namespace WiSeVNC.Tests.Service
                 serviceHost.Abort();
                 masterHost.Abort();
             }
+        }
+
+        [Fact]
+        public void ForwarderPassesTheNextMessageAfterACallbackThrew()
+        {
+            Client client = new Client { Fail = new TimeoutException() };
+            SerializedForwarder forwarder = new SerializedForwarder(client);
+            Assert.Throws<TimeoutException>(() => forwarder.Forward("first"));
+            forwarder.Forward("second");
+            Assert.Equal("second", client.Received.Take(TimeSpan.FromSeconds(1)));
         }
     }
 
