@@ -51,12 +51,14 @@ namespace WiSeVNC.Service.WCF
 
       internal static void BroadcastMessage(string message)
       {
-         _clients.ForEach(cl => cl.Forward(message));
+         lock (_clients)
+            _clients.ForEach(cl => cl.Forward(message));
       }
 
       internal static void BroadcastMasterDataChanged()
       {
-         _clients.ForEach(cl => NotifyMasterDataChanged(cl));
+         lock (_clients)
+            _clients.ForEach(cl => NotifyMasterDataChanged(cl));
       }
 
       static void NotifyMasterDataChanged(SerializedForwarder client)
@@ -149,7 +151,8 @@ namespace WiSeVNC.Service.WCF
          try
          {
             IClientCallback me = OperationContext.Current.GetCallbackChannel<IClientCallback>();
-            _clients.Add(new SerializedForwarder(me));
+            lock (_clients)
+               _clients.Add(new SerializedForwarder(me));
          }
          catch (Exception ex)
          {
@@ -222,9 +225,12 @@ namespace WiSeVNC.Service.WCF
          try
          {
             IClientCallback me = OperationContext.Current.GetCallbackChannel<IClientCallback>();
-            var cl = _clients.Find(cc => ((IContextChannel)cc.GetTarget()).SessionId == ((IContextChannel)me).SessionId);
-            if (cl != null)
-               _clients.Remove(cl);
+            lock (_clients)
+            {
+               var cl = _clients.Find(cc => ((IContextChannel)cc.GetTarget()).SessionId == ((IContextChannel)me).SessionId);
+               if (cl != null)
+                  _clients.Remove(cl);
+            }
          }
          catch (Exception ex)
          {
