@@ -59,7 +59,11 @@ internal sealed class ContractHostManager : IDisposable
                 /* Other service-level clean up */
                 if (_serviceHost != null)
                 {
-                    _serviceHost.Close();
+                    // A faulted host cannot be closed, only aborted.
+                    if (_serviceHost.State == CommunicationState.Faulted)
+                        _serviceHost.Abort();
+                    else
+                        _serviceHost.Close();
                     _serviceHost = null;
                 }
             }
