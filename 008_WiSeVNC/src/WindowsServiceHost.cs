@@ -29,13 +29,13 @@ internal sealed class WindowsServiceHost : ServiceBase
     /// <param name="args">command line arguments</param>
     protected override void OnStart(string[] args)
     {
-        // Any other account ends the start here with exit code -2. Logging is not configured and
-        // the host is not opened.
+        // Any other account fails the start here with exit code -2. Logging is not configured
+        // and the host is not opened.
         if (!WindowsIdentity.GetCurrent().IsSystem)
         {
             Log.Error(DefaultValues.InvalidUser());
             ExitCode = -2;
-            return;
+            throw new InvalidOperationException(DefaultValues.InvalidUser());
         }
 
         try
@@ -75,11 +75,12 @@ internal sealed class WindowsServiceHost : ServiceBase
         }
         catch (Exception e)
         {
-            // A start failure is logged and marked with exit code -4, but OnStart still returns
-            // normally.
+            // A start failure is logged, marked with exit code -4 and thrown on, so the service
+            // fails to start instead of running without its host.
             Log.AuditError(e);
             Log.Error(e.Message);
             ExitCode = -4;
+            throw;
         }
     }
 
