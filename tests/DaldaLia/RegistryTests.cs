@@ -18,7 +18,7 @@ namespace WiSeVNC.Tests.DaldaLia
         {
             Registry key = Registry.LocalMachine.Default.CreateSubKey(Root + @"\Server");
             key.SetValue("Port", 5900, DataType.DWord);
-            key.SetValue("Name", "desk", DataType.REG_SZ);
+            key.SetValue("Name", "Gerät", DataType.REG_SZ);
             key.SetValue("Key", new byte[] { 1, 2, 3 }, DataType.Binary);
             key.SetValue("Start", "2024.03.15.0930", DataType.REG_SZ);
             key.SetValue("Users", new[] { "Gerät", "Zoë" }, DataType.REG_MULTI_SZ);
@@ -27,7 +27,7 @@ namespace WiSeVNC.Tests.DaldaLia
 
             key = Registry.LocalMachine.Default.OpenSubKey(Root + @"\Server");
             Assert.Equal(5900, key.GetValue("Port", 0));
-            Assert.Equal("desk", key.GetValue("Name", ""));
+            Assert.Equal("Gerät", key.GetValue("Name", ""));
             Assert.Equal(new byte[] { 1, 2, 3 }, key.GetValue("Key"));
             Assert.Equal(new[] { "Gerät", "Zoë" }, key.GetValue("Users"));
             Assert.Equal(new DateTime(2024, 3, 15, 9, 30, 0), key.GetValue("Start", DateTime.MinValue));

@@ -144,18 +144,18 @@ namespace DaldaLia.Windows
             {
                 return ERROR_MORE_DATA;
             }
+            name.Length = 0;
+            name.Append(valueName);
+            cchName = (uint)valueName.Length;
             byte[] bytes = ToNative(key, valueName, out type);
             uint capacity = cbData;
             cbData = (uint)bytes.Length;
-            // Too small a data buffer leaves cchName as it was, so the caller can retry with the
-            // same name buffer and only a larger data buffer.
+            // As in the native call, too small a data buffer still returns the name and its
+            // length in cchName, and cbData the size the data needs.
             if (data != IntPtr.Zero && bytes.Length > capacity)
             {
                 return ERROR_MORE_DATA;
             }
-            name.Length = 0;
-            name.Append(valueName);
-            cchName = (uint)valueName.Length;
             if (data != IntPtr.Zero)
             {
                 Marshal.Copy(bytes, 0, data, bytes.Length);
@@ -216,7 +216,8 @@ namespace DaldaLia.Windows
         }
 
         /// <summary>
-        /// RegSetValueExA: the data is read from native memory in the layout of its type.
+        /// RegSetValueExA: cbData bytes are read from native memory in the layout of their type;
+        /// a string keeps what they hold, less its terminating nulls.
         /// </summary>
         internal static uint RegSetValue(UIntPtr hKey, string name, int reserved, DataType type, IntPtr data, uint cbData)
         {
@@ -230,10 +231,10 @@ namespace DaldaLia.Windows
                 switch (type)
                 {
                     case DataType.REG_SZ:
-                        key.SetValue(name, Marshal.PtrToStringAnsi(data), RegistryValueKind.String);
+                        key.SetValue(name, Marshal.PtrToStringAnsi(data, (int)cbData).TrimEnd('\0'), RegistryValueKind.String);
                         break;
                     case DataType.REG_EXPAND_SZ:
-                        key.SetValue(name, Marshal.PtrToStringAnsi(data), RegistryValueKind.ExpandString);
+                        key.SetValue(name, Marshal.PtrToStringAnsi(data, (int)cbData).TrimEnd('\0'), RegistryValueKind.ExpandString);
                         break;
                     case DataType.REG_MULTI_SZ:
                         byte[] block = new byte[cbData];

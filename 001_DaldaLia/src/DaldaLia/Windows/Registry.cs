@@ -79,11 +79,13 @@ namespace DaldaLia.Windows
                     {
                         // ERROR_MORE_DATA means the data buffer was too small; cbdata now holds
                         // the required size, so the buffer is reallocated to that size and the
-                        // same index is read again.
+                        // same index is read again. cch now holds the name's length, so it is reset
+                        // to the name buffer's capacity as well.
                         if (status == NativeMethods.ERROR_MORE_DATA)
                         {
                             Marshal.FreeHGlobal(data);
                             data = Marshal.AllocHGlobal((int)cbdata);
+                            cch = 16384;
                             status = NativeMethods.RegEnumValue(OpenedKey, index, name, ref cch, IntPtr.Zero, ref lpType, data, ref cbdata);
                             // If the value vanished between the two calls, enumeration ends here;
                             // any other failure on the retry raises an exception.
@@ -191,12 +193,13 @@ namespace DaldaLia.Windows
                     NativeMethods.RegEnumValue(this.OpenedKey, index, name, ref cch, IntPtr.Zero, ref lpType, data, ref cbdata)) != NativeMethods.ERROR_NO_MORE_ITEMS; 
                     index++, cch = 16384, cbdata = 16384)
                 {
-                    // Same retry as in ValueNames: the buffer grows to the size reported in cbdata
-                    // and the value at this index is read again.
+                    // Same retry as in ValueNames: the buffer grows to the size reported in cbdata,
+                    // cch is reset and the value at this index is read again.
                     if (status == NativeMethods.ERROR_MORE_DATA)
                     {
                         Marshal.FreeHGlobal(data);
                         data = Marshal.AllocHGlobal((int)cbdata);
+                        cch = 16384;
                         status = NativeMethods.RegEnumValue(OpenedKey, index, name, ref cch, IntPtr.Zero, ref lpType, data, ref cbdata);
                         if (status == NativeMethods.ERROR_NO_MORE_ITEMS)
                             break;
@@ -335,25 +338,25 @@ namespace DaldaLia.Windows
                     case DataType.REG_SZ:
                     case DataType.REG_EXPAND_SZ:
                         string s1 = (string)data;
-                        // The length passed is the character count without a terminating null.
-                        dataSize = s1.Length;
+                        // The length passed is the ANSI byte count with the terminating null.
+                        dataSize = System.Text.Encoding.Default.GetByteCount(s1) + 1;
                         Ptr = Marshal.StringToHGlobalAnsi(s1);
                         break;
                     case DataType.REG_MULTI_SZ:
                         string[] s2 = (string[])data;
-                        // The size counts each string's UTF-8 bytes and its separator null, plus a
-                        // final null, so { "ab", "c" } gives 3 + 2 + 1 = 6 bytes.
+                        // The size counts each string's ANSI bytes, as GetValue decodes them, and its
+                        // separator null, plus a final null, so { "ab", "c" } gives 3 + 2 + 1 = 6 bytes.
                         dataSize = 0;
                         for (int i = 0; i < s2.Length; i++)
                         {
-                            dataSize += System.Text.Encoding.UTF8.GetByteCount(s2[i]) + 1;
+                            dataSize += System.Text.Encoding.Default.GetByteCount(s2[i]) + 1;
                         }
                         dataSize++;
                         byte[] dPtr = new byte[dataSize];
                         int offset = 0;
                         for (int i = 0; i < s2.Length; i++)
                         {
-                            byte[] arr = System.Text.Encoding.UTF8.GetBytes(s2[i]);
+                            byte[] arr = System.Text.Encoding.Default.GetBytes(s2[i]);
                             for (int j = 0; j < arr.Length; j++)
                             {
                                 dPtr[offset++] = arr[j];
@@ -435,8 +438,8 @@ namespace DaldaLia.Windows
 
         public static class ClassesRoot
         {
-            private static UIntPtr RemoteKey = UIntPtr.Zero;
-            private static UIntPtr OpenedKey = UIntPtr.Zero;
+            [ThreadStatic] private static UIntPtr RemoteKey;
+            [ThreadStatic] private static UIntPtr OpenedKey;
 
             public static class Default
             {
@@ -635,7 +638,7 @@ namespace DaldaLia.Windows
         }
         public static class CurrentUser
         {
-            private static UIntPtr OpenedKey = UIntPtr.Zero;
+            [ThreadStatic] private static UIntPtr OpenedKey;
 
             public static void CopyToWow64(string regKey)
             {
@@ -782,8 +785,8 @@ namespace DaldaLia.Windows
 
         public static class LocalMachine
         {
-            private static UIntPtr RemoteKey = UIntPtr.Zero;
-            private static UIntPtr OpenedKey = UIntPtr.Zero;
+            [ThreadStatic] private static UIntPtr RemoteKey;
+            [ThreadStatic] private static UIntPtr OpenedKey;
 
             public static void CopyToWow64(string regKey)
             {
