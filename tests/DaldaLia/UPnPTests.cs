@@ -13,7 +13,8 @@ namespace WiSeVNC.Tests.DaldaLia
     /// <summary>
     /// A gateway on 127.0.0.1: it answers the SSDP search twice (root device and one service),
     /// serves its description over HTTP and answers the TCP query on each control URL with the
-    /// service type found there, keeping that connection open as its Keep-Alive asks.
+    /// service type found there (the "cic" service with a root and no service list), keeping that
+    /// connection open as its Keep-Alive asks.
     /// </summary>
     public class UPnPTests
     {
@@ -21,7 +22,8 @@ namespace WiSeVNC.Tests.DaldaLia
         private const string Connection = "urn:schemas-upnp-org:service:WANIPConnection:1";
         private static readonly string Description = "<?xml version=\"1.0\"?><root xmlns=\"urn:schemas-upnp-org:device-1-0\"><device>"
             + "<friendlyName>Gateway</friendlyName><modelName>IGD</modelName><serviceList>" + Service(Forwarding, "l3f") + "</serviceList>"
-            + "<deviceList><device><friendlyName>WAN</friendlyName><serviceList>" + Service(Connection, "wan") + "</serviceList></device></deviceList>"
+            + "<deviceList><device><friendlyName>WAN</friendlyName><serviceList>" + Service("urn:schemas-upnp-org:service:WANCommonInterfaceConfig:1", "cic")
+            + Service(Connection, "wan") + "</serviceList></device></deviceList>"
             + "</device></root>";
 
         private readonly UdpClient ssdp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
@@ -47,6 +49,38 @@ namespace WiSeVNC.Tests.DaldaLia
                 Assert.Equal(Forwarding, device[Forwarding].ServiceName);
                 Assert.Equal(Connection, device[Connection].ServiceName);
                 Assert.Null(device["urn:schemas-upnp-org:service:WANPPPConnection:1"]);
+            }
+            http.Stop();
+            ssdp.Close();
+        }
+
+        [Fact]
+        public void AResetNotificationLeavesTheServiceListening()
+        {
+            http.Start();
+            new Thread(AnswerSearch) { IsBackground = true }.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+            UPnPDevices.Instance.SearchEndPoint = (IPEndPoint)ssdp.Client.LocalEndPoint;
+            UPnPDevices.Instance.Timeout = 1;
+
+            using (UPnPDevice device = Assert.Single(UPnPDevices.Instance.Discover("upnp:rootdevice")))
+            {
+                // The listener takes notifications once a request has completed.
+                device[Forwarding].RequestService();
+                IPEndPoint listener = UPnPDevices.Instance.rr(1900);
+                using (TcpClient reset = new TcpClient(listener.AddressFamily))
+                {
+                    reset.Connect(listener);
+                    reset.LingerState = new LingerOption(true, 0);
+                }
+                // The reset connection's handler waits Timeout for data, then reads for Timeout.
+                Thread.Sleep(UPnPDevices.Instance.Timeout * 1000);
+                using (TcpClient next = new TcpClient(listener.AddressFamily))
+                {
+                    next.Connect(listener);
+                    next.Client.Shutdown(SocketShutdown.Send);
+                    Assert.NotEqual(-1, next.GetStream().ReadByte());
+                }
             }
             http.Stop();
             ssdp.Close();
@@ -86,8 +120,9 @@ namespace WiSeVNC.Tests.DaldaLia
                             head += (char)next;
                         }
                         string path = Regex.Match(head, "^ST: (\\S+)", RegexOptions.Multiline).Groups[1].Value;
-                        string body = head.StartsWith("GET ") ? Description : "<root><serviceList><service><serviceType>"
-                            + (path == "/ctl/l3f" ? Forwarding : path == "/ctl/wan" ? Connection : "") + "</serviceType></service></serviceList></root>";
+                        string type = path == "/ctl/l3f" ? Forwarding : path == "/ctl/wan" ? Connection : null;
+                        string body = head.StartsWith("GET ") ? Description : "<root>"
+                            + (type == null ? "" : "<serviceList><service><serviceType>" + type + "</serviceType></service></serviceList>") + "</root>";
                         byte[] reply = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/xml\r\nContent-Length: " + Encoding.UTF8.GetByteCount(body) + "\r\n\r\n" + body);
                         stream.Write(reply, 0, reply.Length);
                         if (!head.StartsWith("GET "))

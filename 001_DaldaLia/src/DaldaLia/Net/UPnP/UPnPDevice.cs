@@ -19,6 +19,8 @@ namespace DaldaLia.Net.UPnP
             HttpWebResponse HWR = null;
             System.IO.Stream S = null;
             XmlDocument xd = new XmlDocument();
+            // With no resolver, external DTDs and entities in the description are not fetched.
+            xd.XmlResolver = null;
             // Only WebException is caught, leaving the document empty; an XmlException from
             // malformed content propagates.
             try
@@ -95,19 +97,19 @@ namespace DaldaLia.Net.UPnP
             if (!disposed)
             {
                 // Only services already fetched through the indexer are unsubscribed and disposed;
-                // any error during this is ignored.
+                // an error with one service is ignored and the next one is still released.
                 if (disposing)
                 {
-                    try
+                    foreach (KeyValuePair<string, UPnPService> pair in cachedServices)
                     {
-                        foreach (KeyValuePair<string, UPnPService> pair in cachedServices)
+                        try
                         {
                             if (pair.Value.Subscribed)
                                 pair.Value.Unsubscribe();
                             pair.Value.Dispose();
                         }
+                        catch { }
                     }
-                    catch { }
                 }
             }
         }
@@ -194,7 +196,8 @@ namespace DaldaLia.Net.UPnP
                         XmlDocument xo = new XmlDocument();
                         xo = response.Body;
                         XmlNode xz = xo["root"];
-                        if (xz != null)
+                        // A reply whose root holds no service list offers no service here.
+                        if (xz != null && xz["serviceList"] != null)
                         {
                             XmlElement xl = xz["serviceList"];
                             foreach (XmlNode N3 in xl.ChildNodes)

@@ -81,6 +81,10 @@ namespace DaldaLia.Net.UPnP
 						else if(line.StartsWith("HOST", StringComparison.OrdinalIgnoreCase))
 						{
 							host = val.Trim(); 
+							if(host == "239.255.255.250:1900")
+							{
+								manState = ManState.Discover;
+							}
 						}
 						else if(line.StartsWith("NTS", StringComparison.OrdinalIgnoreCase))
 						{

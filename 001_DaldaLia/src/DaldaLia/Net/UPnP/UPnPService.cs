@@ -189,10 +189,14 @@ namespace DaldaLia.Net.UPnP
             {
                 this.requestCompleted.Set();
             }
-            this.renewalThread = new Thread(new ThreadStart(this.RunRenewal));
-            this.renewalThread.SetApartmentState(ApartmentState.STA);
-            this.renewalThread.IsBackground = true;
-            this.renewalThread.Start();
+            // Only an accepted subscription is renewed.
+            if (this.subscriptionId != null)
+            {
+                this.renewalThread = new Thread(new ThreadStart(this.RunRenewal));
+                this.renewalThread.SetApartmentState(ApartmentState.STA);
+                this.renewalThread.IsBackground = true;
+                this.renewalThread.Start();
+            }
         }
 
         public void Unsubscribe()
@@ -244,7 +248,9 @@ namespace DaldaLia.Net.UPnP
                         this.requestCompleted.WaitOne();
                         Socket socket = this.listenerV4Socket.Accept();
                         Thread thread = new Thread(delegate () {
-                            this.HandleConnection(socket);
+                            // A peer that resets or closes the connection fails the handler's
+                            // socket calls; that ends this connection only, and closes its socket.
+                            try { this.HandleConnection(socket); } catch (SocketException) { socket.Close(); }
                         });
                         thread.SetApartmentState(ApartmentState.STA);
                         thread.IsBackground = true;
@@ -291,7 +297,9 @@ namespace DaldaLia.Net.UPnP
                         this.requestCompleted.WaitOne();
                         Socket socket = this.listenerV6Socket.Accept();
                         Thread thread = new Thread(delegate () {
-                            this.HandleConnection(socket);
+                            // A peer that resets or closes the connection fails the handler's
+                            // socket calls; that ends this connection only, and closes its socket.
+                            try { this.HandleConnection(socket); } catch (SocketException) { socket.Close(); }
                         });
                         thread.SetApartmentState(ApartmentState.STA);
                         thread.IsBackground = true;
@@ -330,6 +338,12 @@ namespace DaldaLia.Net.UPnP
                     if ((message != null) && (message.GetStatusCode() == 0xc8L))
                     {
                         this.subscriptionId = message.GetServiceType();
+                    }
+                    else
+                    {
+                        // A failed renewal lets the subscription lapse.
+                        this.subscriptionId = null;
+                        return;
                     }
                 }
                 catch
