@@ -57,7 +57,9 @@ namespace DaldaLia.Net.NetFw
                 // The disposing argument is never read, so Dispose and the finalizer do the same
                 // work here. The flag keeps ReleaseComObject from running twice on the same
                 // reference.
-                Marshal.ReleaseComObject(networkOpenPort);
+                // A constructor that threw leaves nothing to release.
+                if (networkOpenPort != null)
+                    Marshal.ReleaseComObject(networkOpenPort);
                 networkOpenPort = null;
                 isDisposed = true;
             }

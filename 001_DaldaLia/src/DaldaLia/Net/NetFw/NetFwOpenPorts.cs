@@ -55,7 +55,9 @@ namespace DaldaLia.Net.NetFw
             {
                 // After the release the field is null, so every later member call throws
                 // NullReferenceException.
-                Marshal.ReleaseComObject(networkOpenPorts);
+                // A constructor that threw leaves nothing to release.
+                if (networkOpenPorts != null)
+                    Marshal.ReleaseComObject(networkOpenPorts);
                 networkOpenPorts = null;
                 isDisposed=true;
             }

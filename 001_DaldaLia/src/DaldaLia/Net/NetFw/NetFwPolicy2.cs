@@ -54,7 +54,9 @@ namespace DaldaLia.Net.NetFw
             {
                 // The disposing argument is not read, so both Dispose paths release the same way.
                 // Afterwards policy is null and every member throws NullReferenceException.
-                Marshal.ReleaseComObject(policy);
+                // A constructor that threw leaves nothing to release.
+                if (policy != null)
+                    Marshal.ReleaseComObject(policy);
                 policy = null;
                 isDisposed = true;
             }

@@ -77,7 +77,9 @@ namespace DaldaLia.Net.NetFw
             {
                 // Afterwards networkProfile is null, so every property below throws
                 // NullReferenceException.
-                Marshal.ReleaseComObject(networkProfile);
+                // A constructor that threw leaves nothing to release.
+                if (networkProfile != null)
+                    Marshal.ReleaseComObject(networkProfile);
                 networkProfile = null;
                 isDisposed = true;
             }

@@ -69,7 +69,9 @@ namespace DaldaLia.Net.NetFw
             {
                 // The disposing argument is not read. Afterwards settings is null, so every
                 // property throws NullReferenceException.
-                Marshal.ReleaseComObject(settings);
+                // A constructor that threw leaves nothing to release.
+                if (settings != null)
+                    Marshal.ReleaseComObject(settings);
                 settings = null;
                 isDisposed = true;
             }

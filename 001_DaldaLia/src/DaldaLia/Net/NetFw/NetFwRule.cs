@@ -61,7 +61,9 @@ namespace DaldaLia.Net.NetFw
             {
                 // The disposing argument is not read. Afterwards rule is null, so every property
                 // throws NullReferenceException.
-                Marshal.ReleaseComObject(rule);
+                // A constructor that threw leaves nothing to release.
+                if (rule != null)
+                    Marshal.ReleaseComObject(rule);
                 rule = null;
                 isDisposed = true;
             }

@@ -21,8 +21,11 @@ namespace DaldaLia.Net.NetFw
         ///</summary>
         public NetFwRules()
         {
-            Type type = Type.GetTypeFromProgID("HNetCfg.FwRule");
-            firewallRules = (IFirewallRules)Activator.CreateInstance(type);
+            // The rules collection has no ProgID of its own: it is the Rules of a FwPolicy2 object.
+            Type type = Type.GetTypeFromProgID("HNetCfg.FwPolicy2");
+            object policy = Activator.CreateInstance(type);
+            firewallRules = (IFirewallRules)typeof(object).InvokeMember("Rules", System.Reflection.BindingFlags.GetProperty, null, policy, null);
+            Marshal.ReleaseComObject(policy);
         }
         /// <summary>
         /// Wraps an existing COM object; this instance then releases it on Dispose.
@@ -57,7 +60,9 @@ namespace DaldaLia.Net.NetFw
             // calls no longer reach the firewall object.
             if (!disposed)
             {
-                Marshal.ReleaseComObject(firewallRules);
+                // A constructor that threw leaves nothing to release.
+                if (firewallRules != null)
+                    Marshal.ReleaseComObject(firewallRules);
                 firewallRules = null;
                 disposed = true;
             }

@@ -46,7 +46,9 @@ namespace DaldaLia.Net.NetFw
             // property calls no longer reach the service object.
             if (!disposed)
             {
-                Marshal.ReleaseComObject(netService);
+                // A constructor that threw leaves nothing to release.
+                if (netService != null)
+                    Marshal.ReleaseComObject(netService);
                 netService = null;
                 disposed = true;
             }

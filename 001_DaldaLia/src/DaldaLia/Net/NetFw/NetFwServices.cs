@@ -41,7 +41,9 @@ namespace DaldaLia.Net.NetFw
             // The flag makes repeated Dispose calls, or the finalizer after Dispose, do nothing.
             if (!disposed)
             {
-                Marshal.ReleaseComObject(services);
+                // A constructor that threw leaves nothing to release.
+                if (services != null)
+                    Marshal.ReleaseComObject(services);
                 services = null;
                 disposed = true;
             }
