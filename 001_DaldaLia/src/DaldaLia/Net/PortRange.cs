@@ -85,6 +85,7 @@ namespace DaldaLia.Net
         /// <summary>
         /// Implements the INotifyPropertyChange interface.
         /// </summary>
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
         private void OnPropertyChanged(string propertyName)
         {

@@ -43,7 +43,8 @@ namespace DaldaLia.Security
 
         #region DLL Imports
 
-        [DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        // CopyMemory is a macro; kernel32 exports the routine as RtlMoveMemory.
+        [DllImport("kernel32.dll", EntryPoint = "RtlMoveMemory", CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern void CopyMemory([In] IntPtr dst, [In] IntPtr src, [In] uint length);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
