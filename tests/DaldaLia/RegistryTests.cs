@@ -75,6 +75,18 @@ namespace WiSeVNC.Tests.DaldaLia
             Registry.LocalMachine.Default.DeleteSubKey(Root);
         }
 
+        [Fact]
+        public void CurrentUsersWow64CopyStaysInTheUserHive()
+        {
+            Registry.CurrentUser.Default.SetValue(Root + @"\Copy", "Port", 5900, DataType.DWord);
+            Registry.CurrentUser.CopyToWow64(Root + @"\Copy");
+
+            Assert.Null(Registry.LocalMachine.Default.OpenSubKey(Root + @"\Copy"));
+            Assert.Equal(5900, Registry.CurrentUser.Default.GetValue(Root + @"\Copy", "Port", 0));
+            Registry.CurrentUser.Default.DeleteSubKey(Root + @"\Copy");
+            Registry.CurrentUser.Default.DeleteSubKey(Root);
+        }
+
         private static string[] Sorted(string[] names)
         {
             Array.Sort(names, StringComparer.Ordinal);

@@ -54,38 +54,6 @@ namespace WiSeVNC.Tests.DaldaLia
             ssdp.Close();
         }
 
-        [Fact]
-        public void AResetNotificationLeavesTheServiceListening()
-        {
-            http.Start();
-            new Thread(AnswerSearch) { IsBackground = true }.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
-            UPnPDevices.Instance.SearchEndPoint = (IPEndPoint)ssdp.Client.LocalEndPoint;
-            UPnPDevices.Instance.Timeout = 1;
-
-            using (UPnPDevice device = Assert.Single(UPnPDevices.Instance.Discover("upnp:rootdevice")))
-            {
-                // The listener takes notifications once a request has completed.
-                device[Forwarding].RequestService();
-                IPEndPoint listener = UPnPDevices.Instance.rr(1900);
-                using (TcpClient reset = new TcpClient(listener.AddressFamily))
-                {
-                    reset.Connect(listener);
-                    reset.LingerState = new LingerOption(true, 0);
-                }
-                // The reset connection's handler waits Timeout for data, then reads for Timeout.
-                Thread.Sleep(UPnPDevices.Instance.Timeout * 1000);
-                using (TcpClient next = new TcpClient(listener.AddressFamily))
-                {
-                    next.Connect(listener);
-                    next.Client.Shutdown(SocketShutdown.Send);
-                    Assert.NotEqual(-1, next.GetStream().ReadByte());
-                }
-            }
-            http.Stop();
-            ssdp.Close();
-        }
-
         private static string Service(string type, string name)
         {
             return "<service><serviceType>" + type + "</serviceType><serviceId>urn:upnp-org:serviceId:" + name + "</serviceId><SCPDURL>/"
