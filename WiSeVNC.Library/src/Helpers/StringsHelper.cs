@@ -40,31 +40,31 @@ namespace WiSeVNC.Library.Helpers
             [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062", Justification = "Assuming property changed event handler is never null.")]
             add
             {
-                PropertyChangedEventHandler handler2;
-                PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+                PropertyChangedEventHandler original;
+                PropertyChangedEventHandler current = this.propertyChanged;
                 // Lock-free subscribe: retry until no other thread has replaced the field between
                 // the read and the swap, so a concurrent add is never lost.
                 do
                 {
-                    handler2 = propertyChanged;
-                    PropertyChangedEventHandler handler3 = (PropertyChangedEventHandler)Delegate.Combine(handler2, value);
-                    propertyChanged = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, handler3, handler2);
+                    original = current;
+                    PropertyChangedEventHandler changed = (PropertyChangedEventHandler)Delegate.Combine(original, value);
+                    current = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, changed, original);
                 }
-                while (propertyChanged != handler2);
+                while (current != original);
             }
             [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062", Justification = "Assuming property changed event handler is never null.")]
             remove
             {
-                PropertyChangedEventHandler handler2;
-                PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+                PropertyChangedEventHandler original;
+                PropertyChangedEventHandler current = this.propertyChanged;
                 // Same compare-exchange loop as add, so a concurrent remove is never lost.
                 do
                 {
-                    handler2 = propertyChanged;
-                    PropertyChangedEventHandler handler3 = (PropertyChangedEventHandler)Delegate.Remove(handler2, value);
-                    propertyChanged = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, handler3, handler2);
+                    original = current;
+                    PropertyChangedEventHandler changed = (PropertyChangedEventHandler)Delegate.Remove(original, value);
+                    current = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, changed, original);
                 }
-                while (propertyChanged != handler2);
+                while (current != original);
             }
         }
 
