@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using DaldaLia.Windows;
 using DaldaLia.Controls;
-using DaldaLia.Settings;
 using WiSeVNC.Library.Registration;
 using WiSeVNC.Library.Security;
 using WiSeVNC.Manager.Views;

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows;
-using WiSeVNC.Library.Helper;
 using WiSeVNC.Library.Registration;
 using WiSeVNCplatform;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Data;
-using WiSeVNC.Library.Helper;
-using WiSeVNC.Library.Settings;
 using WcfProxy=WiSeVNC.Manager.WcfProxy;
 using System.Collections.ObjectModel;
 

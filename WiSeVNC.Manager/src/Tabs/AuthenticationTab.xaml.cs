@@ -1,6 +1,5 @@
 #region Using directives
 
-using DaldaLia.Settings;
 using System;
 using System.DirectoryServices.ActiveDirectory;
 using System.Windows;

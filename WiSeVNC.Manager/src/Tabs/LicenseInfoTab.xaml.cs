@@ -1,5 +1,3 @@
-using DaldaLia.Mvvm;
-
 namespace WiSeVNC.Manager.Tabs
 {
 	/// <summary>

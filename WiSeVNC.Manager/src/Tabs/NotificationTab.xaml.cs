@@ -2,7 +2,6 @@ namespace WiSeVNC.Manager.Tabs
 {
     using System.Windows;
 
-    using DaldaLia.Settings;
     /// <summary>
     /// Interaction logic for NotificationTab.xaml
     /// </summary>

@@ -6,7 +6,6 @@ namespace WiSeVNC.Manager.Tabs
 
     using IO = System.IO;
     using Text = System.Text;
-    using DaldaLia.Settings;
 
     /// <summary>
     /// Interaction logic for ProtocolTab.xaml

@@ -2,8 +2,6 @@ namespace WiSeVNC.Manager.Tabs
 {
     using System.Windows;
 
-    using DaldaLia.Mvvm;
-    using DaldaLia.Settings;
     /// <summary>
     /// Interaction logic for RegistrationTab.xaml
     /// </summary>
