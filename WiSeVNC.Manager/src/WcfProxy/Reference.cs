@@ -1,7 +1,8 @@
-// The service contracts and enums the manager's proxies use, copied from the agent's proxy (005) and,
-// for the property form and the last two enums, from the service (008). The configuration names are
-// assembly-qualified so that Mono's WCF finds the contracts of app.config without reading the types
-// of every loaded assembly (it fails on the WPF ones).
+// The service contracts and enums the manager's proxies use, copied from the agent's proxy
+// (WiSeVNC.Agent) and, for the property form and the last two enums, from the service
+// (WiSeVNC.Service). The configuration names are assembly-qualified so that Mono's WCF finds the
+// contracts of app.config without reading the types of every loaded assembly (it fails on the WPF
+// ones).
 namespace WiSeVNC.Manager.WcfProxy {
     using System.Runtime.Serialization;
     using System;
