@@ -65,9 +65,8 @@ namespace WiSeVNC.Manager.Views
 
         private void Window_Unloaded(object sender, RoutedEventArgs e)
         {
-            // The cast picks the Window overload of LoadAll for the null argument.
             if (_Controller != null)
-                _Controller.LoadAll((Window)null);
+                _Controller.LoadAll(null);
         }
 
     }
