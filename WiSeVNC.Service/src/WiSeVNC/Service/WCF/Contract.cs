@@ -163,36 +163,36 @@ namespace WiSeVNC.Service.WCF
 
       public MailReport TestMail(NotifyData notifydata)
       {
-         MailReport lm = new MailReport();
+         MailReport report = new MailReport();
          try
          {
             MailTester.TestMail(notifydata);
-            lm.State = NotifyState.Successful;
+            report.State = NotifyState.Successful;
          }
          catch (Exception ex)
          {
             ex = Log.FindInnerException(ex);
-            lm.State = NotifyState.ExceptionOccured;
-            lm.MsgText = ex.Message;
+            report.State = NotifyState.ExceptionOccured;
+            report.MsgText = ex.Message;
          }
-         return lm;
+         return report;
       }
 
       public MailReport LogonMail()
       {
-         MailReport lm = new MailReport();
+         MailReport report = new MailReport();
          try
          {
             LogonMailer.LogonMail();
-            lm.State = NotifyState.Successful;
+            report.State = NotifyState.Successful;
          }
          catch (Exception ex)
          {
             ex = Log.FindInnerException(ex);
-            lm.State = NotifyState.ExceptionOccured;
-            lm.MsgText = ex.Message;
+            report.State = NotifyState.ExceptionOccured;
+            report.MsgText = ex.Message;
          }
-         return lm;
+         return report;
       }
 
       public void PreviewMsg(NotifyData notifydata)
