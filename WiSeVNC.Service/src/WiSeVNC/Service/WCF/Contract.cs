@@ -17,7 +17,7 @@ namespace WiSeVNC.Service.WCF
    {
       static List<SerializedForwarder> _clients = new List<SerializedForwarder>();
 
-      internal static void AddMasterDataEndpoint(ref ServiceHost host, Uri localIPAddress)
+      internal static void AddMasterDataEndpoint(ref ServiceHost host, Uri baseAddress)
       {
          #region MasterData
 
@@ -26,14 +26,14 @@ namespace WiSeVNC.Service.WCF
          binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.Windows;
          binding.Security.Transport.ProtectionLevel = System.Net.Security.ProtectionLevel.EncryptAndSign;
          binding.SendTimeout = binding.ReceiveTimeout = TimeSpan.MaxValue;
-         Uri epa = new Uri(localIPAddress.AbsoluteUri + "/" + binding.Name);
+         Uri epa = new Uri(baseAddress.AbsoluteUri + "/" + binding.Name);
          ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IMasterData), binding, epa);
-         endpoint.Address = new EndpointAddress(epa, EndpointIdentity.CreateDnsIdentity(localIPAddress.Host));
+         endpoint.Address = new EndpointAddress(epa, EndpointIdentity.CreateDnsIdentity(baseAddress.Host));
 
          #endregion
       }
 
-      internal static void AddServiceContractEndpoint(ref ServiceHost host, Uri localIPAddress)
+      internal static void AddServiceContractEndpoint(ref ServiceHost host, Uri baseAddress)
       {
          #region WCF
 
@@ -42,9 +42,9 @@ namespace WiSeVNC.Service.WCF
          binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.Windows;
          binding.Security.Transport.ProtectionLevel = System.Net.Security.ProtectionLevel.EncryptAndSign;
          binding.SendTimeout = binding.ReceiveTimeout = TimeSpan.MaxValue;
-         Uri epa = new Uri(localIPAddress.AbsoluteUri + "/" + binding.Name);
+         Uri epa = new Uri(baseAddress.AbsoluteUri + "/" + binding.Name);
          ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IService), binding, epa);
-         endpoint.Address = new EndpointAddress(epa, EndpointIdentity.CreateDnsIdentity(localIPAddress.Host));
+         endpoint.Address = new EndpointAddress(epa, EndpointIdentity.CreateDnsIdentity(baseAddress.Host));
 
          #endregion
       }
