@@ -75,17 +75,17 @@ internal sealed class PasswordCipher
         ServerSettings = value;
     }
 
-    public void UpdateServerSettings(ClientData value)
+    public void UpdateClientSettings(ClientData value)
     {
         ClientSettings = value;
     }
 
-    public void UpdateServerSettings(SecurityData value)
+    public void UpdateSecuritySettings(SecurityData value)
     {
         SecuritySettings = value;
     }
 
-    public void UpdateServerSettings(NotifyData value)
+    public void UpdateNotifySettings(NotifyData value)
     {
         NotifySettings = value;
     }

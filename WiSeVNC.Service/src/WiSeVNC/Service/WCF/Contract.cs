@@ -114,7 +114,7 @@ namespace WiSeVNC.Service.WCF
          }
          set
          {
-            PasswordCipher.Instance.UpdateServerSettings(value);
+            PasswordCipher.Instance.UpdateClientSettings(value);
          }
       }
 
@@ -126,7 +126,7 @@ namespace WiSeVNC.Service.WCF
          }
          set
          {
-            PasswordCipher.Instance.UpdateServerSettings(value);
+            PasswordCipher.Instance.UpdateSecuritySettings(value);
          }
       }
 
@@ -138,7 +138,7 @@ namespace WiSeVNC.Service.WCF
          }
          set
          {
-            PasswordCipher.Instance.UpdateServerSettings(value);
+            PasswordCipher.Instance.UpdateNotifySettings(value);
          }
       }
 
