@@ -12,7 +12,7 @@ internal sealed class SerializedForwarder
     #region Properties
     private readonly IClientCallback _callback;
 
-    private readonly System.Threading.AutoResetEvent _mre = new System.Threading.AutoResetEvent(true);
+    private readonly System.Threading.AutoResetEvent _gate = new System.Threading.AutoResetEvent(true);
 
     #endregion
 
@@ -31,19 +31,19 @@ internal sealed class SerializedForwarder
         {
             // Waits at most 10 ms for a running call to finish. If it has not finished, this
             // message is dropped, not queued.
-            if (_mre.WaitOne(10) == false)
+            if (_gate.WaitOne(10) == false)
             {
                 return;
             }
 
-            _mre.Reset();
+            _gate.Reset();
             try
             {
                 _callback.ShowMessage(message);
             }
             finally
             {
-                _mre.Set();
+                _gate.Set();
             }
         }
         catch (System.ServiceModel.CommunicationException)
@@ -57,19 +57,19 @@ internal sealed class SerializedForwarder
         /* Protect against multiple invocations */
         try
         {
-            if (_mre.WaitOne(10) == false)
+            if (_gate.WaitOne(10) == false)
             {
                 return;
             }
 
-            _mre.Reset();
+            _gate.Reset();
             try
             {
                 _callback.MasterDataChanged();
             }
             finally
             {
-                _mre.Set();
+                _gate.Set();
             }
         }
         catch (System.ServiceModel.CommunicationException)
