@@ -69,7 +69,7 @@ namespace WiSeVNC.Service.Helpers
         {
             var pixelFormat = obj as EncodingTypes;
 
-            if (pixelFormat == (EncodingTypes) null)
+            if (pixelFormat == null)
                 return false;
 
             // return true if the fields match:

@@ -69,7 +69,7 @@ namespace WiSeVNC.Service.Helpers
         {
             var pixelFormat = obj as SecurityTypes;
 
-            if (pixelFormat == (SecurityTypes)null)
+            if (pixelFormat == null)
                 return false;
 
             // return true if the fields match:

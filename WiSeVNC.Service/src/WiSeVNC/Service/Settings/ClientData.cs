@@ -175,7 +175,7 @@ namespace WiSeVNC.Service.Settings
 			try {
 				hKey = DaldaLia.Windows.Registry.LocalMachine.Default.CreateSubKey(Library.Helpers.Constants.RegAppHome, null);
 				if (hKey != null) {
-					hKey.SetValue((string)ENABLED, IsEnabled ? 1 : 0, DaldaLia.Windows.DataType.REG_DWORD);
+					hKey.SetValue(ENABLED, IsEnabled ? 1 : 0, DaldaLia.Windows.DataType.REG_DWORD);
 					hKey.SetValue(CLIENT_NAME, ClientName, DaldaLia.Windows.DataType.REG_SZ);
 					// The timeout is stored unchanged as a DWORD and read back with the same
 					// default of 10.

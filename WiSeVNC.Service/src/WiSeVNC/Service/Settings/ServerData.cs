@@ -368,7 +368,7 @@ namespace WiSeVNC.Service.Settings
             Registry key = null;
             try
             {
-                key = Registry.LocalMachine.Default.OpenSubKey(Constants.RegAppHome, (string)null);
+                key = Registry.LocalMachine.Default.OpenSubKey(Constants.RegAppHome, null);
                 if (key != null)
                 {
                     // A stored DWord that is not zero counts as true. A missing value falls back
@@ -421,7 +421,7 @@ namespace WiSeVNC.Service.Settings
             Registry key = null;
             try
             {
-                key = Registry.LocalMachine.Default.CreateSubKey(Constants.RegAppHome, (string)null);
+                key = Registry.LocalMachine.Default.CreateSubKey(Constants.RegAppHome, null);
                 if (key != null)
                 {
                     // Flags are stored as DWord 0 or 1, the form ReadRegistry turns back into
@@ -475,7 +475,7 @@ namespace WiSeVNC.Service.Settings
             Registry key = null;
             try
             {
-                key = Registry.LocalMachine.Default.OpenSubKey(Constants.RegAppHome, (string)null);
+                key = Registry.LocalMachine.Default.OpenSubKey(Constants.RegAppHome, null);
                 if (key != null)
                 {
                     ushort portnumber = (ushort)key.GetValue(PORTNUMBER, (ushort)5900);
