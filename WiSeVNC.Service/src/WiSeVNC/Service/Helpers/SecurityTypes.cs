@@ -67,13 +67,13 @@ namespace WiSeVNC.Service.Helpers
 
         public override bool Equals (object obj)
         {
-            var pixelFormat = obj as SecurityTypes;
+            var other = obj as SecurityTypes;
 
-            if (pixelFormat == null)
+            if (other == null)
                 return false;
 
             // return true if the fields match:
-            return pixelFormat == this;
+            return other == this;
         }
 
         public bool IsPresent (SecurityType type)
