@@ -17,7 +17,7 @@ namespace WiSeVNC.Service.WCF
    {
       static List<SerializedForwarder> _clients = new List<SerializedForwarder>();
 
-      internal static void AddMasterDataEndpoint(ref ServiceHost host, Uri localIPAddress)
+      internal static void AddMasterDataEndpoint(ref ServiceHost host, Uri baseAddress)
       {
          #region MasterData
 
@@ -26,14 +26,14 @@ namespace WiSeVNC.Service.WCF
          binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.Windows;
          binding.Security.Transport.ProtectionLevel = System.Net.Security.ProtectionLevel.EncryptAndSign;
          binding.SendTimeout = binding.ReceiveTimeout = TimeSpan.MaxValue;
-         Uri epa = new Uri(localIPAddress.AbsoluteUri + "/" + binding.Name);
+         Uri epa = new Uri(baseAddress.AbsoluteUri + "/" + binding.Name);
          ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IMasterData), binding, epa);
-         endpoint.Address = new EndpointAddress(epa, EndpointIdentity.CreateDnsIdentity(localIPAddress.Host));
+         endpoint.Address = new EndpointAddress(epa, EndpointIdentity.CreateDnsIdentity(baseAddress.Host));
 
          #endregion
       }
 
-      internal static void AddServiceContractEndpoint(ref ServiceHost host, Uri localIPAddress)
+      internal static void AddServiceContractEndpoint(ref ServiceHost host, Uri baseAddress)
       {
          #region WCF
 
@@ -42,9 +42,9 @@ namespace WiSeVNC.Service.WCF
          binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.Windows;
          binding.Security.Transport.ProtectionLevel = System.Net.Security.ProtectionLevel.EncryptAndSign;
          binding.SendTimeout = binding.ReceiveTimeout = TimeSpan.MaxValue;
-         Uri epa = new Uri(localIPAddress.AbsoluteUri + "/" + binding.Name);
+         Uri epa = new Uri(baseAddress.AbsoluteUri + "/" + binding.Name);
          ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IService), binding, epa);
-         endpoint.Address = new EndpointAddress(epa, EndpointIdentity.CreateDnsIdentity(localIPAddress.Host));
+         endpoint.Address = new EndpointAddress(epa, EndpointIdentity.CreateDnsIdentity(baseAddress.Host));
 
          #endregion
       }
@@ -114,7 +114,7 @@ namespace WiSeVNC.Service.WCF
          }
          set
          {
-            PasswordCipher.Instance.UpdateServerSettings(value);
+            PasswordCipher.Instance.UpdateClientSettings(value);
          }
       }
 
@@ -126,7 +126,7 @@ namespace WiSeVNC.Service.WCF
          }
          set
          {
-            PasswordCipher.Instance.UpdateServerSettings(value);
+            PasswordCipher.Instance.UpdateSecuritySettings(value);
          }
       }
 
@@ -138,7 +138,7 @@ namespace WiSeVNC.Service.WCF
          }
          set
          {
-            PasswordCipher.Instance.UpdateServerSettings(value);
+            PasswordCipher.Instance.UpdateNotifySettings(value);
          }
       }
 
@@ -163,36 +163,36 @@ namespace WiSeVNC.Service.WCF
 
       public MailReport TestMail(NotifyData notifydata)
       {
-         MailReport lm = new MailReport();
+         MailReport report = new MailReport();
          try
          {
             MailTester.TestMail(notifydata);
-            lm.State = NotifyState.Successful;
+            report.State = NotifyState.Successful;
          }
          catch (Exception ex)
          {
             ex = Log.FindInnerException(ex);
-            lm.State = NotifyState.ExceptionOccured;
-            lm.MsgText = ex.Message;
+            report.State = NotifyState.ExceptionOccured;
+            report.MsgText = ex.Message;
          }
-         return lm;
+         return report;
       }
 
       public MailReport LogonMail()
       {
-         MailReport lm = new MailReport();
+         MailReport report = new MailReport();
          try
          {
             LogonMailer.LogonMail();
-            lm.State = NotifyState.Successful;
+            report.State = NotifyState.Successful;
          }
          catch (Exception ex)
          {
             ex = Log.FindInnerException(ex);
-            lm.State = NotifyState.ExceptionOccured;
-            lm.MsgText = ex.Message;
+            report.State = NotifyState.ExceptionOccured;
+            report.MsgText = ex.Message;
          }
-         return lm;
+         return report;
       }
 
       public void PreviewMsg(NotifyData notifydata)
