@@ -155,19 +155,19 @@ using System.Windows.Threading;
                 else if (arg.StartsWith(QueryName_EventOption, StringComparison.OrdinalIgnoreCase)) try
                     {
                         String[] token = arg.Split('=');
-                        SetExportPath(token[1]);
+                        SetImportPath(token[1]);
                     }
                     catch { /* do nothing */ }
                 else if (arg.StartsWith(QueryName_TransDetailOption, StringComparison.OrdinalIgnoreCase)) try
                     {
                         String[] token = arg.Split('=');
-                        SetReportPath(token[1]);
+                        SetExportPath(token[1]);
                     }
                 catch { /* do nothing */ }
                 else if (arg.StartsWith(QueryName_VerificationResultOption, StringComparison.OrdinalIgnoreCase)) try
                         {
                             String[] token = arg.Split('=');
-                            SetReportPathValue(token[1]);
+                            SetReportPath(token[1]);
                         }
                         catch { /* do nothing */ }
             }//end foreach
@@ -327,7 +327,7 @@ using System.Windows.Threading;
             return queryName_Event;
         }
 
-        public void SetExportPath(String value)
+        public void SetImportPath(String value)
         {
             queryName_Event = value;
             RaisePropertyChanged("QueryName_Event");
@@ -338,7 +338,7 @@ using System.Windows.Threading;
             return queryName_TransDetail;
         }
 
-        public void SetReportPath(String value)
+        public void SetExportPath(String value)
         {
             queryName_TransDetail = value;
             RaisePropertyChanged("QueryName_TransDetail");
@@ -349,7 +349,7 @@ using System.Windows.Threading;
             return queryName_VerificationResult;
         }
 
-        public void SetReportPathValue(String value)
+        public void SetReportPath(String value)
         {
             queryName_VerificationResult = value;
             RaisePropertyChanged("QueryName_VerificationResult");
