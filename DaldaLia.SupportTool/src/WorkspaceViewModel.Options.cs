@@ -7,7 +7,7 @@ sealed partial class WorkspaceViewModel
     public const string AutomateOption = "/automate";
     public const string FileNameOption = "/file=";
     public const string ProductNameOption = "/product=";
-    public const string QueryName_EventOption = "/import=";
-    public const string QueryName_TransDetailOption = "/export=";
-    public const string QueryName_VerificationResultOption = "/report=";
+    public const string ImportOption = "/import=";
+    public const string ExportOption = "/export=";
+    public const string ReportOption = "/report=";
 } //end class WorkspaceViewModel

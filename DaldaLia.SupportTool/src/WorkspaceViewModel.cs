@@ -116,9 +116,9 @@ using System.Windows.Threading;
         private int selectedTab = -1;
         private string fileName = "C:\\SupportToolX9.zip";
         private string productName = "SYNEVEL Support Tool - X9";
-        private string queryName_Event = null;
-        private string queryName_TransDetail = null;
-        private string queryName_VerificationResult = null;
+        private string importPath = null;
+        private string exportPath = null;
+        private string reportPath = null;
         private bool automate = false;
         private bool disposed;
         private Dispatcher dispatcher;
@@ -152,19 +152,19 @@ using System.Windows.Threading;
                         SetProductName(token[1]);
                     }
                     catch { /* do nothing */ }
-                else if (arg.StartsWith(QueryName_EventOption, StringComparison.OrdinalIgnoreCase)) try
+                else if (arg.StartsWith(ImportOption, StringComparison.OrdinalIgnoreCase)) try
                     {
                         String[] token = arg.Split('=');
                         SetImportPath(token[1]);
                     }
                     catch { /* do nothing */ }
-                else if (arg.StartsWith(QueryName_TransDetailOption, StringComparison.OrdinalIgnoreCase)) try
+                else if (arg.StartsWith(ExportOption, StringComparison.OrdinalIgnoreCase)) try
                     {
                         String[] token = arg.Split('=');
                         SetExportPath(token[1]);
                     }
                 catch { /* do nothing */ }
-                else if (arg.StartsWith(QueryName_VerificationResultOption, StringComparison.OrdinalIgnoreCase)) try
+                else if (arg.StartsWith(ReportOption, StringComparison.OrdinalIgnoreCase)) try
                         {
                             String[] token = arg.Split('=');
                             SetReportPath(token[1]);
@@ -324,34 +324,34 @@ using System.Windows.Threading;
 
         public String GetImportPath()
         {
-            return queryName_Event;
+            return importPath;
         }
 
         public void SetImportPath(String value)
         {
-            queryName_Event = value;
+            importPath = value;
             RaisePropertyChanged("QueryName_Event");
         }
 
         public String GetExportPath()
         {
-            return queryName_TransDetail;
+            return exportPath;
         }
 
         public void SetExportPath(String value)
         {
-            queryName_TransDetail = value;
+            exportPath = value;
             RaisePropertyChanged("QueryName_TransDetail");
         }
 
         public String GetReportPath()
         {
-            return queryName_VerificationResult;
+            return reportPath;
         }
 
         public void SetReportPath(String value)
         {
-            queryName_VerificationResult = value;
+            reportPath = value;
             RaisePropertyChanged("QueryName_VerificationResult");
         }
 
