@@ -158,9 +158,9 @@ sealed class ExportTab : WorkspaceTab
 /// <summary>
 /// The entries of the event log named by the report option, newest first.
 /// </summary>
-sealed class ListCase : EventListTab
+sealed class ReportTab : EventListTab
 {
-    public ListCase(WorkspaceViewModel owner)
+    public ReportTab(WorkspaceViewModel owner)
         : base(owner, AppResources.ReportHeader, "Report.xml")
     {
     }//end constructor
@@ -169,7 +169,7 @@ sealed class ListCase : EventListTab
     {
         return ReadLog(Owner.GetReportPath());
     }//end Collect
-}//end class ListCase
+}//end class ReportTab
 
 /// <summary>
 /// The entries of the Application event log, where the product's programs write, newest first.
@@ -190,9 +190,9 @@ sealed class LogTab : EventListTab
 /// <summary>
 /// The running processes, one row each: start time, name, process id and program file.
 /// </summary>
-sealed class EnumerableCase : EventListTab
+sealed class ProcessesTab : EventListTab
 {
-    public EnumerableCase(WorkspaceViewModel owner)
+    public ProcessesTab(WorkspaceViewModel owner)
         : base(owner, AppResources.ProcessesHeader, "Processes.xml")
     {
     }//end constructor
@@ -219,4 +219,4 @@ sealed class EnumerableCase : EventListTab
         }
         return result;
     }//end Collect
-}//end class EnumerableCase
+}//end class ProcessesTab

@@ -177,7 +177,7 @@ using System.Windows.Threading;
             SetDispatcher(Dispatcher.CurrentDispatcher);
             Progress = new ProgressState(this);
             // Tab order fixes the SelectedTab index and progress step for each tab. Summary, Log
-            // and EnumerableCase are always present, and the others only when their command-line
+            // and Processes are always present, and the others only when their command-line
             // value is non-empty.
             Tabs.Add(new SummaryTab(this));
             if (!String.IsNullOrEmpty(GetImportPath()))
@@ -185,9 +185,9 @@ using System.Windows.Threading;
             if (!String.IsNullOrEmpty(GetExportPath()))
                 Tabs.Add(new ExportTab(this));
             if (!String.IsNullOrEmpty(GetReportPath()))
-                Tabs.Add(new ListCase(this));
+                Tabs.Add(new ReportTab(this));
             Tabs.Add(new LogTab(this));
-            Tabs.Add(new EnumerableCase(this));
+            Tabs.Add(new ProcessesTab(this));
             // Startup refresh runs on a background worker unless the skip option was given. The
             // main window becomes the owner of any error box.
             if (!IsSkipRefresh())

@@ -49,13 +49,13 @@ namespace WiSeVNC.Tests.SupportTool
         {
             WorkspaceViewModel plain = new WorkspaceViewModel(new[] { "/automate", "/unknown=1" });
             Assert.Equal("C:\\SupportToolX9.zip", plain.GetPackagePath());
-            Assert.Equal(new[] { typeof(SummaryTab), typeof(LogTab), typeof(EnumerableCase) }, plain.Tabs.Select(t => t.GetType()));
+            Assert.Equal(new[] { typeof(SummaryTab), typeof(LogTab), typeof(ProcessesTab) }, plain.Tabs.Select(t => t.GetType()));
 
             WorkspaceViewModel all = new WorkspaceViewModel(new[] { "/AUTOMATE", "/file=" + Path.Combine(folder, "diag"), "/product=Acme Support",
                 "/import=" + Path.Combine(folder, "setup.log"), @"/export=HKEY_CURRENT_USER\Software\Acme", "/report=Acme" });
             Assert.Equal(Path.Combine(folder, "diag.zip"), all.GetPackagePath());
             Assert.Equal("Acme Support", all.ProductName);
-            Assert.Equal(new[] { typeof(SummaryTab), typeof(ImportTab), typeof(ExportTab), typeof(ListCase), typeof(LogTab), typeof(EnumerableCase) },
+            Assert.Equal(new[] { typeof(SummaryTab), typeof(ImportTab), typeof(ExportTab), typeof(ReportTab), typeof(LogTab), typeof(ProcessesTab) },
                 all.Tabs.Select(t => t.GetType()));
         }
 

@@ -26,7 +26,7 @@ namespace DaldaLia.SupportTool.Tests {
             if ((tTestCase is SummaryTab || tTestCase is ImportTab)) {
                 return TextTemplate;
             }
-            else if ((tTestCase is ListCase || tTestCase is LogTab || tTestCase is EnumerableCase)) {
+            else if ((tTestCase is ReportTab || tTestCase is LogTab || tTestCase is ProcessesTab)) {
                 return ListTemplate;
             }
             else if ((tTestCase is ExportTab)) {
