@@ -23,12 +23,12 @@ using System.Windows.Threading;
             {
                 if (disposing)
                 {
-                    if (loaded != null)
-                        loaded.Dispose();
-                    if (refreshed != null)
-                        refreshed.Dispose();
-                    if (saved != null)
-                        saved.Dispose();
+                    if (loading != null)
+                        loading.Dispose();
+                    if (refreshing != null)
+                        refreshing.Dispose();
+                    if (saving != null)
+                        saving.Dispose();
                 }
                 disposed = true;
             } //end if
@@ -122,9 +122,9 @@ using System.Windows.Threading;
         private bool automate = false;
         private bool disposed;
         private Dispatcher dispatcher;
-        private ManualResetEvent loaded = new ManualResetEvent(false);
-        private ManualResetEvent refreshed = new ManualResetEvent(false);
-        private ManualResetEvent saved = new ManualResetEvent(false);
+        private ManualResetEvent loading = new ManualResetEvent(false);
+        private ManualResetEvent refreshing = new ManualResetEvent(false);
+        private ManualResetEvent saving = new ManualResetEvent(false);
         /// <summary>
         /// Parses command-line options, builds the tab list, then starts the initial refresh unless
         /// it is skipped.
@@ -359,43 +359,43 @@ using System.Windows.Threading;
         {
             // A zero timeout makes WaitOne a non-blocking test. The ManualResetEvents serve as
             // flags readable from any thread.
-            get { return loaded.WaitOne(0); }
+            get { return loading.WaitOne(0); }
         }//end property Loading
 
         public void SetLoading(bool value)
         {
             if (value)
-                loaded.Set();
+                loading.Set();
             else
-                loaded.Reset();
+                loading.Reset();
             RaisePropertyChanged("Loading");
         }//end SetLoading
 
         public bool Refreshing
         {
-            get { return refreshed.WaitOne(0); }
+            get { return refreshing.WaitOne(0); }
         }//end property Refreshing
 
         public void SetRefreshing(bool value)
         {
             if (value)
-                refreshed.Set();
+                refreshing.Set();
             else
-                refreshed.Reset();
+                refreshing.Reset();
             RaisePropertyChanged("Refreshing");
         }//end SetRefreshing
 
         public bool Saving
         {
-            get { return saved.WaitOne(0); }
+            get { return saving.WaitOne(0); }
         }//end property Saving
 
         public void SetSaving(bool value)
         {
             if (value)
-                saved.Set();
+                saving.Set();
             else
-                saved.Reset();
+                saving.Reset();
             RaisePropertyChanged("Saving");
         }//end SetSaving
 
@@ -403,7 +403,7 @@ using System.Windows.Threading;
         {
             // Load, refresh and save are each enabled only while none of the three is running. The
             // same test appears in CanRefresh and CanSave.
-            return (loaded.WaitOne(0) == false) && (refreshed.WaitOne(0) == false) && (saved.WaitOne(0) == false);
+            return (loading.WaitOne(0) == false) && (refreshing.WaitOne(0) == false) && (saving.WaitOne(0) == false);
         }
 
         /// <summary>
@@ -431,7 +431,7 @@ using System.Windows.Threading;
 
         private bool CanRefresh(object parameter)
         {
-            return (loaded.WaitOne(0) == false) && (refreshed.WaitOne(0) == false) && (saved.WaitOne(0) == false);
+            return (loading.WaitOne(0) == false) && (refreshing.WaitOne(0) == false) && (saving.WaitOne(0) == false);
         }
 
         /// <summary>
@@ -459,7 +459,7 @@ using System.Windows.Threading;
 
         private bool CanSave(object parameter)
         {
-            return (loaded.WaitOne(0) == false) && (refreshed.WaitOne(0) == false) && (saved.WaitOne(0) == false);
+            return (loading.WaitOne(0) == false) && (refreshing.WaitOne(0) == false) && (saving.WaitOne(0) == false);
         }
 
         /// <summary>
