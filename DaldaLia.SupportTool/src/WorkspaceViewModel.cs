@@ -100,11 +100,11 @@ using System.Windows.Threading;
                         // Reads in 4096-char chunks until Read returns 0, so parts of any length
                         // are read whole.
                         char[] chars = new char[4096];
-                        int readByte = reader.Read(chars, 0, chars.Length);
-                        while (readByte != 0)
+                        int charsRead = reader.Read(chars, 0, chars.Length);
+                        while (charsRead != 0)
                         {
-                            result.Append(chars, 0, readByte);
-                            readByte = reader.Read(chars, 0, chars.Length);
+                            result.Append(chars, 0, charsRead);
+                            charsRead = reader.Read(chars, 0, chars.Length);
                         }
                     }
                 }
