@@ -13,7 +13,7 @@ namespace DaldaLia.SupportTool.Helpers {
         #region Private Properties
 
         private int imageIndex;
-        private DateTime timeWritten = default(DateTime);
+        private DateTime timeGenerated = default(DateTime);
         private string source = String.Empty;
         private int id;
         private string message = String.Empty;
@@ -103,10 +103,10 @@ namespace DaldaLia.SupportTool.Helpers {
 
         public DateTime TimeGenerated {
             get {
-                return timeWritten;
+                return timeGenerated;
             }
             set {
-                timeWritten = value;
+                timeGenerated = value;
                 RaisePropertyChanged("TimeGenerated");
                 // TimeGeneratedLong is derived from this value, so its change is raised here as
                 // well.
