@@ -158,17 +158,17 @@ namespace DaldaLia.SupportTool.Helpers {
         /// </summary>
         private static string GetRecordMessage(EventLogRecord eEventLogRecord) {
             string sMessage = string.Empty;
-            string appendix = null;
+            string description = null;
             try {
-                appendix = eEventLogRecord.FormatDescription();
-                if ((appendix != null)) {
-                    sMessage = sMessage + appendix;
+                description = eEventLogRecord.FormatDescription();
+                if ((description != null)) {
+                    sMessage = sMessage + description;
                 }
             }
             catch (EventLogNotFoundException) {             }
             // Other exceptions from FormatDescription are not caught here. They reach the
             // constructor's catch, which leaves Message empty.
-            if ((appendix == null)) {
+            if ((description == null)) {
                 StringBuilder sb = new StringBuilder();
                 foreach (EventProperty eventProperty in eEventLogRecord.Properties) {
                     if ((eventProperty.Value is string)) {
@@ -210,8 +210,8 @@ namespace DaldaLia.SupportTool.Helpers {
                 PropertyChangedEventHandler handlerTemp1;
                 do {
                     handlerTemp1 = handler;
-                    PropertyChangedEventHandler handleTemp2 = ((PropertyChangedEventHandler)(Delegate.Remove(handlerTemp1, value)));
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.EventPropertyChanged, handleTemp2, handlerTemp1);
+                    PropertyChangedEventHandler handlerTemp2 = ((PropertyChangedEventHandler)(Delegate.Remove(handlerTemp1, value)));
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.EventPropertyChanged, handlerTemp2, handlerTemp1);
                 }
                 while ((handler != handlerTemp1));
             }
