@@ -28,9 +28,9 @@ namespace DaldaLia.SupportTool.Helpers {
 
         #region Construtores
 
-        public EventLogItem(WorkspaceViewModel oWindow) { }
+        public EventLogItem(WorkspaceViewModel oOwner) { }
 
-        public EventLogItem(WorkspaceViewModel oWindow, EventLogEntry oEventLogEntry) {
+        public EventLogItem(WorkspaceViewModel oOwner, EventLogEntry oEventLogEntry) {
             // An exception stops filling at that point. Fields set before it keep their values and
             // the rest stay at their defaults.
             try {
@@ -56,7 +56,7 @@ namespace DaldaLia.SupportTool.Helpers {
             catch {             }
         }
 
-        public EventLogItem(WorkspaceViewModel oWindow, EventLogRecord oEventLogRecord) {
+        public EventLogItem(WorkspaceViewModel oOwner, EventLogRecord oEventLogRecord) {
             try {
                 long? keywords = oEventLogRecord.Keywords;
                 long? auditKeywords;

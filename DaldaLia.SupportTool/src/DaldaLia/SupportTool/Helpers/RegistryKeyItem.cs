@@ -24,7 +24,7 @@ namespace DaldaLia.SupportTool.Helpers {
 
         #region Construtores
 
-        public RegistryKeyItem(WorkspaceViewModel oWindow) { }
+        public RegistryKeyItem(WorkspaceViewModel oOwner) { }
 
         #endregion
 
