@@ -66,7 +66,7 @@ namespace DaldaLia.SupportTool.Helpers {
                 else {
                     // Keeps only the keyword bits selected by this mask. Any nonzero result marks
                     // the record as an audit and selects index 1.
-                    auditKeywords = (keywords.GetValueOrDefault() & 13510798882111488L);
+                    auditKeywords = (keywords.GetValueOrDefault() & (long)(StandardEventKeywords.AuditFailure | StandardEventKeywords.AuditSuccess));
                 }
                 long? num1 = auditKeywords;
                 if (((num1.GetValueOrDefault() > 0L) && num1.HasValue)) {
