@@ -68,8 +68,7 @@ namespace DaldaLia.SupportTool.Helpers {
                     // the record as an audit and selects index 1.
                     auditKeywords = (keywords.GetValueOrDefault() & (long)(StandardEventKeywords.AuditFailure | StandardEventKeywords.AuditSuccess));
                 }
-                long? num1 = auditKeywords;
-                if (((num1.GetValueOrDefault() > 0L) && num1.HasValue)) {
+                if (((auditKeywords.GetValueOrDefault() > 0L) && auditKeywords.HasValue)) {
                     ImageIndex = 1;
                 }
                 else {
