@@ -13,7 +13,7 @@ namespace DaldaLia.SupportTool.Helpers {
         #region Private Properties
 
         private int imageIndex;
-        private DateTime timeWritten = default(DateTime);
+        private DateTime timeGenerated = default(DateTime);
         private string source = String.Empty;
         private int id;
         private string message = String.Empty;
@@ -28,9 +28,9 @@ namespace DaldaLia.SupportTool.Helpers {
 
         #region Construtores
 
-        public EventLogItem(WorkspaceViewModel oWindow) { }
+        public EventLogItem(WorkspaceViewModel oOwner) { }
 
-        public EventLogItem(WorkspaceViewModel oWindow, EventLogEntry oEventLogEntry) {
+        public EventLogItem(WorkspaceViewModel oOwner, EventLogEntry oEventLogEntry) {
             // An exception stops filling at that point. Fields set before it keep their values and
             // the rest stay at their defaults.
             try {
@@ -56,7 +56,7 @@ namespace DaldaLia.SupportTool.Helpers {
             catch {             }
         }
 
-        public EventLogItem(WorkspaceViewModel oWindow, EventLogRecord oEventLogRecord) {
+        public EventLogItem(WorkspaceViewModel oOwner, EventLogRecord oEventLogRecord) {
             try {
                 long? keywords = oEventLogRecord.Keywords;
                 long? auditKeywords;
@@ -66,10 +66,9 @@ namespace DaldaLia.SupportTool.Helpers {
                 else {
                     // Keeps only the keyword bits selected by this mask. Any nonzero result marks
                     // the record as an audit and selects index 1.
-                    auditKeywords = (keywords.GetValueOrDefault() & 13510798882111488L);
+                    auditKeywords = (keywords.GetValueOrDefault() & (long)(StandardEventKeywords.AuditFailure | StandardEventKeywords.AuditSuccess));
                 }
-                long? num1 = auditKeywords;
-                if (((num1.GetValueOrDefault() > 0L) && num1.HasValue)) {
+                if (((auditKeywords.GetValueOrDefault() > 0L) && auditKeywords.HasValue)) {
                     ImageIndex = 1;
                 }
                 else {
@@ -103,10 +102,10 @@ namespace DaldaLia.SupportTool.Helpers {
 
         public DateTime TimeGenerated {
             get {
-                return timeWritten;
+                return timeGenerated;
             }
             set {
-                timeWritten = value;
+                timeGenerated = value;
                 RaisePropertyChanged("TimeGenerated");
                 // TimeGeneratedLong is derived from this value, so its change is raised here as
                 // well.
@@ -158,17 +157,17 @@ namespace DaldaLia.SupportTool.Helpers {
         /// </summary>
         private static string GetRecordMessage(EventLogRecord eEventLogRecord) {
             string sMessage = string.Empty;
-            string appendix = null;
+            string description = null;
             try {
-                appendix = eEventLogRecord.FormatDescription();
-                if ((appendix != null)) {
-                    sMessage = sMessage + appendix;
+                description = eEventLogRecord.FormatDescription();
+                if ((description != null)) {
+                    sMessage = sMessage + description;
                 }
             }
             catch (EventLogNotFoundException) {             }
             // Other exceptions from FormatDescription are not caught here. They reach the
             // constructor's catch, which leaves Message empty.
-            if ((appendix == null)) {
+            if ((description == null)) {
                 StringBuilder sb = new StringBuilder();
                 foreach (EventProperty eventProperty in eEventLogRecord.Properties) {
                     if ((eventProperty.Value is string)) {
@@ -210,8 +209,8 @@ namespace DaldaLia.SupportTool.Helpers {
                 PropertyChangedEventHandler handlerTemp1;
                 do {
                     handlerTemp1 = handler;
-                    PropertyChangedEventHandler handleTemp2 = ((PropertyChangedEventHandler)(Delegate.Remove(handlerTemp1, value)));
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.EventPropertyChanged, handleTemp2, handlerTemp1);
+                    PropertyChangedEventHandler handlerTemp2 = ((PropertyChangedEventHandler)(Delegate.Remove(handlerTemp1, value)));
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.EventPropertyChanged, handlerTemp2, handlerTemp1);
                 }
                 while ((handler != handlerTemp1));
             }

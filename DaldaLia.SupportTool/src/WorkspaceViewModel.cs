@@ -23,12 +23,12 @@ using System.Windows.Threading;
             {
                 if (disposing)
                 {
-                    if (loaded != null)
-                        loaded.Dispose();
-                    if (refreshed != null)
-                        refreshed.Dispose();
-                    if (saved != null)
-                        saved.Dispose();
+                    if (loading != null)
+                        loading.Dispose();
+                    if (refreshing != null)
+                        refreshing.Dispose();
+                    if (saving != null)
+                        saving.Dispose();
                 }
                 disposed = true;
             } //end if
@@ -100,11 +100,11 @@ using System.Windows.Threading;
                         // Reads in 4096-char chunks until Read returns 0, so parts of any length
                         // are read whole.
                         char[] chars = new char[4096];
-                        int readByte = reader.Read(chars, 0, chars.Length);
-                        while (readByte != 0)
+                        int charsRead = reader.Read(chars, 0, chars.Length);
+                        while (charsRead != 0)
                         {
-                            result.Append(chars, 0, readByte);
-                            readByte = reader.Read(chars, 0, chars.Length);
+                            result.Append(chars, 0, charsRead);
+                            charsRead = reader.Read(chars, 0, chars.Length);
                         }
                     }
                 }
@@ -116,15 +116,15 @@ using System.Windows.Threading;
         private int selectedTab = -1;
         private string fileName = "C:\\SupportToolX9.zip";
         private string productName = "SYNEVEL Support Tool - X9";
-        private string queryName_Event = null;
-        private string queryName_TransDetail = null;
-        private string queryName_VerificationResult = null;
+        private string importPath = null;
+        private string exportPath = null;
+        private string reportPath = null;
         private bool automate = false;
         private bool disposed;
         private Dispatcher dispatcher;
-        private ManualResetEvent loaded = new ManualResetEvent(false);
-        private ManualResetEvent refreshed = new ManualResetEvent(false);
-        private ManualResetEvent saved = new ManualResetEvent(false);
+        private ManualResetEvent loading = new ManualResetEvent(false);
+        private ManualResetEvent refreshing = new ManualResetEvent(false);
+        private ManualResetEvent saving = new ManualResetEvent(false);
         /// <summary>
         /// Parses command-line options, builds the tab list, then starts the initial refresh unless
         /// it is skipped.
@@ -152,22 +152,22 @@ using System.Windows.Threading;
                         SetProductName(token[1]);
                     }
                     catch { /* do nothing */ }
-                else if (arg.StartsWith(QueryName_EventOption, StringComparison.OrdinalIgnoreCase)) try
+                else if (arg.StartsWith(ImportOption, StringComparison.OrdinalIgnoreCase)) try
+                    {
+                        String[] token = arg.Split('=');
+                        SetImportPath(token[1]);
+                    }
+                    catch { /* do nothing */ }
+                else if (arg.StartsWith(ExportOption, StringComparison.OrdinalIgnoreCase)) try
                     {
                         String[] token = arg.Split('=');
                         SetExportPath(token[1]);
                     }
-                    catch { /* do nothing */ }
-                else if (arg.StartsWith(QueryName_TransDetailOption, StringComparison.OrdinalIgnoreCase)) try
-                    {
-                        String[] token = arg.Split('=');
-                        SetReportPath(token[1]);
-                    }
                 catch { /* do nothing */ }
-                else if (arg.StartsWith(QueryName_VerificationResultOption, StringComparison.OrdinalIgnoreCase)) try
+                else if (arg.StartsWith(ReportOption, StringComparison.OrdinalIgnoreCase)) try
                         {
                             String[] token = arg.Split('=');
-                            SetReportPathValue(token[1]);
+                            SetReportPath(token[1]);
                         }
                         catch { /* do nothing */ }
             }//end foreach
@@ -177,7 +177,7 @@ using System.Windows.Threading;
             SetDispatcher(Dispatcher.CurrentDispatcher);
             Progress = new ProgressState(this);
             // Tab order fixes the SelectedTab index and progress step for each tab. Summary, Log
-            // and EnumerableCase are always present, and the others only when their command-line
+            // and Processes are always present, and the others only when their command-line
             // value is non-empty.
             Tabs.Add(new SummaryTab(this));
             if (!String.IsNullOrEmpty(GetImportPath()))
@@ -185,9 +185,9 @@ using System.Windows.Threading;
             if (!String.IsNullOrEmpty(GetExportPath()))
                 Tabs.Add(new ExportTab(this));
             if (!String.IsNullOrEmpty(GetReportPath()))
-                Tabs.Add(new ListCase(this));
+                Tabs.Add(new ReportTab(this));
             Tabs.Add(new LogTab(this));
-            Tabs.Add(new EnumerableCase(this));
+            Tabs.Add(new ProcessesTab(this));
             // Startup refresh runs on a background worker unless the skip option was given. The
             // main window becomes the owner of any error box.
             if (!IsSkipRefresh())
@@ -324,34 +324,34 @@ using System.Windows.Threading;
 
         public String GetImportPath()
         {
-            return queryName_Event;
+            return importPath;
         }
 
-        public void SetExportPath(String value)
+        public void SetImportPath(String value)
         {
-            queryName_Event = value;
+            importPath = value;
             RaisePropertyChanged("QueryName_Event");
         }
 
         public String GetExportPath()
         {
-            return queryName_TransDetail;
+            return exportPath;
         }
 
-        public void SetReportPath(String value)
+        public void SetExportPath(String value)
         {
-            queryName_TransDetail = value;
+            exportPath = value;
             RaisePropertyChanged("QueryName_TransDetail");
         }
 
         public String GetReportPath()
         {
-            return queryName_VerificationResult;
+            return reportPath;
         }
 
-        public void SetReportPathValue(String value)
+        public void SetReportPath(String value)
         {
-            queryName_VerificationResult = value;
+            reportPath = value;
             RaisePropertyChanged("QueryName_VerificationResult");
         }
 
@@ -359,43 +359,43 @@ using System.Windows.Threading;
         {
             // A zero timeout makes WaitOne a non-blocking test. The ManualResetEvents serve as
             // flags readable from any thread.
-            get { return loaded.WaitOne(0); }
+            get { return loading.WaitOne(0); }
         }//end property Loading
 
         public void SetLoading(bool value)
         {
             if (value)
-                loaded.Set();
+                loading.Set();
             else
-                loaded.Reset();
+                loading.Reset();
             RaisePropertyChanged("Loading");
         }//end SetLoading
 
         public bool Refreshing
         {
-            get { return refreshed.WaitOne(0); }
+            get { return refreshing.WaitOne(0); }
         }//end property Refreshing
 
         public void SetRefreshing(bool value)
         {
             if (value)
-                refreshed.Set();
+                refreshing.Set();
             else
-                refreshed.Reset();
+                refreshing.Reset();
             RaisePropertyChanged("Refreshing");
         }//end SetRefreshing
 
         public bool Saving
         {
-            get { return saved.WaitOne(0); }
+            get { return saving.WaitOne(0); }
         }//end property Saving
 
         public void SetSaving(bool value)
         {
             if (value)
-                saved.Set();
+                saving.Set();
             else
-                saved.Reset();
+                saving.Reset();
             RaisePropertyChanged("Saving");
         }//end SetSaving
 
@@ -403,7 +403,7 @@ using System.Windows.Threading;
         {
             // Load, refresh and save are each enabled only while none of the three is running. The
             // same test appears in CanRefresh and CanSave.
-            return (loaded.WaitOne(0) == false) && (refreshed.WaitOne(0) == false) && (saved.WaitOne(0) == false);
+            return (loading.WaitOne(0) == false) && (refreshing.WaitOne(0) == false) && (saving.WaitOne(0) == false);
         }
 
         /// <summary>
@@ -431,7 +431,7 @@ using System.Windows.Threading;
 
         private bool CanRefresh(object parameter)
         {
-            return (loaded.WaitOne(0) == false) && (refreshed.WaitOne(0) == false) && (saved.WaitOne(0) == false);
+            return (loading.WaitOne(0) == false) && (refreshing.WaitOne(0) == false) && (saving.WaitOne(0) == false);
         }
 
         /// <summary>
@@ -459,7 +459,7 @@ using System.Windows.Threading;
 
         private bool CanSave(object parameter)
         {
-            return (loaded.WaitOne(0) == false) && (refreshed.WaitOne(0) == false) && (saved.WaitOne(0) == false);
+            return (loading.WaitOne(0) == false) && (refreshing.WaitOne(0) == false) && (saving.WaitOne(0) == false);
         }
 
         /// <summary>
