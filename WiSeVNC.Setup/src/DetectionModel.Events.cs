@@ -11,7 +11,7 @@ internal sealed partial class DetectionModel
 	/// <summary>
 	/// True when a newer version of the bundle is installed.
 	/// </summary>
-	public bool kh()
+	public bool IsNewerInstalled()
 	{
 		return _isNewer;
 	}
@@ -19,7 +19,7 @@ internal sealed partial class DetectionModel
 	/// <summary>
 	/// True when another version of the product's package is installed.
 	/// </summary>
-	public bool cy()
+	public bool IsProductInstalled()
 	{
 		return _isProduct;
 	}

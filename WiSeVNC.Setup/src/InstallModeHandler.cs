@@ -32,7 +32,7 @@ internal sealed class InstallModeHandler
 		DetectionModel detect = _vm.Detect;
 
 		_vm.Plan.Mode = detect.Mode;
-		_conflict = detect.kh() ||
+		_conflict = detect.IsNewerInstalled() ||
 			(detect.Mode == InstallMode.Update && detect.RelatedBundleVersion < _vm.App.Product.UpdateMinVersion);
 	}
 }

@@ -138,7 +138,7 @@ internal sealed class SetupContext: INotifyPropertyChanged
 	/// </summary>
 	public bool IsModifyValid()
 	{
-		return _plan.Mode != InstallMode.Reinstall || (!_detect.kh() && !_detect.cy());
+		return _plan.Mode != InstallMode.Reinstall || (!_detect.IsNewerInstalled() && !_detect.IsProductInstalled());
 	}
 
 	/// <summary>

@@ -23,7 +23,7 @@ namespace DaldaLia.Setup.Pages {
     		    viewModel.Detect.PropertyChanged += OnDetectPropertyChanged;
                 // Repair is offered only when both detect checks are false; with no SetupContext
                 // the getter returns false.
-                return !viewModel.Detect.kh() && !viewModel.Detect.cy();
+                return !viewModel.Detect.IsNewerInstalled() && !viewModel.Detect.IsProductInstalled();
             }
         }
 
