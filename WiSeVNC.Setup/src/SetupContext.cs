@@ -189,7 +189,7 @@ internal sealed class SetupContext: INotifyPropertyChanged
 	/// <summary>
 	/// True while no prerequisite has failed; the page then hides its notes.
 	/// </summary>
-	public bool km()
+	public bool IsPrerequisiteCheckPassed()
 	{
 		foreach (PrerequisiteItem item in _app.Product.Prerequisites)
 		{

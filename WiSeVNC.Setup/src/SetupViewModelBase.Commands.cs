@@ -67,7 +67,7 @@ internal abstract partial class SetupViewModelBase
 		context.IsPrerequisiteChecking = false;
 		context.Step = SetupStep.Prerequisite;
 
-		if (context.km())
+		if (context.IsPrerequisiteCheckPassed())
 		{
 			InitializePlan();
 		}

@@ -151,7 +151,7 @@ namespace WiSeVNC.Tests.Setup
 
             context.ViewModel.PrerequisiteCheck.Execute(null);
             Assert.Equal(PrerequisiteCheckStatus.Fail, item.Status);
-            Assert.False(context.km());
+            Assert.False(context.IsPrerequisiteCheckPassed());
             Assert.Equal(SetupStep.Prerequisite, context.Step);
 
             item.Status = PrerequisiteCheckStatus.Unknown;

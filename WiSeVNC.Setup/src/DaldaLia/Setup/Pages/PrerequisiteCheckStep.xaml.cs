@@ -21,9 +21,9 @@ namespace DaldaLia.Setup.Pages {
                 if (viewModel == null) {
                     return false;
                 }
-                // Notes stay hidden while the prerequisite check runs and whenever km() is true,
-                // and also when there is no SetupContext.
-                return !viewModel.km() && !viewModel.IsPrerequisiteChecking;
+                // Notes stay hidden while the prerequisite check runs and whenever
+                // IsPrerequisiteCheckPassed() is true, and also when there is no SetupContext.
+                return !viewModel.IsPrerequisiteCheckPassed() && !viewModel.IsPrerequisiteChecking;
             }
         }
 
