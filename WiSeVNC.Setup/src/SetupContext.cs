@@ -204,7 +204,7 @@ internal sealed class SetupContext: INotifyPropertyChanged
 	/// <summary>
 	/// The setup's text for a key, or the key itself where there is none.
 	/// </summary>
-	public string kj(string key)
+	public string GetText(string key)
 	{
 		return Strings.ResourceManager.GetString(key, Strings.Culture) ?? key;
 	}

@@ -61,7 +61,7 @@ namespace DaldaLia.Setup.Pages {
             }
 
             // Shows the item's message with an information icon and an OK button only.
-            System.Windows.MessageBox.Show(item.Message, viewModel.kj(StringResolver.es(-1741070834)), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk, System.Windows.MessageBoxResult.None);
+            System.Windows.MessageBox.Show(item.Message, viewModel.GetText(StringResolver.es(-1741070834)), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk, System.Windows.MessageBoxResult.None);
         }
 
         /// <summary>
