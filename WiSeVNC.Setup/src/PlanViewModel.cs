@@ -49,7 +49,7 @@ internal sealed class PlanViewModel: SetupViewModelBase
 		{
 			if (nextCommand == null)
 			{
-				nextCommand = new RelayCommand(StepForward, CanStepBack);
+				nextCommand = new RelayCommand(StepForward, CanStepForward);
 			}
 
 			return nextCommand;
@@ -62,7 +62,7 @@ internal sealed class PlanViewModel: SetupViewModelBase
 		{
 			if (backCommand == null)
 			{
-				backCommand = new RelayCommand(StepBack, CanStepForward);
+				backCommand = new RelayCommand(StepBack, CanStepBack);
 			}
 
 			return backCommand;
@@ -75,7 +75,7 @@ internal sealed class PlanViewModel: SetupViewModelBase
 		{
 			if (finishCommand == null)
 			{
-				finishCommand = new RelayCommand(StepForward, CanStepBack);
+				finishCommand = new RelayCommand(StepForward, CanStepForward);
 			}
 
 			return finishCommand;
@@ -159,7 +159,7 @@ internal sealed class PlanViewModel: SetupViewModelBase
 
 	#region command handlers
 
-	protected override bool CanStepForward(object obj)
+	protected override bool CanStepBack(object obj)
 	{
 		SetupStep step = GetContext().Step;
 
@@ -205,7 +205,7 @@ internal sealed class PlanViewModel: SetupViewModelBase
 		}
 	}
 
-	protected override bool CanStepBack(object obj)
+	protected override bool CanStepForward(object obj)
 	{
 		SetupContext context = GetContext();
 

@@ -24,7 +24,7 @@ internal abstract partial class SetupViewModelBase
 	/// </summary>
 	public abstract void InitializePlan();
 
-	protected abstract bool CanStepBack(object obj);
+	protected abstract bool CanStepForward(object obj);
 	protected abstract void StepBack(object obj);
 
 	/// <summary>

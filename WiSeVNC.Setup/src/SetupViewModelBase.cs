@@ -54,7 +54,7 @@ internal abstract partial class SetupViewModelBase: INotifyPropertyChanged
 	protected abstract void OnPlanRelatedBundle(object sender, PlanRelatedBundleEventArgs e);
 	protected abstract void OnPlanComplete(object sender, PlanCompleteEventArgs e);
 
-	protected abstract bool CanStepForward(object obj);
+	protected abstract bool CanStepBack(object obj);
 	protected abstract void StepForward(object obj);
 
 	#endregion
