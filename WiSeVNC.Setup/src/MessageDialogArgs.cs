@@ -12,7 +12,7 @@ internal sealed class MessageDialogArgs: EventArgs
 	private MessageBoxButton buttons;
 	private MessageBoxImage icon;
 	private MessageBoxResult result;
-	private MessageBoxResult rsult;
+	private MessageBoxResult answer;
 
 	#endregion
 
