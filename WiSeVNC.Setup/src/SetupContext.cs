@@ -138,7 +138,7 @@ internal sealed class SetupContext: INotifyPropertyChanged
 	/// </summary>
 	public bool IsModifyValid()
 	{
-		return _plan.Mode != InstallMode.Reinstall || (!_detect.kh() && !_detect.cy());
+		return _plan.Mode != InstallMode.Reinstall || (!_detect.IsNewerInstalled() && !_detect.IsProductInstalled());
 	}
 
 	/// <summary>
@@ -189,7 +189,7 @@ internal sealed class SetupContext: INotifyPropertyChanged
 	/// <summary>
 	/// True while no prerequisite has failed; the page then hides its notes.
 	/// </summary>
-	public bool km()
+	public bool IsPrerequisiteCheckPassed()
 	{
 		foreach (PrerequisiteItem item in _app.Product.Prerequisites)
 		{
@@ -204,7 +204,7 @@ internal sealed class SetupContext: INotifyPropertyChanged
 	/// <summary>
 	/// The setup's text for a key, or the key itself where there is none.
 	/// </summary>
-	public string kj(string key)
+	public string GetText(string key)
 	{
 		return Strings.ResourceManager.GetString(key, Strings.Culture) ?? key;
 	}

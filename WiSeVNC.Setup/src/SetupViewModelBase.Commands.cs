@@ -24,7 +24,7 @@ internal abstract partial class SetupViewModelBase
 	/// </summary>
 	public abstract void InitializePlan();
 
-	protected abstract bool CanStepBack(object obj);
+	protected abstract bool CanStepForward(object obj);
 	protected abstract void StepBack(object obj);
 
 	/// <summary>
@@ -67,7 +67,7 @@ internal abstract partial class SetupViewModelBase
 		context.IsPrerequisiteChecking = false;
 		context.Step = SetupStep.Prerequisite;
 
-		if (context.km())
+		if (context.IsPrerequisiteCheckPassed())
 		{
 			InitializePlan();
 		}

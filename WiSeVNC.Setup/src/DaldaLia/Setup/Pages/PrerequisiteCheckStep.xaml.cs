@@ -21,9 +21,9 @@ namespace DaldaLia.Setup.Pages {
                 if (viewModel == null) {
                     return false;
                 }
-                // Notes stay hidden while the prerequisite check runs and whenever km() is true,
-                // and also when there is no SetupContext.
-                return !viewModel.km() && !viewModel.IsPrerequisiteChecking;
+                // Notes stay hidden while the prerequisite check runs and whenever
+                // IsPrerequisiteCheckPassed() is true, and also when there is no SetupContext.
+                return !viewModel.IsPrerequisiteCheckPassed() && !viewModel.IsPrerequisiteChecking;
             }
         }
 
@@ -61,7 +61,7 @@ namespace DaldaLia.Setup.Pages {
             }
 
             // Shows the item's message with an information icon and an OK button only.
-            System.Windows.MessageBox.Show(item.Message, viewModel.kj(StringResolver.es(-1741070834)), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk, System.Windows.MessageBoxResult.None);
+            System.Windows.MessageBox.Show(item.Message, viewModel.GetText(StringResolver.es(-1741070834)), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk, System.Windows.MessageBoxResult.None);
         }
 
         /// <summary>
