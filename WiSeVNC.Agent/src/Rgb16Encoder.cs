@@ -25,12 +25,12 @@ sealed class Rgb16Encoder : EncodeStream
 
         // Conversion happens before splitting, so the bytes written come from the converted value,
         // and bits above 16 are dropped.
-        pixels = SessionState.alp().aiy() ? yl(pixels) : ym(pixels);
+        pixels = SessionState.Current().IsStandardFormat() ? yl(pixels) : ym(pixels);
 
         buff = new byte[2];
 
         // For 0x1234, big-endian writes 12 34 and little-endian writes 34 12.
-        if (SessionState.alp().aiw()) // big endian
+        if (SessionState.Current().IsBigEndian()) // big endian
         {
             buff[1] = (byte)(pixels);
             buff[0] = (byte)(pixels >> 8);

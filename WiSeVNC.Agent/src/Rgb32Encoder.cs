@@ -24,7 +24,7 @@ sealed class Rgb32Encoder : EncodeStream
     {
         byte[] buff;
 
-        pixels = SessionState.alp().aiy() ? yl(pixels) : ym(pixels);
+        pixels = SessionState.Current().IsStandardFormat() ? yl(pixels) : ym(pixels);
 
         // ZRLE writes only the three low bytes of the converted value.
         if (yc == RfbEncodingType.ZRLE) // CPIXEL은 24비트 값만 유효하다. (ZRLE)
@@ -32,7 +32,7 @@ sealed class Rgb32Encoder : EncodeStream
             buff = new byte[3];
 
             // For 0x00AABBCC this writes AA BB CC big-endian and CC BB AA little-endian.
-            if (SessionState.alp().aiw()) // big endian
+            if (SessionState.Current().IsBigEndian()) // big endian
             {
                 buff[2] = (byte)(pixels);
                 buff[1] = (byte)(pixels >> 8);
@@ -53,7 +53,7 @@ sealed class Rgb32Encoder : EncodeStream
 
         // The fourth byte is always 0xff in place of the converted value's top byte, so 0x123456
         // gives FF 12 34 56 or 56 34 12 FF.
-        if (SessionState.alp().aiw()) // big endian
+        if (SessionState.Current().IsBigEndian()) // big endian
         {
             buff[3] = (byte)(pixels);
             buff[2] = (byte)(pixels >> 8);

@@ -2,8 +2,8 @@ using System;
 
 /// <summary>
 /// The pixel state of the session whose update thread is encoding: the pixel writers ask it
-/// whether pixels need translating (aiy: no, the format is standard) and whether they are
-/// written big-endian (aiw).
+/// whether pixels need translating (IsStandardFormat: no) and whether they are
+/// written big-endian (IsBigEndian).
 /// </summary>
 internal sealed class SessionState
 {
@@ -17,7 +17,7 @@ internal sealed class SessionState
         this.session = session;
     }
 
-    internal static SessionState alp()
+    internal static SessionState Current()
     {
         return current;
     }
@@ -30,12 +30,12 @@ internal sealed class SessionState
         current = this;
     }
 
-    internal bool aiy()
+    internal bool IsStandardFormat()
     {
         return session.pixelFormat.IsStandard();
     }
 
-    internal bool aiw()
+    internal bool IsBigEndian()
     {
         return session.pixelFormat.BigEndian;
     }
