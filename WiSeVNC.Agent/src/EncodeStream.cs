@@ -8,12 +8,12 @@ using WiSeVNC.Agent.VNC.Common;
 internal abstract class EncodeStream : MemoryStream
 {
     protected readonly EncodingSession session;
-    protected readonly RfbEncodingType yc;
+    protected readonly RfbEncodingType encodingType;
 
     protected EncodeStream(EncodingSession session, RfbEncodingType encodingType)
     {
         this.session = session;
-        yc = encodingType;
+        this.encodingType = encodingType;
     }
 
     public abstract void WriteEncodedPixel(int pixels);
@@ -39,7 +39,7 @@ internal abstract class EncodeStream : MemoryStream
     /// <summary>
     /// The standard format's pixel: the captured value itself.
     /// </summary>
-    protected int yl(int pixel)
+    protected int StandardPixel(int pixel)
     {
         return pixel;
     }
@@ -47,17 +47,17 @@ internal abstract class EncodeStream : MemoryStream
     /// <summary>
     /// Any other format's pixel, through the session's colour tables.
     /// </summary>
-    protected int ym(int pixel)
+    protected int TranslatedPixel(int pixel)
     {
         return session.TranslatePixel(pixel);
     }
 
-    protected void yd(byte value)
+    protected void WritePixelByte(byte value)
     {
         WriteByte(value);
     }
 
-    protected void ye(byte[] values)
+    protected void WritePixelBytes(byte[] values)
     {
         Write(values, 0, values.Length);
     }

@@ -25,7 +25,7 @@ sealed class Rgb16Encoder : EncodeStream
 
         // Conversion happens before splitting, so the bytes written come from the converted value,
         // and bits above 16 are dropped.
-        pixels = SessionState.Current().IsStandardFormat() ? yl(pixels) : ym(pixels);
+        pixels = SessionState.Current().IsStandardFormat() ? StandardPixel(pixels) : TranslatedPixel(pixels);
 
         buff = new byte[2];
 
@@ -41,6 +41,6 @@ sealed class Rgb16Encoder : EncodeStream
             buff[1] = (byte)(pixels >> 8);
         }
 
-        ye(buff);
+        WritePixelBytes(buff);
     }
 }

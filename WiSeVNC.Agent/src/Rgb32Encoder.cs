@@ -24,10 +24,10 @@ sealed class Rgb32Encoder : EncodeStream
     {
         byte[] buff;
 
-        pixels = SessionState.Current().IsStandardFormat() ? yl(pixels) : ym(pixels);
+        pixels = SessionState.Current().IsStandardFormat() ? StandardPixel(pixels) : TranslatedPixel(pixels);
 
         // ZRLE writes only the three low bytes of the converted value.
-        if (yc == RfbEncodingType.ZRLE) // CPIXEL은 24비트 값만 유효하다. (ZRLE)
+        if (encodingType == RfbEncodingType.ZRLE) // CPIXEL은 24비트 값만 유효하다. (ZRLE)
         {
             buff = new byte[3];
 
@@ -45,7 +45,7 @@ sealed class Rgb32Encoder : EncodeStream
                 buff[2] = (byte)(pixels >> 16);
             }
 
-            ye(buff);
+            WritePixelBytes(buff);
             return;
         }
 
@@ -68,6 +68,6 @@ sealed class Rgb32Encoder : EncodeStream
             buff[3] = (byte)0xff;
         }
 
-        ye(buff);
+        WritePixelBytes(buff);
     }
 }

@@ -23,10 +23,10 @@ sealed class Rgb8Encoder : EncodeStream
     {
         // Only the low 8 bits of the converted value are written, so 0x1A3 becomes 0xA3, and byte
         // order does not apply.
-        pixels = SessionState.Current().IsStandardFormat() ? yl(pixels) : ym(pixels);
+        pixels = SessionState.Current().IsStandardFormat() ? StandardPixel(pixels) : TranslatedPixel(pixels);
 
         byte buff = (byte)pixels;
 
-        yd(buff);
+        WritePixelByte(buff);
     }
 }
