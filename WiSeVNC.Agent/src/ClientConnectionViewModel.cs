@@ -20,7 +20,7 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
    /// <summary>
    ///    Ana nesne.
    /// </summary>
-   private AgentContext _übject                     = null;
+   private AgentContext _agent                      = null;
 
    /// <summary>
    ///    İstemci ekranını görücü olarak açar.
@@ -46,12 +46,12 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
    ///    Sınıfın yeni bir örneğini ilkel değerler ile oluşturur.
    /// </summary>
    /// 
-   /// <param name="übject">
+   /// <param name="agent">
    ///    Ana nesne.
    /// </param>
    /// ----------------------------------------------------------------------------
-   public ClientConnectionViewModel(AgentContext übject) {
-      this._übject = übject;
+   public ClientConnectionViewModel(AgentContext agent) {
+      this._agent = agent;
    }
 
    #endregion
@@ -125,7 +125,7 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
    private Boolean CanConnect(Object parameter) {
       // Connect is enabled only while the client data loaded from the master data service marks
       // the client as enabled.
-      return this._übject.GetMasterDataSession().GetClientData().IsEnabled;
+      return this._agent.GetMasterDataSession().GetClientData().IsEnabled;
    }
 
    /// <summary>
@@ -139,22 +139,22 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
       try {
          // Port 5900 is used only when ClientName has no port of its own; a "host:port" value
          // overrides it.
-         var endpoint = GetEndPoint(this._übject.GetMasterDataSession().GetClientData().ClientName, 5900);
+         var endpoint = GetEndPoint(this._agent.GetMasterDataSession().GetClientData().ClientName, 5900);
          // The connect timeout comes from the client data, but the read and write timeouts come
          // from the server data.
-         var tcpClient = new TcpSocket(endpoint.AddressFamily, this._übject.GetMasterDataSession().GetClientData().TimeoutConnect, this._übject.GetMasterDataSession().GetServerData().TimeoutRead, this._übject.GetMasterDataSession().GetServerData().TimeoutWrite);
+         var tcpClient = new TcpSocket(endpoint.AddressFamily, this._agent.GetMasterDataSession().GetClientData().TimeoutConnect, this._agent.GetMasterDataSession().GetServerData().TimeoutRead, this._agent.GetMasterDataSession().GetServerData().TimeoutWrite);
          tcpClient.Connect(endpoint);
          var stream = tcpClient.GetStream();
          // The agent opens the outgoing TCP connection itself and hands its stream to the VNC
          // server as an accepted client. The server side therefore runs over a connection started
          // from here.
-         this._übject.GetVncServer().AcceptClient(stream);
+         this._agent.GetVncServer().AcceptClient(stream);
 
       } catch (SocketException ex) {
          // Only a refused connection gets the short message naming the client. Every other socket
          // error goes through HandleException with its full text.
          if (ex.ErrorCode == 0x274D) { // No connection could be made because the target machine actively refused it
-            ShowError(String.Format(Strings.ClientConnectError, this._übject.GetMasterDataSession().GetClientData().ClientName));
+            ShowError(String.Format(Strings.ClientConnectError, this._agent.GetMasterDataSession().GetClientData().ClientName));
          } else {
             this.HandleException(ex);
          }
@@ -177,7 +177,7 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
    private Boolean CanRefresh(Object parameter) {
       // Both the agent's own interface and the acceptance service interface must be started before
       // sessions can be stopped.
-      return this._übject.IsUserInterfaceStarted() && AcceptanceService.GetInstance().IsUserInterfaceStarted();
+      return this._agent.IsUserInterfaceStarted() && AcceptanceService.GetInstance().IsUserInterfaceStarted();
    }
 
    /// <summary>
@@ -185,7 +185,7 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
    /// </summary>
    private void Refresh(Object parameter) {
       // Every session from the session manager is stopped, not only one opened by Connect.
-      foreach (ClientSession current in this._übject.GetVncServer().GetSessionManager().GetSessions()) {
+      foreach (ClientSession current in this._agent.GetVncServer().GetSessionManager().GetSessions()) {
          current.Stop();
       }
    }

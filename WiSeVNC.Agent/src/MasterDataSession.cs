@@ -9,7 +9,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
    /// <summary>
    ///    Ana nesne.
    /// </summary>
-   private AgentContext _übject;
+   private AgentContext _agent;
 
    /// <summary>
    ///    Kaynakların serbest bırakılıp bırakılmadığı.
@@ -32,16 +32,16 @@ internal sealed class MasterDataSession : ManagedDisposable {
    ///    Sınıfın yeni bir örneği oluşturulur.
    /// </summary>
    /// 
-   /// <param name="übject">
+   /// <param name="agent">
    ///    Ana nesne.
    /// </param>
    /// ----------------------------------------------------------------------------
-   public MasterDataSession(AgentContext übject)
+   public MasterDataSession(AgentContext agent)
       : base() {
-      if (übject == null)
+      if (agent == null)
          throw new ArgumentNullException(StringResources.LookupString(1835758052));
 
-      this._übject = übject;
+      this._agent = agent;
    }
 
    /// <summary>
@@ -76,9 +76,9 @@ internal sealed class MasterDataSession : ManagedDisposable {
          // step throws.
          this.SetMasterClient(new WiSeVNC.Agent.WcfProxy.MasterDataClient());
          // The configured path is kept; only the base URI comes from the context.
-         this.GetMasterClient().Endpoint.Address = new EndpointAddress(String.Format(StringResources.LookupString(1835761662), this._übject.GetUriBase(), this.GetMasterClient().Endpoint.Address.Uri.AbsolutePath));
+         this.GetMasterClient().Endpoint.Address = new EndpointAddress(String.Format(StringResources.LookupString(1835761662), this._agent.GetUriBase(), this.GetMasterClient().Endpoint.Address.Uri.AbsolutePath));
          // All four binding timeouts get the same value, read as whole seconds.
-         this.GetMasterClient().Endpoint.Binding.OpenTimeout = this.GetMasterClient().Endpoint.Binding.CloseTimeout = this.GetMasterClient().Endpoint.Binding.ReceiveTimeout = this.GetMasterClient().Endpoint.Binding.SendTimeout = new TimeSpan(0, 0, this._übject.GetServiceTimeout());
+         this.GetMasterClient().Endpoint.Binding.OpenTimeout = this.GetMasterClient().Endpoint.Binding.CloseTimeout = this.GetMasterClient().Endpoint.Binding.ReceiveTimeout = this.GetMasterClient().Endpoint.Binding.SendTimeout = new TimeSpan(0, 0, this._agent.GetServiceTimeout());
          this.GetMasterClient().Open();
 
          // The fault handler is attached only after Open succeeds.
@@ -234,7 +234,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
    private void OnChannelFaulted(Object sender, EventArgs e) {
       // The session is disconnected only while the interface is started, but quitting is always
       // requested, with no window handle.
-      if (this._übject.IsUserInterfaceStarted())
+      if (this._agent.IsUserInterfaceStarted())
          this.Disconnect();
 
       AcceptanceService.GetInstance().Quit(IntPtr.Zero);

@@ -9,7 +9,7 @@ internal sealed class ServiceRegistration : ManagedDisposable {
    /// <summary>
    ///    Ana nesne.
    /// </summary>
-   private AgentContext _übject;
+   private AgentContext _agent;
 
    /// <summary>
    ///    Kaynakların serbest bırakılıp bırakılmadığı.
@@ -27,16 +27,16 @@ internal sealed class ServiceRegistration : ManagedDisposable {
    ///    Sınıfın yeni bir örneği oluşturulur.
    /// </summary>
    /// 
-   /// <param name="übject">
+   /// <param name="agent">
    ///    Ana nesne.
    /// </param>
    /// ----------------------------------------------------------------------------
-   public ServiceRegistration(AgentContext übject)
+   public ServiceRegistration(AgentContext agent)
       : base() {
-      if (übject == null)
+      if (agent == null)
          throw new ArgumentNullException(StringResources.LookupString(1835758052));
 
-      this._übject = übject;
+      this._agent = agent;
    }
 
    /// <summary>
@@ -68,11 +68,11 @@ internal sealed class ServiceRegistration : ManagedDisposable {
    public void Register() {
       // The instance context wraps a RegistrationCallback, so the service can call back into the
       // agent over this channel.
-      this.SetServiceClient(new WiSeVNC.Agent.WcfProxy.ServiceClient(new System.ServiceModel.InstanceContext(new RegistrationCallback(this._übject))));
+      this.SetServiceClient(new WiSeVNC.Agent.WcfProxy.ServiceClient(new System.ServiceModel.InstanceContext(new RegistrationCallback(this._agent))));
       // Only the base URI of the configured address is replaced, and the timeout is read as whole
       // seconds, as in MasterDataSession.
-      this.GetServiceClient().Endpoint.Address = new EndpointAddress(String.Format(StringResources.LookupString(1835761662), this._übject.GetUriBase(), this.GetServiceClient().Endpoint.Address.Uri.AbsolutePath));
-      this.GetServiceClient().Endpoint.Binding.OpenTimeout = this.GetServiceClient().Endpoint.Binding.CloseTimeout = this.GetServiceClient().Endpoint.Binding.ReceiveTimeout = this.GetServiceClient().Endpoint.Binding.SendTimeout = new TimeSpan(0, 0, this._übject.GetServiceTimeout());
+      this.GetServiceClient().Endpoint.Address = new EndpointAddress(String.Format(StringResources.LookupString(1835761662), this._agent.GetUriBase(), this.GetServiceClient().Endpoint.Address.Uri.AbsolutePath));
+      this.GetServiceClient().Endpoint.Binding.OpenTimeout = this.GetServiceClient().Endpoint.Binding.CloseTimeout = this.GetServiceClient().Endpoint.Binding.ReceiveTimeout = this.GetServiceClient().Endpoint.Binding.SendTimeout = new TimeSpan(0, 0, this._agent.GetServiceTimeout());
       this.GetServiceClient().Open();
 
       // The handler is attached before RegisterClient, so a fault during registration already
@@ -135,7 +135,7 @@ internal sealed class ServiceRegistration : ManagedDisposable {
    private void OnChannelFaulted(Object sender, EventArgs e) {
       // The client is unregistered only while the interface is started, but quitting is always
       // requested, with no window handle.
-      if (this._übject.IsUserInterfaceStarted())
+      if (this._agent.IsUserInterfaceStarted())
          this.Unregister();
 
       AcceptanceService.GetInstance().Quit(IntPtr.Zero);
