@@ -32,7 +32,7 @@ internal sealed class PixelBuffer
         Load(image, 0, 0);
     }
 
-    public int GetBufferIndex(int index)
+    public int GetPixel(int index)
     {
         return data[index];
     }

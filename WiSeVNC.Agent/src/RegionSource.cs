@@ -83,7 +83,7 @@ internal sealed class CursorSource : RegionSource
             {
                 for (int x = 0; x < size.Width; x++, i++)
                 {
-                    if (image.GetBufferIndex(i) != 0 || back.GetBufferIndex(i) != 0xFFFFFF)
+                    if (image.GetPixel(i) != 0 || back.GetPixel(i) != 0xFFFFFF)
                     {
                         mask[y * rowBytes + x / 8] |= (byte)(0x80 >> (x % 8));
                     }

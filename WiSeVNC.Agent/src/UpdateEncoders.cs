@@ -127,7 +127,7 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 	/// </summary>
 	protected static int ReadPixelIndex(PixelBuffer frameBuffer, int stride, int dataLeft, int dataTop, int w, int h)
 	{
-		return frameBuffer.GetBufferIndex(dataTop * stride + dataLeft);
+		return frameBuffer.GetPixel(dataTop * stride + dataLeft);
 	}
 
 	protected struct Subrectangle
@@ -173,7 +173,7 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 
 		int stride = pixels.GetFrameWidth();
 		int rowOrigin = dataTop * stride;
-		bkgdColor = pixels.GetBufferIndex(0);
+		bkgdColor = pixels.GetPixel(0);
 
 		//	-------------------------------------------------------------------
 		//	Create local updated rect contents buffer
@@ -185,7 +185,7 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 			for (int ww = 0; ww < dataWidth; ww++)
 			{
 				index = rowOrigin + (hh * stride) + dataLeft + ww;
-				b = pixels.GetBufferIndex(index);
+				b = pixels.GetPixel(index);
 				i = (hh * dataWidth) + ww;
 				updatedRect[i] = b;
 			}
@@ -688,7 +688,7 @@ internal sealed class HextileEncoder : RectangleEncoder
 
 							for (dataIndi = subrect.Left; dataIndi < subrect.Right; dataIndi++)
 							{
-								output.WritePixel(pixels.GetBufferIndex(dataIndi + rectWidth));
+								output.WritePixel(pixels.GetPixel(dataIndi + rectWidth));
 							}
 						}
 					}
@@ -739,7 +739,7 @@ internal sealed class RawEncoder : RectangleEncoder
 
 			for (int rawIndi = 0; rawIndi < bounds.Width * bounds.Height; rawIndi++)
 			{
-				output.WritePixel(pixels.GetBufferIndex((bounds.Top + rawIndi / bounds.Width) * pixels.GetFrameWidth() + bounds.Left + rawIndi % bounds.Width));
+				output.WritePixel(pixels.GetPixel((bounds.Top + rawIndi / bounds.Width) * pixels.GetFrameWidth() + bounds.Left + rawIndi % bounds.Width));
 			}
 		}
 		catch (Exception raw)
@@ -790,7 +790,7 @@ internal sealed class RichCursorEncoder : RectangleEncoder
 
 		for (int rawI = 0; rawI < pixels.GetPixelCount(); rawI++)
 		{
-			output.WritePixel(pixels.GetBufferIndex(rawI));
+			output.WritePixel(pixels.GetPixel(rawI));
 		}
 		pixels.UnlockBits();
 		cursorBits = cursorRect.GetMask();

@@ -45,7 +45,7 @@ internal sealed partial class ZrleEncoder
             List<int> runs = new List<int>();
             for (int i = 0; i < count; i++)
             {
-                tile[i] = update.pixels.GetBufferIndex((top + i / width) * frameWidth + left + i % width);
+                tile[i] = update.pixels.GetPixel((top + i / width) * frameWidth + left + i % width);
                 if (i > 0 && tile[i] == tile[i - 1]) runs[runs.Count - 1]++; else runs.Add(1);
                 if (palette.Count <= 16 && !palette.Contains(tile[i])) palette.Add(tile[i]);
             }
