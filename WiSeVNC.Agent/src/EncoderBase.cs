@@ -16,7 +16,7 @@ internal abstract class EncoderBase
     /// <summary>
     /// Sets the number of padding bytes after the message type.
     /// </summary>
-    protected void SetPath(int count)
+    protected void SetPadding(int count)
     {
         padding = count;
     }

@@ -20,7 +20,7 @@ internal abstract class UpdateEncoderBase : EncoderBase
 	protected ulong BytesWritten = 0;
 	public List<RectangleEncoder> Encoders = new List<RectangleEncoder>();
 
-	public UpdateEncoderBase(EncodingSession _client) : base(_client, 0) { SetPath(1); }
+	public UpdateEncoderBase(EncodingSession _client) : base(_client, 0) { SetPadding(1); }
 	public virtual TimeSpan EncodeElapsed() { return EncodeTimer.Elapsed; }
 	public virtual TimeSpan GetEncodeTime() { return WriteTimer.Elapsed; }
 	public virtual ulong GetByteCount() { return BytesWritten; }
