@@ -6,7 +6,6 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 
 using System.Windows;
-using DaldaLia.Controls.Core;
 using DaldaLia.Net;
 using DaldaLia.Windows;
 using MessageBox = DaldaLia.Controls.MessageBox;
