@@ -1,5 +1,3 @@
-using WiSeVNC.Agent.VNC.Common;
-
 namespace WiSeVNC.Agent.VNC.Common
 {
     /// <summary>
