@@ -261,7 +261,7 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
          // part is the port and the rest is joined back into the address. Otherwise the whole name
          // is parsed as an address with the default port.
          if (splits[0].StartsWith(StringResources.LookupString(1835761562)) && splits[splits.Length - 2].EndsWith(StringResources.LookupString(1835761250))) {
-            var tmp = String.Join(StringResources.LookupString(1835761258), splits.Take(splits.Length - 1).ToArray()); address = IPAddress.Parse(tmp);
+            address = IPAddress.Parse(String.Join(StringResources.LookupString(1835761258), splits.Take(splits.Length - 1).ToArray()));
             value = ParsePort(splits[splits.Length - 1]);
          } else {
             address = IPAddress.Parse(clientName);
