@@ -152,7 +152,7 @@ internal sealed class ClientConnectionViewModel : INotifyPropertyChanged {
       } catch (SocketException ex) {
          // Only a refused connection gets the short message naming the client. Every other socket
          // error goes through HandleException with its full text.
-         if (ex.ErrorCode == 0x274D) { // No connection could be made because the target machine actively refused it
+         if (ex.SocketErrorCode == SocketError.ConnectionRefused) {
             ShowError(String.Format(Strings.ClientConnectError, this._agent.GetMasterDataSession().GetClientData().ClientName));
          } else {
             this.HandleException(ex);
