@@ -25,7 +25,7 @@ namespace WiSeVNC.Agent.Views
       // Text is prepared here and only put into messageText once the window has loaded.
       cursession = string.Format(Strings.SessionAcceptInfo, sessid);
 
-      askWaitFlag = timeout;
+      askTimeout = timeout;
 
       InitializeComponent();
 
@@ -39,30 +39,30 @@ namespace WiSeVNC.Agent.Views
 
       // The window sits 10 px from the chosen edge, e.g. Bottom with a working area 1040 high and
       // Height 150 gives Top = 880.
-      anchor = Bounds();
+      anchor = GetScreenEdge();
       switch (anchor)
       {
         case ScreenEdge.Top:
 
           Top = wndbounds.Height + 10;
-          Left = x_Left(wndbounds);
+          Left = GetLeft(wndbounds);
           break;
 
         case ScreenEdge.Bottom:
 
           Top = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height - 10 - (int)Height;
-          Left = x_Left(wndbounds);
+          Left = GetLeft(wndbounds);
           break;
 
         case ScreenEdge.Left:
 
-          Top = x_Top(wndbounds);
+          Top = GetTop(wndbounds);
           Left = wndbounds.Width + 10;
           break;
 
         case ScreenEdge.Right:
 
-          Top = x_Top(wndbounds);
+          Top = GetTop(wndbounds);
           Left = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width - 10 - (int)Width;
           break;
       }
@@ -144,7 +144,7 @@ namespace WiSeVNC.Agent.Views
     {
       try
       {
-        timeoutValue = askWaitFlag;
+        timeoutValue = askTimeout;
         // Runs timeout + 1 passes, e.g. 30 shows 30 down to 0 over about 31 s; a negative timeout
         // resolves at once.
         while (timeoutValue >= 0)
@@ -178,12 +178,12 @@ namespace WiSeVNC.Agent.Views
     /// <summary>
     /// Determines the position of the inform window.
     /// </summary>
-    ScreenEdge Bounds()
+    ScreenEdge GetScreenEdge()
     {
       //
       // Default setting is bottom.
       //
-      ScreenEdge aW = ScreenEdge.Bottom;
+      ScreenEdge edge = ScreenEdge.Bottom;
 
       // A taskbar on the left or right narrows the working area, so Top is considered only at full
       // width.
@@ -191,19 +191,19 @@ namespace WiSeVNC.Agent.Views
       {
         if (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Top > 0)
         {
-          aW = ScreenEdge.Top;
+          edge = ScreenEdge.Top;
         }
       }
       else
       {
-        aW = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Left > 0 ?
+        edge = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Left > 0 ?
             ScreenEdge.Left :
             ScreenEdge.Right;
       }
-      return aW;
+      return edge;
     }
 
-    int x_Left(RECT wndbounds)
+    int GetLeft(RECT wndbounds)
     {
       // Centres the window on wndbounds.Left with a 10 px margin, e.g. Width 360: Left 100 gives
       // 10; Left 1800 on a 1920 area gives 1550.
@@ -216,7 +216,7 @@ namespace WiSeVNC.Agent.Views
       return left;
     }
 
-    int x_Top(RECT wndbounds)
+    int GetTop(RECT wndbounds)
     {
       // Same clamping vertically, e.g. Height 150 and Top 40 gives -35, so 10.
       int top = wndbounds.Top - (int)(this.Height / 2);
@@ -274,7 +274,7 @@ namespace WiSeVNC.Agent.Views
     /// <summary>
     /// The constructor always replaces this default.
     /// </summary>
-    int askWaitFlag = -1;
+    int askTimeout = -1;
     bool userInteract = false;
 
     string cursession = string.Empty;
