@@ -25,7 +25,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
    /// <summary>
    ///    Ana veri okumasını eşzamanlar.
    /// </summary>
-   private AutoResetEvent _manualReset = new AutoResetEvent(true);
+   private AutoResetEvent _loadEvent = new AutoResetEvent(true);
 
    /// ----------------------------------------------------------------------------
    /// <summary>
@@ -54,9 +54,9 @@ internal sealed class MasterDataSession : ManagedDisposable {
    protected override void Dispose(Boolean disposing) {
       if (!this._disposed) {
          if (disposing) {/* dispose managed resources */
-            if (this._manualReset != null) {
-               this._manualReset.Dispose();
-               this._manualReset = null;
+            if (this._loadEvent != null) {
+               this._loadEvent.Dispose();
+               this._loadEvent = null;
             }
             this.Disconnect();
          }
@@ -103,7 +103,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
          // The event starts signaled. WaitOne lets one load through and resets the event in the
          // same step, so one load runs at a time; the finally block signals it again even when a
          // service call throws.
-         this._manualReset.WaitOne();
+         this._loadEvent.WaitOne();
          try {
             this.SetServerData(this.GetMasterClient().get_ServerData());
             this.SetClientData(this.GetMasterClient().get_ClientData());
@@ -111,7 +111,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
             this.SetNotifyData(this.GetMasterClient().get_NotifyData());
 
          } finally {
-            this._manualReset.Set();
+            this._loadEvent.Set();
          }
       }
    }
