@@ -902,7 +902,7 @@ internal sealed class UpdatePixelFormatMessage : RectangleEncoder
 
 		base.WritePayload();
 		client.writer.Write(Convert.ToInt32(RfbEncodingType.UpdatePixelFormat));
-		if (pixelType != 0)
+		if (pixelType != PixelFormatType.Unknown)
 		{
 			//	Decode
 			client.pixelFormat.Decode(pixelContents);
