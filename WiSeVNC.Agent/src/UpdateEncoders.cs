@@ -985,7 +985,7 @@ internal sealed class UpdateOptionsMessage : RectangleEncoder
 
 internal sealed partial class ZrleEncoder : RectangleEncoder
 {
-	private bool paralell = false;
+	private bool parallel = false;
 	internal int tileHeight = 64;
 
 	public ZrleEncoder(EncodingSession _client, RegionSource _source) : base(_client, _source, RfbEncodingType.ZRLE)
@@ -1018,7 +1018,7 @@ internal sealed partial class ZrleEncoder : RectangleEncoder
 				ZrleTileWorker update = new ZrleTileWorker(this, top, tileheighti, CreateEncoder(), resetEvents[index]);
 				updatesZRLE[index] = update;
 
-				if (paralell)
+				if (parallel)
 				{
 					ThreadPool.QueueUserWorkItem(update.Update);
 				}
@@ -1032,7 +1032,7 @@ internal sealed partial class ZrleEncoder : RectangleEncoder
 				index++;
 			}
 
-			if (paralell)
+			if (parallel)
 			{
 				// WaitAll needs a real handle in every slot, so an unused last slot gets a
 				// signalled event and a null worker that the merge loop skips.
