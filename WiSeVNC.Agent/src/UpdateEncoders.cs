@@ -1027,7 +1027,7 @@ internal sealed partial class ZrleEncoder : RectangleEncoder
 					// In the serial path each band is encoded and appended at once, in top to
 					// bottom order.
 					update.Update(null);
-					output.Append(update.Update());
+					output.Append(update.GetBytes());
 				}
 				index++;
 			}
@@ -1049,7 +1049,7 @@ internal sealed partial class ZrleEncoder : RectangleEncoder
 				for (int i = 0; i < numUpdates; i++)
 				{
 					ZrleTileWorker update = updatesZRLE[i];
-					if (update != null) output.Append(update.Update());
+					if (update != null) output.Append(update.GetBytes());
 				}
 			}
 

@@ -27,7 +27,7 @@ internal sealed partial class ZrleEncoder
         /// <summary>
         /// The band's encoded tiles.
         /// </summary>
-        public byte[] Update()
+        public byte[] GetBytes()
         {
             return encProcessor.ToArray();
         }
