@@ -679,16 +679,16 @@ internal sealed class HextileEncoder : RectangleEncoder
 						// its background against the last background actually written.
 						output.WriteSubencoding(HextileRaw);
 
-						int rectWidth, dataIndi;
+						int rowStart, x;
 						int frameWidth = pixels.GetFrameWidth();
 
-						for (int _preciTop = subrect.Top; _preciTop < subrect.Bottom; _preciTop++)
+						for (int y = subrect.Top; y < subrect.Bottom; y++)
 						{
-							rectWidth = _preciTop * frameWidth;
+							rowStart = y * frameWidth;
 
-							for (dataIndi = subrect.Left; dataIndi < subrect.Right; dataIndi++)
+							for (x = subrect.Left; x < subrect.Right; x++)
 							{
-								output.WritePixel(pixels.GetPixel(dataIndi + rectWidth));
+								output.WritePixel(pixels.GetPixel(x + rowStart));
 							}
 						}
 					}
