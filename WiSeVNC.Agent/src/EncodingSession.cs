@@ -285,7 +285,7 @@ internal abstract class EncodingSession
             if (stats)
             {
                 Log.AuditInfo(String.Format(Audit.MESSAGES.UPDATE_STATS, encoder.GetType().Name, encoder.GetByteCount(),
-                    encoder.EncodeElapsed().TotalMilliseconds, encoder.GetEncodeTime().TotalMilliseconds));
+                    encoder.EncodeElapsed().TotalMilliseconds, encoder.WriteElapsed().TotalMilliseconds));
             }
         }
     }

@@ -22,7 +22,7 @@ internal abstract class UpdateEncoderBase : EncoderBase
 
 	public UpdateEncoderBase(EncodingSession _client) : base(_client, 0) { SetPadding(1); }
 	public virtual TimeSpan EncodeElapsed() { return EncodeTimer.Elapsed; }
-	public virtual TimeSpan GetEncodeTime() { return WriteTimer.Elapsed; }
+	public virtual TimeSpan WriteElapsed() { return WriteTimer.Elapsed; }
 	public virtual ulong GetByteCount() { return BytesWritten; }
 }
 
@@ -294,7 +294,7 @@ internal sealed class CopyRectEncoder : RectangleEncoder
 	}
 
 	public override TimeSpan EncodeElapsed() { return TimeSpan.Zero; }
-	public override TimeSpan GetEncodeTime() { return TimeSpan.Zero; }
+	public override TimeSpan WriteElapsed() { return TimeSpan.Zero; }
 }
 
 internal sealed class TiledCoRreEncoder : RectangleEncoder
@@ -381,7 +381,7 @@ internal sealed class TiledCoRreEncoder : RectangleEncoder
 		BytesWritten = client.writer.BytesSent - BytesWritten;
 	}
 
-	public override TimeSpan GetEncodeTime() { return TimeSpan.Zero; }
+	public override TimeSpan WriteElapsed() { return TimeSpan.Zero; }
 }
 
 internal class RreEncoder : RectangleEncoder
@@ -487,7 +487,7 @@ internal sealed class DesktopSizeEncoder : RectangleEncoder
 	}
 
 	public override TimeSpan EncodeElapsed() { return TimeSpan.Zero; }
-	public override TimeSpan GetEncodeTime() { return TimeSpan.Zero; }
+	public override TimeSpan WriteElapsed() { return TimeSpan.Zero; }
 }
 
 internal sealed class CoRreRectEncoder : RreEncoder
@@ -816,7 +816,7 @@ internal sealed class RichCursorEncoder : RectangleEncoder
 	}
 
 	public override TimeSpan EncodeElapsed() { return TimeSpan.Zero; }
-	public override TimeSpan GetEncodeTime() { return TimeSpan.Zero; }
+	public override TimeSpan WriteElapsed() { return TimeSpan.Zero; }
 }
 
 internal sealed class UpdateEncodingsMessage : RectangleEncoder
