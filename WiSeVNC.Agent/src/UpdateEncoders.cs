@@ -160,7 +160,7 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 		Subrectangle subrect;
 		List<Subrectangle> subrects = new List<Subrectangle>();
 
-		int color, b, _srcw, x, y;
+		int color, b, rowStart, x, y;
 		int maxw = 0;					//	last column of the first row
 		int uniformh;					//	last row at least as wide as the first row
 		bool isuniform;
@@ -211,13 +211,13 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 
 					for (y = hh; y < dataHeight; y++)
 					{
-						_srcw = y * dataWidth;
+						rowStart = y * dataWidth;
 
 						//	Stop at the first row that does not start with the colour
-						if (updatedRect[_srcw + ww] != color) break;
+						if (updatedRect[rowStart + ww] != color) break;
 
 						//	Find the last column of the run in this row
-						for (x = ww; (x < dataWidth) && (updatedRect[_srcw + x] == color); x++) ;
+						for (x = ww; (x < dataWidth) && (updatedRect[rowStart + x] == color); x++) ;
 						x--;
 
 						if (y == hh) minw = maxw = x;
