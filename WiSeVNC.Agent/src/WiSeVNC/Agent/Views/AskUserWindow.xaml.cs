@@ -23,7 +23,7 @@ namespace WiSeVNC.Agent.Views
     public AskUserWindow(string sessid, RECT wndbounds, int timeout)
     {
       // Text is prepared here and only put into messageText once the window has loaded.
-      cursession = string.Format(Strings.SessionAcceptInfo, sessid);
+      sessionText = string.Format(Strings.SessionAcceptInfo, sessid);
 
       askTimeout = timeout;
 
@@ -73,7 +73,7 @@ namespace WiSeVNC.Agent.Views
     /// </summary>
     void AskUserDialog_Loaded(object sender, RoutedEventArgs e)
     {
-      messageText.Text = cursession;
+      messageText.Text = sessionText;
 
       // Background thread, so a running countdown never keeps the process alive.
       thrCountdown = new Thread(Timeout)
@@ -277,7 +277,7 @@ namespace WiSeVNC.Agent.Views
     int askTimeout = -1;
     bool userInteract = false;
 
-    string cursession = string.Empty;
+    string sessionText = string.Empty;
     ScreenEdge anchor = ScreenEdge.Bottom;
     AcceptanceResult userResponse = AcceptanceResult.None;
 
