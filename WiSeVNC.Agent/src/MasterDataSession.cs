@@ -9,7 +9,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
    /// <summary>
    ///    Ana nesne.
    /// </summary>
-   private AgentContext _übject;
+   private AgentContext _agent;
 
    /// <summary>
    ///    Kaynakların serbest bırakılıp bırakılmadığı.
@@ -25,23 +25,23 @@ internal sealed class MasterDataSession : ManagedDisposable {
    /// <summary>
    ///    Ana veri okumasını eşzamanlar.
    /// </summary>
-   private AutoResetEvent _manualReset = new AutoResetEvent(true);
+   private AutoResetEvent _loadEvent = new AutoResetEvent(true);
 
    /// ----------------------------------------------------------------------------
    /// <summary>
    ///    Sınıfın yeni bir örneği oluşturulur.
    /// </summary>
    /// 
-   /// <param name="übject">
+   /// <param name="agent">
    ///    Ana nesne.
    /// </param>
    /// ----------------------------------------------------------------------------
-   public MasterDataSession(AgentContext übject)
+   public MasterDataSession(AgentContext agent)
       : base() {
-      if (übject == null)
+      if (agent == null)
          throw new ArgumentNullException(StringResources.LookupString(1835758052));
 
-      this._übject = übject;
+      this._agent = agent;
    }
 
    /// <summary>
@@ -54,9 +54,9 @@ internal sealed class MasterDataSession : ManagedDisposable {
    protected override void Dispose(Boolean disposing) {
       if (!this._disposed) {
          if (disposing) {/* dispose managed resources */
-            if (this._manualReset != null) {
-               this._manualReset.Dispose();
-               this._manualReset = null;
+            if (this._loadEvent != null) {
+               this._loadEvent.Dispose();
+               this._loadEvent = null;
             }
             this.Disconnect();
          }
@@ -76,9 +76,9 @@ internal sealed class MasterDataSession : ManagedDisposable {
          // step throws.
          this.SetMasterClient(new WiSeVNC.Agent.WcfProxy.MasterDataClient());
          // The configured path is kept; only the base URI comes from the context.
-         this.GetMasterClient().Endpoint.Address = new EndpointAddress(String.Format(StringResources.LookupString(1835761662), this._übject.GetUriBase(), this.GetMasterClient().Endpoint.Address.Uri.AbsolutePath));
+         this.GetMasterClient().Endpoint.Address = new EndpointAddress(String.Format(StringResources.LookupString(1835761662), this._agent.GetUriBase(), this.GetMasterClient().Endpoint.Address.Uri.AbsolutePath));
          // All four binding timeouts get the same value, read as whole seconds.
-         this.GetMasterClient().Endpoint.Binding.OpenTimeout = this.GetMasterClient().Endpoint.Binding.CloseTimeout = this.GetMasterClient().Endpoint.Binding.ReceiveTimeout = this.GetMasterClient().Endpoint.Binding.SendTimeout = new TimeSpan(0, 0, this._übject.GetServiceTimeout());
+         this.GetMasterClient().Endpoint.Binding.OpenTimeout = this.GetMasterClient().Endpoint.Binding.CloseTimeout = this.GetMasterClient().Endpoint.Binding.ReceiveTimeout = this.GetMasterClient().Endpoint.Binding.SendTimeout = new TimeSpan(0, 0, this._agent.GetServiceTimeout());
          this.GetMasterClient().Open();
 
          // The fault handler is attached only after Open succeeds.
@@ -103,7 +103,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
          // The event starts signaled. WaitOne lets one load through and resets the event in the
          // same step, so one load runs at a time; the finally block signals it again even when a
          // service call throws.
-         this._manualReset.WaitOne();
+         this._loadEvent.WaitOne();
          try {
             this.SetServerData(this.GetMasterClient().get_ServerData());
             this.SetClientData(this.GetMasterClient().get_ClientData());
@@ -111,7 +111,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
             this.SetNotifyData(this.GetMasterClient().get_NotifyData());
 
          } finally {
-            this._manualReset.Set();
+            this._loadEvent.Set();
          }
       }
    }
@@ -234,7 +234,7 @@ internal sealed class MasterDataSession : ManagedDisposable {
    private void OnChannelFaulted(Object sender, EventArgs e) {
       // The session is disconnected only while the interface is started, but quitting is always
       // requested, with no window handle.
-      if (this._übject.IsUserInterfaceStarted())
+      if (this._agent.IsUserInterfaceStarted())
          this.Disconnect();
 
       AcceptanceService.GetInstance().Quit(IntPtr.Zero);

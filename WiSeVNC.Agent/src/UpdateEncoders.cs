@@ -20,9 +20,9 @@ internal abstract class UpdateEncoderBase : EncoderBase
 	protected ulong BytesWritten = 0;
 	public List<RectangleEncoder> Encoders = new List<RectangleEncoder>();
 
-	public UpdateEncoderBase(EncodingSession _client) : base(_client, 0) { SetPath(1); }
+	public UpdateEncoderBase(EncodingSession _client) : base(_client, 0) { SetPadding(1); }
 	public virtual TimeSpan EncodeElapsed() { return EncodeTimer.Elapsed; }
-	public virtual TimeSpan GetEncodeTime() { return WriteTimer.Elapsed; }
+	public virtual TimeSpan WriteElapsed() { return WriteTimer.Elapsed; }
 	public virtual ulong GetByteCount() { return BytesWritten; }
 }
 
@@ -127,7 +127,7 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 	/// </summary>
 	protected static int ReadPixelIndex(PixelBuffer frameBuffer, int stride, int dataLeft, int dataTop, int w, int h)
 	{
-		return frameBuffer.GetBufferIndex(dataTop * stride + dataLeft);
+		return frameBuffer.GetPixel(dataTop * stride + dataLeft);
 	}
 
 	protected struct Subrectangle
@@ -160,7 +160,7 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 		Subrectangle subrect;
 		List<Subrectangle> subrects = new List<Subrectangle>();
 
-		int color, b, _srcw, x, y;
+		int color, b, rowStart, x, y;
 		int maxw = 0;					//	last column of the first row
 		int uniformh;					//	last row at least as wide as the first row
 		bool isuniform;
@@ -173,7 +173,7 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 
 		int stride = pixels.GetFrameWidth();
 		int rowOrigin = dataTop * stride;
-		bkgdColor = pixels.GetBufferIndex(0);
+		bkgdColor = pixels.GetPixel(0);
 
 		//	-------------------------------------------------------------------
 		//	Create local updated rect contents buffer
@@ -185,7 +185,7 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 			for (int ww = 0; ww < dataWidth; ww++)
 			{
 				index = rowOrigin + (hh * stride) + dataLeft + ww;
-				b = pixels.GetBufferIndex(index);
+				b = pixels.GetPixel(index);
 				i = (hh * dataWidth) + ww;
 				updatedRect[i] = b;
 			}
@@ -211,13 +211,13 @@ internal abstract class RectangleEncoder : UpdateEncoderBase, IDisposable
 
 					for (y = hh; y < dataHeight; y++)
 					{
-						_srcw = y * dataWidth;
+						rowStart = y * dataWidth;
 
 						//	Stop at the first row that does not start with the colour
-						if (updatedRect[_srcw + ww] != color) break;
+						if (updatedRect[rowStart + ww] != color) break;
 
 						//	Find the last column of the run in this row
-						for (x = ww; (x < dataWidth) && (updatedRect[_srcw + x] == color); x++) ;
+						for (x = ww; (x < dataWidth) && (updatedRect[rowStart + x] == color); x++) ;
 						x--;
 
 						if (y == hh) minw = maxw = x;
@@ -294,7 +294,7 @@ internal sealed class CopyRectEncoder : RectangleEncoder
 	}
 
 	public override TimeSpan EncodeElapsed() { return TimeSpan.Zero; }
-	public override TimeSpan GetEncodeTime() { return TimeSpan.Zero; }
+	public override TimeSpan WriteElapsed() { return TimeSpan.Zero; }
 }
 
 internal sealed class TiledCoRreEncoder : RectangleEncoder
@@ -381,7 +381,7 @@ internal sealed class TiledCoRreEncoder : RectangleEncoder
 		BytesWritten = client.writer.BytesSent - BytesWritten;
 	}
 
-	public override TimeSpan GetEncodeTime() { return TimeSpan.Zero; }
+	public override TimeSpan WriteElapsed() { return TimeSpan.Zero; }
 }
 
 internal class RreEncoder : RectangleEncoder
@@ -487,7 +487,7 @@ internal sealed class DesktopSizeEncoder : RectangleEncoder
 	}
 
 	public override TimeSpan EncodeElapsed() { return TimeSpan.Zero; }
-	public override TimeSpan GetEncodeTime() { return TimeSpan.Zero; }
+	public override TimeSpan WriteElapsed() { return TimeSpan.Zero; }
 }
 
 internal sealed class CoRreRectEncoder : RreEncoder
@@ -679,16 +679,16 @@ internal sealed class HextileEncoder : RectangleEncoder
 						// its background against the last background actually written.
 						output.WriteSubencoding(HextileRaw);
 
-						int rectWidth, dataIndi;
+						int rowStart, x;
 						int frameWidth = pixels.GetFrameWidth();
 
-						for (int _preciTop = subrect.Top; _preciTop < subrect.Bottom; _preciTop++)
+						for (int y = subrect.Top; y < subrect.Bottom; y++)
 						{
-							rectWidth = _preciTop * frameWidth;
+							rowStart = y * frameWidth;
 
-							for (dataIndi = subrect.Left; dataIndi < subrect.Right; dataIndi++)
+							for (x = subrect.Left; x < subrect.Right; x++)
 							{
-								output.WritePixel(pixels.GetBufferIndex(dataIndi + rectWidth));
+								output.WritePixel(pixels.GetPixel(x + rowStart));
 							}
 						}
 					}
@@ -739,7 +739,7 @@ internal sealed class RawEncoder : RectangleEncoder
 
 			for (int rawIndi = 0; rawIndi < bounds.Width * bounds.Height; rawIndi++)
 			{
-				output.WritePixel(pixels.GetBufferIndex((bounds.Top + rawIndi / bounds.Width) * pixels.GetFrameWidth() + bounds.Left + rawIndi % bounds.Width));
+				output.WritePixel(pixels.GetPixel((bounds.Top + rawIndi / bounds.Width) * pixels.GetFrameWidth() + bounds.Left + rawIndi % bounds.Width));
 			}
 		}
 		catch (Exception raw)
@@ -790,7 +790,7 @@ internal sealed class RichCursorEncoder : RectangleEncoder
 
 		for (int rawI = 0; rawI < pixels.GetPixelCount(); rawI++)
 		{
-			output.WritePixel(pixels.GetBufferIndex(rawI));
+			output.WritePixel(pixels.GetPixel(rawI));
 		}
 		pixels.UnlockBits();
 		cursorBits = cursorRect.GetMask();
@@ -816,7 +816,7 @@ internal sealed class RichCursorEncoder : RectangleEncoder
 	}
 
 	public override TimeSpan EncodeElapsed() { return TimeSpan.Zero; }
-	public override TimeSpan GetEncodeTime() { return TimeSpan.Zero; }
+	public override TimeSpan WriteElapsed() { return TimeSpan.Zero; }
 }
 
 internal sealed class UpdateEncodingsMessage : RectangleEncoder
@@ -902,7 +902,7 @@ internal sealed class UpdatePixelFormatMessage : RectangleEncoder
 
 		base.WritePayload();
 		client.writer.Write(Convert.ToInt32(RfbEncodingType.UpdatePixelFormat));
-		if (pixelType != 0)
+		if (pixelType != PixelFormatType.Unknown)
 		{
 			//	Decode
 			client.pixelFormat.Decode(pixelContents);
@@ -985,7 +985,7 @@ internal sealed class UpdateOptionsMessage : RectangleEncoder
 
 internal sealed partial class ZrleEncoder : RectangleEncoder
 {
-	private bool paralell = false;
+	private bool parallel = false;
 	internal int tileHeight = 64;
 
 	public ZrleEncoder(EncodingSession _client, RegionSource _source) : base(_client, _source, RfbEncodingType.ZRLE)
@@ -1018,7 +1018,7 @@ internal sealed partial class ZrleEncoder : RectangleEncoder
 				ZrleTileWorker update = new ZrleTileWorker(this, top, tileheighti, CreateEncoder(), resetEvents[index]);
 				updatesZRLE[index] = update;
 
-				if (paralell)
+				if (parallel)
 				{
 					ThreadPool.QueueUserWorkItem(update.Update);
 				}
@@ -1027,12 +1027,12 @@ internal sealed partial class ZrleEncoder : RectangleEncoder
 					// In the serial path each band is encoded and appended at once, in top to
 					// bottom order.
 					update.Update(null);
-					output.Append(update.Update());
+					output.Append(update.GetBytes());
 				}
 				index++;
 			}
 
-			if (paralell)
+			if (parallel)
 			{
 				// WaitAll needs a real handle in every slot, so an unused last slot gets a
 				// signalled event and a null worker that the merge loop skips.
@@ -1049,7 +1049,7 @@ internal sealed partial class ZrleEncoder : RectangleEncoder
 				for (int i = 0; i < numUpdates; i++)
 				{
 					ZrleTileWorker update = updatesZRLE[i];
-					if (update != null) output.Append(update.Update());
+					if (update != null) output.Append(update.GetBytes());
 				}
 			}
 
