@@ -50,7 +50,7 @@ namespace DaldaLia.Security
         private AccessControlEntryType type;
         private AccessControlEntryFlags flags;
         private AccessMask mask;
-        private SecurityIdentifier strtrustee;
+        private SecurityIdentifier trustee;
         private int size;
 
         #endregion Instance Variables
@@ -156,7 +156,7 @@ namespace DaldaLia.Security
         {
             get
             {
-                return strtrustee;
+                return trustee;
             }
             set
             {
@@ -165,10 +165,10 @@ namespace DaldaLia.Security
                     throw new ArgumentNullException("value");
                 }
 
-                strtrustee = value;
+                trustee = value;
                 // Example: a 16-byte header, minus 4 for SidStart, plus a 12-byte SID gives a
                 // 24-byte entry.
-                size = AccessControlEntryLayout.HeaderSize - Marshal.SizeOf(typeof(int)) + strtrustee.Size;
+                size = AccessControlEntryLayout.HeaderSize - Marshal.SizeOf(typeof(int)) + trustee.Size;
             }
         }
 
@@ -188,7 +188,7 @@ namespace DaldaLia.Security
             Marshal.WriteInt32(ptr, Marshal.OffsetOf(typeof(AccessControlEntryLayout), "Mask").ToInt32(), (int)(uint)mask);
 
             IntPtr ptrsid = new IntPtr(ptr.ToInt64() + Marshal.OffsetOf(typeof(AccessControlEntryLayout), "SidStart").ToInt64());
-            CopyMemory(ptrsid, strtrustee.Handle, (uint)strtrustee.Size);
+            CopyMemory(ptrsid, trustee.Handle, (uint)trustee.Size);
         }
 
         #endregion Methods
