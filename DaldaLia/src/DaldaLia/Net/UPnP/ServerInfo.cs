@@ -32,7 +32,7 @@ namespace DaldaLia.Net.UPnP
         /// <summary>
         /// The URN without its version.
         /// </summary>
-        public string jc()
+        public string GetName()
         {
             return name;
         }
@@ -40,7 +40,7 @@ namespace DaldaLia.Net.UPnP
         /// <summary>
         /// The version.
         /// </summary>
-        public string je()
+        public string GetVersion()
         {
             return version;
         }
@@ -48,7 +48,7 @@ namespace DaldaLia.Net.UPnP
         /// <summary>
         /// The service type's own name.
         /// </summary>
-        public string afu()
+        public string GetTypeName()
         {
             return type;
         }

@@ -141,8 +141,8 @@ namespace DaldaLia.Net.UPnP
             try
             {
                 this.requestCompleted.Reset();
-                string body = StringTable.lm(281810963) + this.serviceName + StringTable.lm(281811380) + this.GetServiceDescription().jc() + StringTable.lm(281811275) + this.GetServiceDescription().je() + StringTable.lm(281807748) + this.GetServiceDescription().afu() + StringTable.lm(281811291) + this.serviceName + StringTable.lm(281811302);
-                string headers = StringTable.lm(281811204) + this.GetBaseEventUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseEventUri().Authority + StringTable.lm(281811216) + this.GetServiceDescription().jc() + StringTable.lm(281811275) + this.GetServiceDescription().je() + StringTable.lm(281811243) + this.serviceName + StringTable.lm(281811253) + body.Length + StringTable.lm(281806215) + UPnPDevices.Instance.UserAgent + StringTable.lm(281806235) + body;
+                string body = StringTable.lm(281810963) + this.serviceName + StringTable.lm(281811380) + this.GetServiceDescription().GetName() + StringTable.lm(281811275) + this.GetServiceDescription().GetVersion() + StringTable.lm(281807748) + this.GetServiceDescription().GetTypeName() + StringTable.lm(281811291) + this.serviceName + StringTable.lm(281811302);
+                string headers = StringTable.lm(281811204) + this.GetBaseEventUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseEventUri().Authority + StringTable.lm(281811216) + this.GetServiceDescription().GetName() + StringTable.lm(281811275) + this.GetServiceDescription().GetVersion() + StringTable.lm(281811243) + this.serviceName + StringTable.lm(281811253) + body.Length + StringTable.lm(281806215) + UPnPDevices.Instance.UserAgent + StringTable.lm(281806235) + body;
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseEventUri().Host), this.GetBaseEventUri().Port);
                 UPnPMessage message = UPnPDevices.Instance.rr(endpoint, headers);
                 if ((message != null) && (message.GetStatusCode() == 0xc8L))
