@@ -156,14 +156,6 @@ namespace DaldaLia.Net.UPnP
         }
 
         /// <summary>
-        /// The same request as GetTcpResponse.
-        /// </summary>
-        public UPnPMessage rr(IPEndPoint endpoint, string request)
-        {
-            return GetTcpResponse(endpoint, request);
-        }
-
-        /// <summary>
         /// This machine's IPv4 endpoint on the port; on a machine without a network, the loopback
         /// address.
         /// </summary>

@@ -144,7 +144,7 @@ namespace DaldaLia.Net.UPnP
                 string body = StringTable.lm(281810963) + this.serviceName + StringTable.lm(281811380) + this.GetServiceDescription().GetName() + StringTable.lm(281811275) + this.GetServiceDescription().GetVersion() + StringTable.lm(281807748) + this.GetServiceDescription().GetTypeName() + StringTable.lm(281811291) + this.serviceName + StringTable.lm(281811302);
                 string headers = StringTable.lm(281811204) + this.GetBaseEventUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseEventUri().Authority + StringTable.lm(281811216) + this.GetServiceDescription().GetName() + StringTable.lm(281811275) + this.GetServiceDescription().GetVersion() + StringTable.lm(281811243) + this.serviceName + StringTable.lm(281811253) + body.Length + StringTable.lm(281806215) + UPnPDevices.Instance.UserAgent + StringTable.lm(281806235) + body;
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseEventUri().Host), this.GetBaseEventUri().Port);
-                UPnPMessage message = UPnPDevices.Instance.rr(endpoint, headers);
+                UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
                 if ((message != null) && (message.GetStatusCode() == 0xc8L))
                 {
                     document = message.Body;
@@ -178,7 +178,7 @@ namespace DaldaLia.Net.UPnP
                 }
                 if (headers != null)
                 {
-                    UPnPMessage message = UPnPDevices.Instance.rr(endpoint, headers);
+                    UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
                     if ((message != null) && (message.GetStatusCode() == 0xc8L))
                     {
                         this.subscriptionId = message.GetServiceType();
@@ -215,7 +215,7 @@ namespace DaldaLia.Net.UPnP
                 }
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseControlUri().Host), this.GetBaseControlUri().Port);
                 string headers = StringTable.lm(281811468) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811489) + this.subscriptionId + StringTable.lm(281806235);
-                UPnPMessage message = UPnPDevices.Instance.rr(endpoint, headers);
+                UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
                 if ((message != null) && (message.GetStatusCode() == 0xc8L))
                 {
                     this.subscriptionId = null;
@@ -334,7 +334,7 @@ namespace DaldaLia.Net.UPnP
                     Thread.Sleep((this.timeout * 990));
                     string headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811489) + this.subscriptionId + StringTable.lm(281811799) + (this.timeout * 0x3e8) + StringTable.lm(281806235);
                     IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseControlUri().Host), this.GetBaseControlUri().Port);
-                    UPnPMessage message = UPnPDevices.Instance.rr(endpoint, headers);
+                    UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
                     if ((message != null) && (message.GetStatusCode() == 0xc8L))
                     {
                         this.subscriptionId = message.GetServiceType();
