@@ -159,7 +159,7 @@ namespace DaldaLia.Net.UPnP
         /// This machine's IPv4 endpoint on the port; on a machine without a network, the loopback
         /// address.
         /// </summary>
-        public IPEndPoint rr(int port)
+        public IPEndPoint GetLocalEndPointV4(int port)
         {
             return LocalEndPoint(AddressFamily.InterNetwork, port);
         }
@@ -168,7 +168,7 @@ namespace DaldaLia.Net.UPnP
         /// This machine's IPv6 endpoint on the port; on a machine without a network, the loopback
         /// address.
         /// </summary>
-        public IPEndPoint rs(int port)
+        public IPEndPoint GetLocalEndPointV6(int port)
         {
             return LocalEndPoint(AddressFamily.InterNetworkV6, port);
         }

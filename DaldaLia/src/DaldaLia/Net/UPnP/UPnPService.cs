@@ -46,8 +46,8 @@ namespace DaldaLia.Net.UPnP
             this.SetBaseControlUri(baseUricontrolUrl);
             this.SetBaseEventUri(baseUrieventUrl);
             this.SetRealUri(realUrl);
-            this.localEndPointV4 = UPnPDevices.Instance.rr(0x76c);
-            this.localEndPointV6 = UPnPDevices.Instance.rs(0x76c);
+            this.localEndPointV4 = UPnPDevices.Instance.GetLocalEndPointV4(0x76c);
+            this.localEndPointV6 = UPnPDevices.Instance.GetLocalEndPointV6(0x76c);
             if ((this.localEndPointV4 == null) && (this.localEndPointV6 == null))
             {
                 throw new UPnPException(StringTable.lm(281811088));
