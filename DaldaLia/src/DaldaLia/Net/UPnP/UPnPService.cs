@@ -12,7 +12,7 @@ namespace DaldaLia.Net.UPnP
 
     public sealed class UPnPService : IDisposable
     {
-        private int timeout = 0xe10;
+        private int timeout = 3600;
         private ManualResetEvent requestCompleted = new ManualResetEvent(false);
         private ManualResetEvent listenerV4Ready = new ManualResetEvent(false);
         private ManualResetEvent listenerV6Ready = new ManualResetEvent(false);
@@ -46,8 +46,8 @@ namespace DaldaLia.Net.UPnP
             this.SetBaseControlUri(baseUricontrolUrl);
             this.SetBaseEventUri(baseUrieventUrl);
             this.SetRealUri(realUrl);
-            this.localEndPointV4 = UPnPDevices.Instance.GetLocalEndPointV4(0x76c);
-            this.localEndPointV6 = UPnPDevices.Instance.GetLocalEndPointV6(0x76c);
+            this.localEndPointV4 = UPnPDevices.Instance.GetLocalEndPointV4(1900);
+            this.localEndPointV6 = UPnPDevices.Instance.GetLocalEndPointV6(1900);
             if ((this.localEndPointV4 == null) && (this.localEndPointV6 == null))
             {
                 throw new UPnPException(StringTable.lm(281811088));
@@ -145,7 +145,7 @@ namespace DaldaLia.Net.UPnP
                 string headers = StringTable.lm(281811204) + this.GetBaseEventUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseEventUri().Authority + StringTable.lm(281811216) + this.GetServiceDescription().GetName() + StringTable.lm(281811275) + this.GetServiceDescription().GetVersion() + StringTable.lm(281811243) + this.serviceName + StringTable.lm(281811253) + body.Length + StringTable.lm(281806215) + UPnPDevices.Instance.UserAgent + StringTable.lm(281806235) + body;
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseEventUri().Host), this.GetBaseEventUri().Port);
                 UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
-                if ((message != null) && (message.GetStatusCode() == 0xc8L))
+                if ((message != null) && (message.GetStatusCode() == 200))
                 {
                     document = message.Body;
                 }
@@ -170,16 +170,16 @@ namespace DaldaLia.Net.UPnP
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseControlUri().Host), this.GetBaseControlUri().Port);
                 if (endpoint.AddressFamily == AddressFamily.InterNetwork)
                 {
-                    headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811629) + this.localEndPointV4.ToString() + StringTable.lm(281811526) + (this.timeout * 0x3e8) + StringTable.lm(281806235);
+                    headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811629) + this.localEndPointV4.ToString() + StringTable.lm(281811526) + (this.timeout * 1000) + StringTable.lm(281806235);
                 }
                 else if (endpoint.AddressFamily == AddressFamily.InterNetworkV6)
                 {
-                    headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811629) + this.localEndPointV6.ToString() + StringTable.lm(281811526) + (this.timeout * 0x3e8) + StringTable.lm(281806235);
+                    headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811629) + this.localEndPointV6.ToString() + StringTable.lm(281811526) + (this.timeout * 1000) + StringTable.lm(281806235);
                 }
                 if (headers != null)
                 {
                     UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
-                    if ((message != null) && (message.GetStatusCode() == 0xc8L))
+                    if ((message != null) && (message.GetStatusCode() == 200))
                     {
                         this.subscriptionId = message.GetServiceType();
                     }
@@ -216,7 +216,7 @@ namespace DaldaLia.Net.UPnP
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseControlUri().Host), this.GetBaseControlUri().Port);
                 string headers = StringTable.lm(281811468) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811489) + this.subscriptionId + StringTable.lm(281806235);
                 UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
-                if ((message != null) && (message.GetStatusCode() == 0xc8L))
+                if ((message != null) && (message.GetStatusCode() == 200))
                 {
                     this.subscriptionId = null;
                 }
@@ -332,10 +332,10 @@ namespace DaldaLia.Net.UPnP
                 try
                 {
                     Thread.Sleep((this.timeout * 990));
-                    string headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811489) + this.subscriptionId + StringTable.lm(281811799) + (this.timeout * 0x3e8) + StringTable.lm(281806235);
+                    string headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811489) + this.subscriptionId + StringTable.lm(281811799) + (this.timeout * 1000) + StringTable.lm(281806235);
                     IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseControlUri().Host), this.GetBaseControlUri().Port);
                     UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
-                    if ((message != null) && (message.GetStatusCode() == 0xc8L))
+                    if ((message != null) && (message.GetStatusCode() == 200))
                     {
                         this.subscriptionId = message.GetServiceType();
                     }
@@ -367,7 +367,7 @@ namespace DaldaLia.Net.UPnP
                 num++;
             }
             int num2 = 0;
-            byte[] buffer = new byte[0xfa00];
+            byte[] buffer = new byte[64000];
             for (int i = 0; i < (UPnPDevices.Instance.Timeout * 100); i++)
             {
                 num2 = sock.Receive(buffer, buffer.Length, SocketFlags.None);
@@ -497,7 +497,7 @@ namespace DaldaLia.Net.UPnP
             }
             set
             {
-                if ((value > 1) && (value < 0xe10))
+                if ((value > 1) && (value < 3600))
                 {
                     this.timeout = value;
                 }
