@@ -36,16 +36,16 @@ namespace DaldaLia.Net.UPnP
 
         public event UPnPEventHandler OnNotification;
 
-        internal UPnPService(string serviceName, string deviceName, string controlUrl, string eventUrl, ServerInfo description, Uri baseUricontrolUrl, Uri baseUrieventUrl, Uri realUrl)
+        internal UPnPService(string serviceName, string deviceName, string controlUrl, string eventUrl, ServerInfo description, Uri baseControlUri, Uri baseEventUri, Uri realUri)
         {
             this.serviceName = serviceName;
             this.deviceName = deviceName;
             this.SetControlUrl(controlUrl);
             this.SetEventUrl(eventUrl);
             this.SetServiceDescription(description);
-            this.SetBaseControlUri(baseUricontrolUrl);
-            this.SetBaseEventUri(baseUrieventUrl);
-            this.SetRealUri(realUrl);
+            this.SetBaseControlUri(baseControlUri);
+            this.SetBaseEventUri(baseEventUri);
+            this.SetRealUri(realUri);
             this.localEndPointV4 = UPnPDevices.Instance.GetLocalEndPointV4(1900);
             this.localEndPointV6 = UPnPDevices.Instance.GetLocalEndPointV6(1900);
             if ((this.localEndPointV4 == null) && (this.localEndPointV6 == null))
