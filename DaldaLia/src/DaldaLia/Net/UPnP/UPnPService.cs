@@ -354,25 +354,25 @@ namespace DaldaLia.Net.UPnP
 
         private void HandleConnection(Socket sock)
         {
-            string str = string.Empty;
+            string request = string.Empty;
             UPnPMessage message = null;
-            int num = 0;
-            while (num < (UPnPDevices.Instance.Timeout * 100))
+            int waits = 0;
+            while (waits < (UPnPDevices.Instance.Timeout * 100))
             {
                 Thread.Sleep(10);
                 if (sock.Available != 0)
                 {
                     break;
                 }
-                num++;
+                waits++;
             }
-            int num2 = 0;
+            int received = 0;
             byte[] buffer = new byte[64000];
             for (int i = 0; i < (UPnPDevices.Instance.Timeout * 100); i++)
             {
-                num2 = sock.Receive(buffer, buffer.Length, SocketFlags.None);
-                str = str + Encoding.UTF8.GetString(buffer, 0, num2);
-                if (str.EndsWith(StringTable.lm(281811500)))
+                received = sock.Receive(buffer, buffer.Length, SocketFlags.None);
+                request = request + Encoding.UTF8.GetString(buffer, 0, received);
+                if (request.EndsWith(StringTable.lm(281811500)))
                 {
                     break;
                 }
@@ -380,7 +380,7 @@ namespace DaldaLia.Net.UPnP
             }
             try
             {
-                message = new UPnPMessage(Encoding.UTF8.GetBytes(str));
+                message = new UPnPMessage(Encoding.UTF8.GetBytes(request));
                 if ((message.GetEventState() == EventState.None) || (message.GetSearchKind() == SearchKind.None))
                 {
                     throw new UPnPException(StringTable.lm(281811508));
