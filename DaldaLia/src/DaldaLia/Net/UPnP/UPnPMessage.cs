@@ -150,9 +150,7 @@ namespace DaldaLia.Net.UPnP
 						}
 						else if(line.StartsWith("HOST", StringComparison.OrdinalIgnoreCase))
 						{
-							string val2 = val;
-							string text9;
-							if ((text9 = val2) != null && text9 == "239.255.255.250:1900")
+							if (val == "239.255.255.250:1900")
 							{
 								manState = ManState.Discover;
 							}
