@@ -240,7 +240,7 @@ namespace DaldaLia.Net.UPnP
 		/// <summary>
 		/// Returns the first token of a request line; it stays empty for a response line.
 		/// </summary>
-		internal string GetProtocolVersion()
+		internal string GetMethod()
 		{
 			return this.methodOrStatus;
 		}
