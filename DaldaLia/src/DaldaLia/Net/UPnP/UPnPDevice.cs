@@ -59,7 +59,7 @@ namespace DaldaLia.Net.UPnP
                 urlBase = (xn != null) ? xn.InnerText : response.GetLocation().AbsoluteUri.Substring(0, response.GetLocation().AbsoluteUri.Length - response.GetLocation().LocalPath.Length);
 
                 Services = xd.SelectSingleNode(@"pub:root/pub:device/pub:serviceList", ns);
-                ClientServices = xd.SelectSingleNode(@"pub:root/pub:device/pub:deviceList", ns);
+                Devices = xd.SelectSingleNode(@"pub:root/pub:device/pub:deviceList", ns);
 
                 XmlNode devFriendly = xd.SelectSingleNode(@"pub:root/pub:device/pub:friendlyName", ns);
                 XmlNode devModelName = xd.SelectSingleNode(@"pub:root/pub:device/pub:modelName", ns);
@@ -150,29 +150,29 @@ namespace DaldaLia.Net.UPnP
             // An empty type name is rejected before any network lookup.
             if (String.IsNullOrEmpty(str))
                 throw new ArgumentNullException("Device Services Name");
-            return(this.lookForService(str, ClientServices, Services)); 
+            return(this.lookForService(str, Devices, Services)); 
         }
         /// <summary>
         /// Searches nested device lists recursively and returns the first service found.
         /// </summary>
-        private UPnPService lookForService(string str, XmlNode deviceServices, XmlNode clientDevices)
+        private UPnPService lookForService(string str, XmlNode devices, XmlNode services)
         {
             UPnPService service = null;
 
-            if (deviceServices != null)
+            if (devices != null)
             {
-                foreach (XmlNode N in deviceServices.ChildNodes)
+                foreach (XmlNode N in devices.ChildNodes)
                 {
-                    XmlElement va1 = (XmlElement)N["deviceList"];
-                    XmlElement va2 = (XmlElement)N["serviceList"];
-                    service = lookForService(str, va1, va2);
+                    XmlElement childDevices = (XmlElement)N["deviceList"];
+                    XmlElement childServices = (XmlElement)N["serviceList"];
+                    service = lookForService(str, childDevices, childServices);
                     if (service != null)
                         return service;
                 }
             }
-            if (clientDevices != null)
+            if (services != null)
             {
-                foreach (XmlNode N in clientDevices.ChildNodes)
+                foreach (XmlNode N in services.ChildNodes)
                 {
                     ServerInfo serverInfo = new ServerInfo(N["serviceType"].InnerText);
                     XmlElement serviceId = N["serviceId"];
@@ -223,7 +223,7 @@ namespace DaldaLia.Net.UPnP
         string friendlyName;
         string urlBase;
         XmlNode Services;
-        XmlNode ClientServices;
+        XmlNode Devices;
         Dictionary<string, UPnPService> cachedServices = new Dictionary<string, UPnPService>();
         bool disposed;
     }
