@@ -163,8 +163,8 @@ namespace DaldaLia.Net.UPnP
             {
                 foreach (XmlNode N in devices.ChildNodes)
                 {
-                    XmlElement childDevices = (XmlElement)N["deviceList"];
-                    XmlElement childServices = (XmlElement)N["serviceList"];
+                    XmlElement childDevices = N["deviceList"];
+                    XmlElement childServices = N["serviceList"];
                     service = lookForService(str, childDevices, childServices);
                     if (service != null)
                         return service;
@@ -193,8 +193,7 @@ namespace DaldaLia.Net.UPnP
                     // and the loop goes on.
                     if (response != null && response.GetStatusCode() == 200)
                     {
-                        XmlDocument xo = new XmlDocument();
-                        xo = response.Body;
+                        XmlDocument xo = response.Body;
                         XmlNode xz = xo["root"];
                         // A reply whose root holds no service list offers no service here.
                         if (xz != null && xz["serviceList"] != null)
