@@ -147,7 +147,7 @@ namespace DaldaLia.Net.NetFw
             {
                 // Typed as object because the value comes back as a variant holding an array.
                 // Callers must cast it themselves.
-                return (object)policy.GetType().InvokeMember(
+                return policy.GetType().InvokeMember(
                     "ExcludedInterfaces",
                     BindingFlags.GetProperty,
                     null, policy, null);
