@@ -14,9 +14,9 @@ namespace DaldaLia.Net.NetFw
         /// <summary>
         /// Wraps an existing COM object; this instance then releases it on Dispose.
         /// </summary>
-        internal NetFwAuthorizedApplications(IAuthorizedApplications NetFw)
+        internal NetFwAuthorizedApplications(IAuthorizedApplications applications)
         {
-            applications = NetFw;
+            this.applications = applications;
         }
         ~NetFwAuthorizedApplications()
         {

@@ -14,9 +14,9 @@ namespace DaldaLia.Net.NetFw
         /// <summary>
         /// Wraps an existing COM object; this instance then releases it on Dispose.
         /// </summary>
-        internal NetFwIcmpSettings(IIcmpSettings NetFw)
+        internal NetFwIcmpSettings(IIcmpSettings settings)
         {
-            settings = NetFw;
+            this.settings = settings;
         }
         ~NetFwIcmpSettings()
         {

@@ -23,9 +23,9 @@ namespace DaldaLia.Net.NetFw
         /// <summary>
         /// Wraps an existing COM object; this instance then releases it on Dispose.
         /// </summary>
-        internal NetFwServices(IFirewallServices NetFw)
+        internal NetFwServices(IFirewallServices services)
         {
-            services = NetFw;
+            this.services = services;
         }
         ~NetFwServices()
         {
