@@ -164,13 +164,13 @@ namespace DaldaLia.Net.NetFw
         {
             // Port number and protocol together select the entry, so port 53 under TCP and port 53
             // under UDP are separate items.
-            IOpenPort nfop = (IOpenPort)networkOpenPorts.GetType().InvokeMember(
+            IOpenPort openPort = (IOpenPort)networkOpenPorts.GetType().InvokeMember(
                 "Item",
                 BindingFlags.InvokeMethod,
                 null, networkOpenPorts, new object[] { portNumber, ipProtocol });
 
             // Each call returns a new wrapper, even when the same port is requested twice.
-            return new NetFwOpenPort(nfop);
+            return new NetFwOpenPort(openPort);
         }
     }
 }
