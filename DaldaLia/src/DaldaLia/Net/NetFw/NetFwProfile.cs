@@ -244,12 +244,12 @@ namespace DaldaLia.Net.NetFw
             {
                 // Fetched again on every get and wrapped in a new NetFwRemoteAdminSettings through
                 // its internal constructor.
-                IRemoteAdminSettings s = (IRemoteAdminSettings)
+                IRemoteAdminSettings settings = (IRemoteAdminSettings)
                     networkProfile.GetType().InvokeMember(
                     "RemoteAdminSettings",
                     BindingFlags.GetProperty,
                     null, networkProfile, null);
-                return new NetFwRemoteAdminSettings(s);
+                return new NetFwRemoteAdminSettings(settings);
             }
         }
         /// <summary>
@@ -292,11 +292,11 @@ namespace DaldaLia.Net.NetFw
             get
             {
                 // Fetched again on every get and wrapped in a new NetFwServices each time.
-                IFirewallServices s = (IFirewallServices)networkProfile.GetType().InvokeMember(
+                IFirewallServices services = (IFirewallServices)networkProfile.GetType().InvokeMember(
                     "Services",
                     BindingFlags.GetProperty,
                     null, networkProfile, null);
-                return new NetFwServices(s);
+                return new NetFwServices(services);
             }
         }
 
