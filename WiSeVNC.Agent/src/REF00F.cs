@@ -957,16 +957,16 @@ internal sealed class UpdateOptionsMessage : RectangleEncoder
 			case OptionKind.SetPixelsFillBits:
 				client.SetPixelsFillBits_Set(setting);
 				if (client.SetPixelsFillBits)
-					DesktopEffects.SetPixelsFillBits();
+					DesktopEffects.DisableWallpaper();
 				else
-					DesktopEffects.NotSetPixelsFillBits();
+					DesktopEffects.EnableWallpaper();
 				break;
 			case OptionKind.SetPixelTimings:
 				client.SetPixelTimings_Set(setting);
 				if (client.SetPixelTimings)
-					DesktopEffects.SetPixelTimings();
+					DesktopEffects.DisableAeroGlass();
 				else
-					DesktopEffects.NotSetPixelTimings();
+					DesktopEffects.EnableAeroGlass();
 				break;
 			case OptionKind.SetStats:
 				client.SetStats_Set(setting);

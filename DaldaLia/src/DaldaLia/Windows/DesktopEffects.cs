@@ -24,7 +24,7 @@ namespace DaldaLia.Windows
         /// <summary>
         /// Hides the wallpaper for this logon; the one in the user's settings stays.
         /// </summary>
-        public static void SetPixelsFillBits()
+        public static void DisableWallpaper()
         {
             SystemParametersInfo(SPI_SETDESKWALLPAPER, 0, String.Empty, SPIF_SENDCHANGE);
         }
@@ -32,18 +32,18 @@ namespace DaldaLia.Windows
         /// <summary>
         /// Shows the wallpaper from the user's settings again.
         /// </summary>
-        public static void NotSetPixelsFillBits()
+        public static void EnableWallpaper()
         {
             string wallpaper = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Control Panel\Desktop", "Wallpaper", String.Empty) as string;
             SystemParametersInfo(SPI_SETDESKWALLPAPER, 0, wallpaper ?? String.Empty, SPIF_SENDCHANGE);
         }
 
-        public static void SetPixelTimings()
+        public static void DisableAeroGlass()
         {
             DwmEnableComposition(DWM_EC_DISABLECOMPOSITION);
         }
 
-        public static void NotSetPixelTimings()
+        public static void EnableAeroGlass()
         {
             DwmEnableComposition(DWM_EC_ENABLECOMPOSITION);
         }
