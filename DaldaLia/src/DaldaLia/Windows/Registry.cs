@@ -337,43 +337,43 @@ namespace DaldaLia.Windows
                         break;
                     case DataType.REG_SZ:
                     case DataType.REG_EXPAND_SZ:
-                        string s1 = (string)data;
+                        string text = (string)data;
                         // The length passed is the ANSI byte count with the terminating null.
-                        dataSize = System.Text.Encoding.Default.GetByteCount(s1) + 1;
-                        Ptr = Marshal.StringToHGlobalAnsi(s1);
+                        dataSize = System.Text.Encoding.Default.GetByteCount(text) + 1;
+                        Ptr = Marshal.StringToHGlobalAnsi(text);
                         break;
                     case DataType.REG_MULTI_SZ:
-                        string[] s2 = (string[])data;
+                        string[] strings = (string[])data;
                         // The size counts each string's ANSI bytes, as GetValue decodes them, and its
                         // separator null, plus a final null, so { "ab", "c" } gives 3 + 2 + 1 = 6 bytes.
                         dataSize = 0;
-                        for (int i = 0; i < s2.Length; i++)
+                        for (int i = 0; i < strings.Length; i++)
                         {
-                            dataSize += System.Text.Encoding.Default.GetByteCount(s2[i]) + 1;
+                            dataSize += System.Text.Encoding.Default.GetByteCount(strings[i]) + 1;
                         }
                         dataSize++;
-                        byte[] dPtr = new byte[dataSize];
+                        byte[] block = new byte[dataSize];
                         int offset = 0;
-                        for (int i = 0; i < s2.Length; i++)
+                        for (int i = 0; i < strings.Length; i++)
                         {
-                            byte[] arr = System.Text.Encoding.Default.GetBytes(s2[i]);
+                            byte[] arr = System.Text.Encoding.Default.GetBytes(strings[i]);
                             for (int j = 0; j < arr.Length; j++)
                             {
-                                dPtr[offset++] = arr[j];
+                                block[offset++] = arr[j];
                             }
-                            dPtr[offset++] = 0;
+                            block[offset++] = 0;
                         }
-                        dPtr[offset++] = 0;
+                        block[offset++] = 0;
                         Ptr = Marshal.AllocHGlobal(dataSize);
-                        Marshal.Copy(dPtr, 0, Ptr, dPtr.Length);
+                        Marshal.Copy(block, 0, Ptr, block.Length);
                         break;
                     case DataType.REG_DWORD:
                         dataSize = Marshal.SizeOf(typeof(int));
                         Ptr = Marshal.AllocHGlobal(dataSize);
                         // Accepts any object whose text form parses as an Int32, so both 5 and "5"
                         // are written as the DWORD 5.
-                        int i1 = Int32.Parse(data.ToString());
-                        Marshal.WriteInt32(Ptr, i1);
+                        int dword = Int32.Parse(data.ToString());
+                        Marshal.WriteInt32(Ptr, dword);
                         break;
                 }
                 // Any nonzero status is turned into a Win32Exception that carries the native error
