@@ -145,17 +145,17 @@ namespace DaldaLia.Net.UPnP
                 return service;
             }
         }
-        private UPnPService lookForService(string str)
+        private UPnPService lookForService(string serviceType)
         {
             // An empty type name is rejected before any network lookup.
-            if (String.IsNullOrEmpty(str))
+            if (String.IsNullOrEmpty(serviceType))
                 throw new ArgumentNullException("Device Services Name");
-            return(this.lookForService(str, Devices, Services)); 
+            return(this.lookForService(serviceType, Devices, Services)); 
         }
         /// <summary>
         /// Searches nested device lists recursively and returns the first service found.
         /// </summary>
-        private UPnPService lookForService(string str, XmlNode devices, XmlNode services)
+        private UPnPService lookForService(string serviceType, XmlNode devices, XmlNode services)
         {
             UPnPService service = null;
 
@@ -165,7 +165,7 @@ namespace DaldaLia.Net.UPnP
                 {
                     XmlElement childDevices = N["deviceList"];
                     XmlElement childServices = N["serviceList"];
-                    service = lookForService(str, childDevices, childServices);
+                    service = lookForService(serviceType, childDevices, childServices);
                     if (service != null)
                         return service;
                 }
@@ -204,9 +204,9 @@ namespace DaldaLia.Net.UPnP
                                 XmlElement elem = N3["serviceType"];
                                 // The service type must match exactly, with case-sensitive
                                 // comparison.
-                                if (elem != null && elem.InnerText == str)
+                                if (elem != null && elem.InnerText == serviceType)
                                 {
-                                    service = new UPnPService(str, this.Name, urlBase, serviceId.InnerText, serverInfo, SCPDURL, eventURL, controlURL);
+                                    service = new UPnPService(serviceType, this.Name, urlBase, serviceId.InnerText, serverInfo, SCPDURL, eventURL, controlURL);
                                     // The break ends only the scan of this reply's service list;
                                     // the outer loop goes on with the next entry.
                                     break;
