@@ -59,7 +59,7 @@ namespace DaldaLia.Net.UPnP
                 urlBase = (xn != null) ? xn.InnerText : response.GetLocation().AbsoluteUri.Substring(0, response.GetLocation().AbsoluteUri.Length - response.GetLocation().LocalPath.Length);
 
                 Services = xd.SelectSingleNode(@"pub:root/pub:device/pub:serviceList", ns);
-                ClientServices = xd.SelectSingleNode(@"pub:root/pub:device/pub:deviceList", ns);
+                Devices = xd.SelectSingleNode(@"pub:root/pub:device/pub:deviceList", ns);
 
                 XmlNode devFriendly = xd.SelectSingleNode(@"pub:root/pub:device/pub:friendlyName", ns);
                 XmlNode devModelName = xd.SelectSingleNode(@"pub:root/pub:device/pub:modelName", ns);
@@ -145,34 +145,34 @@ namespace DaldaLia.Net.UPnP
                 return service;
             }
         }
-        private UPnPService lookForService(string str)
+        private UPnPService lookForService(string serviceType)
         {
             // An empty type name is rejected before any network lookup.
-            if (String.IsNullOrEmpty(str))
+            if (String.IsNullOrEmpty(serviceType))
                 throw new ArgumentNullException("Device Services Name");
-            return(this.lookForService(str, ClientServices, Services)); 
+            return(this.lookForService(serviceType, Devices, Services)); 
         }
         /// <summary>
         /// Searches nested device lists recursively and returns the first service found.
         /// </summary>
-        private UPnPService lookForService(string str, XmlNode deviceServices, XmlNode clientDevices)
+        private UPnPService lookForService(string serviceType, XmlNode devices, XmlNode services)
         {
             UPnPService service = null;
 
-            if (deviceServices != null)
+            if (devices != null)
             {
-                foreach (XmlNode N in deviceServices.ChildNodes)
+                foreach (XmlNode N in devices.ChildNodes)
                 {
-                    XmlElement va1 = (XmlElement)N["deviceList"];
-                    XmlElement va2 = (XmlElement)N["serviceList"];
-                    service = lookForService(str, va1, va2);
+                    XmlElement childDevices = N["deviceList"];
+                    XmlElement childServices = N["serviceList"];
+                    service = lookForService(serviceType, childDevices, childServices);
                     if (service != null)
                         return service;
                 }
             }
-            if (clientDevices != null)
+            if (services != null)
             {
-                foreach (XmlNode N in clientDevices.ChildNodes)
+                foreach (XmlNode N in services.ChildNodes)
                 {
                     ServerInfo serverInfo = new ServerInfo(N["serviceType"].InnerText);
                     XmlElement serviceId = N["serviceId"];
@@ -193,8 +193,7 @@ namespace DaldaLia.Net.UPnP
                     // and the loop goes on.
                     if (response != null && response.GetStatusCode() == 200)
                     {
-                        XmlDocument xo = new XmlDocument();
-                        xo = response.Body;
+                        XmlDocument xo = response.Body;
                         XmlNode xz = xo["root"];
                         // A reply whose root holds no service list offers no service here.
                         if (xz != null && xz["serviceList"] != null)
@@ -205,9 +204,9 @@ namespace DaldaLia.Net.UPnP
                                 XmlElement elem = N3["serviceType"];
                                 // The service type must match exactly, with case-sensitive
                                 // comparison.
-                                if (elem != null && elem.InnerText == str)
+                                if (elem != null && elem.InnerText == serviceType)
                                 {
-                                    service = new UPnPService(str, this.Name, urlBase, serviceId.InnerText, serverInfo, SCPDURL, eventURL, controlURL);
+                                    service = new UPnPService(serviceType, this.Name, urlBase, serviceId.InnerText, serverInfo, SCPDURL, eventURL, controlURL);
                                     // The break ends only the scan of this reply's service list;
                                     // the outer loop goes on with the next entry.
                                     break;
@@ -223,7 +222,7 @@ namespace DaldaLia.Net.UPnP
         string friendlyName;
         string urlBase;
         XmlNode Services;
-        XmlNode ClientServices;
+        XmlNode Devices;
         Dictionary<string, UPnPService> cachedServices = new Dictionary<string, UPnPService>();
         bool disposed;
     }

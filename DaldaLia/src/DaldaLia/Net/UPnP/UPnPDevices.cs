@@ -156,18 +156,10 @@ namespace DaldaLia.Net.UPnP
         }
 
         /// <summary>
-        /// The same request as GetTcpResponse.
-        /// </summary>
-        public UPnPMessage rr(IPEndPoint endpoint, string request)
-        {
-            return GetTcpResponse(endpoint, request);
-        }
-
-        /// <summary>
         /// This machine's IPv4 endpoint on the port; on a machine without a network, the loopback
         /// address.
         /// </summary>
-        public IPEndPoint rr(int port)
+        public IPEndPoint GetLocalEndPointV4(int port)
         {
             return LocalEndPoint(AddressFamily.InterNetwork, port);
         }
@@ -176,7 +168,7 @@ namespace DaldaLia.Net.UPnP
         /// This machine's IPv6 endpoint on the port; on a machine without a network, the loopback
         /// address.
         /// </summary>
-        public IPEndPoint rs(int port)
+        public IPEndPoint GetLocalEndPointV6(int port)
         {
             return LocalEndPoint(AddressFamily.InterNetworkV6, port);
         }

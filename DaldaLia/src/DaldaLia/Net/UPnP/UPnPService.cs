@@ -12,7 +12,7 @@ namespace DaldaLia.Net.UPnP
 
     public sealed class UPnPService : IDisposable
     {
-        private int timeout = 0xe10;
+        private int timeout = 3600;
         private ManualResetEvent requestCompleted = new ManualResetEvent(false);
         private ManualResetEvent listenerV4Ready = new ManualResetEvent(false);
         private ManualResetEvent listenerV6Ready = new ManualResetEvent(false);
@@ -36,18 +36,18 @@ namespace DaldaLia.Net.UPnP
 
         public event UPnPEventHandler OnNotification;
 
-        internal UPnPService(string serviceName, string deviceName, string controlUrl, string eventUrl, ServerInfo description, Uri baseUricontrolUrl, Uri baseUrieventUrl, Uri realUrl)
+        internal UPnPService(string serviceName, string deviceName, string controlUrl, string eventUrl, ServerInfo description, Uri baseControlUri, Uri baseEventUri, Uri realUri)
         {
             this.serviceName = serviceName;
             this.deviceName = deviceName;
             this.SetControlUrl(controlUrl);
             this.SetEventUrl(eventUrl);
             this.SetServiceDescription(description);
-            this.SetBaseControlUri(baseUricontrolUrl);
-            this.SetBaseEventUri(baseUrieventUrl);
-            this.SetRealUri(realUrl);
-            this.localEndPointV4 = UPnPDevices.Instance.rr(0x76c);
-            this.localEndPointV6 = UPnPDevices.Instance.rs(0x76c);
+            this.SetBaseControlUri(baseControlUri);
+            this.SetBaseEventUri(baseEventUri);
+            this.SetRealUri(realUri);
+            this.localEndPointV4 = UPnPDevices.Instance.GetLocalEndPointV4(1900);
+            this.localEndPointV6 = UPnPDevices.Instance.GetLocalEndPointV6(1900);
             if ((this.localEndPointV4 == null) && (this.localEndPointV6 == null))
             {
                 throw new UPnPException(StringTable.lm(281811088));
@@ -141,11 +141,11 @@ namespace DaldaLia.Net.UPnP
             try
             {
                 this.requestCompleted.Reset();
-                string body = StringTable.lm(281810963) + this.serviceName + StringTable.lm(281811380) + this.GetServiceDescription().jc() + StringTable.lm(281811275) + this.GetServiceDescription().je() + StringTable.lm(281807748) + this.GetServiceDescription().afu() + StringTable.lm(281811291) + this.serviceName + StringTable.lm(281811302);
-                string headers = StringTable.lm(281811204) + this.GetBaseEventUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseEventUri().Authority + StringTable.lm(281811216) + this.GetServiceDescription().jc() + StringTable.lm(281811275) + this.GetServiceDescription().je() + StringTable.lm(281811243) + this.serviceName + StringTable.lm(281811253) + body.Length + StringTable.lm(281806215) + UPnPDevices.Instance.UserAgent + StringTable.lm(281806235) + body;
+                string body = StringTable.lm(281810963) + this.serviceName + StringTable.lm(281811380) + this.GetServiceDescription().GetName() + StringTable.lm(281811275) + this.GetServiceDescription().GetVersion() + StringTable.lm(281807748) + this.GetServiceDescription().GetTypeName() + StringTable.lm(281811291) + this.serviceName + StringTable.lm(281811302);
+                string headers = StringTable.lm(281811204) + this.GetBaseEventUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseEventUri().Authority + StringTable.lm(281811216) + this.GetServiceDescription().GetName() + StringTable.lm(281811275) + this.GetServiceDescription().GetVersion() + StringTable.lm(281811243) + this.serviceName + StringTable.lm(281811253) + body.Length + StringTable.lm(281806215) + UPnPDevices.Instance.UserAgent + StringTable.lm(281806235) + body;
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseEventUri().Host), this.GetBaseEventUri().Port);
-                UPnPMessage message = UPnPDevices.Instance.rr(endpoint, headers);
-                if ((message != null) && (message.GetStatusCode() == 0xc8L))
+                UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
+                if ((message != null) && (message.GetStatusCode() == 200))
                 {
                     document = message.Body;
                 }
@@ -170,16 +170,16 @@ namespace DaldaLia.Net.UPnP
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseControlUri().Host), this.GetBaseControlUri().Port);
                 if (endpoint.AddressFamily == AddressFamily.InterNetwork)
                 {
-                    headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811629) + this.localEndPointV4.ToString() + StringTable.lm(281811526) + (this.timeout * 0x3e8) + StringTable.lm(281806235);
+                    headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811629) + this.localEndPointV4.ToString() + StringTable.lm(281811526) + (this.timeout * 1000) + StringTable.lm(281806235);
                 }
                 else if (endpoint.AddressFamily == AddressFamily.InterNetworkV6)
                 {
-                    headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811629) + this.localEndPointV6.ToString() + StringTable.lm(281811526) + (this.timeout * 0x3e8) + StringTable.lm(281806235);
+                    headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811629) + this.localEndPointV6.ToString() + StringTable.lm(281811526) + (this.timeout * 1000) + StringTable.lm(281806235);
                 }
                 if (headers != null)
                 {
-                    UPnPMessage message = UPnPDevices.Instance.rr(endpoint, headers);
-                    if ((message != null) && (message.GetStatusCode() == 0xc8L))
+                    UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
+                    if ((message != null) && (message.GetStatusCode() == 200))
                     {
                         this.subscriptionId = message.GetServiceType();
                     }
@@ -215,8 +215,8 @@ namespace DaldaLia.Net.UPnP
                 }
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseControlUri().Host), this.GetBaseControlUri().Port);
                 string headers = StringTable.lm(281811468) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811489) + this.subscriptionId + StringTable.lm(281806235);
-                UPnPMessage message = UPnPDevices.Instance.rr(endpoint, headers);
-                if ((message != null) && (message.GetStatusCode() == 0xc8L))
+                UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
+                if ((message != null) && (message.GetStatusCode() == 200))
                 {
                     this.subscriptionId = null;
                 }
@@ -332,10 +332,10 @@ namespace DaldaLia.Net.UPnP
                 try
                 {
                     Thread.Sleep((this.timeout * 990));
-                    string headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811489) + this.subscriptionId + StringTable.lm(281811799) + (this.timeout * 0x3e8) + StringTable.lm(281806235);
+                    string headers = StringTable.lm(281811610) + this.GetBaseControlUri().AbsolutePath + StringTable.lm(281806318) + this.GetBaseControlUri().Authority + StringTable.lm(281811489) + this.subscriptionId + StringTable.lm(281811799) + (this.timeout * 1000) + StringTable.lm(281806235);
                     IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(this.GetBaseControlUri().Host), this.GetBaseControlUri().Port);
-                    UPnPMessage message = UPnPDevices.Instance.rr(endpoint, headers);
-                    if ((message != null) && (message.GetStatusCode() == 0xc8L))
+                    UPnPMessage message = UPnPDevices.Instance.GetTcpResponse(endpoint, headers);
+                    if ((message != null) && (message.GetStatusCode() == 200))
                     {
                         this.subscriptionId = message.GetServiceType();
                     }
@@ -354,25 +354,25 @@ namespace DaldaLia.Net.UPnP
 
         private void HandleConnection(Socket sock)
         {
-            string str = string.Empty;
+            string request = string.Empty;
             UPnPMessage message = null;
-            int num = 0;
-            while (num < (UPnPDevices.Instance.Timeout * 100))
+            int waits = 0;
+            while (waits < (UPnPDevices.Instance.Timeout * 100))
             {
                 Thread.Sleep(10);
                 if (sock.Available != 0)
                 {
                     break;
                 }
-                num++;
+                waits++;
             }
-            int num2 = 0;
-            byte[] buffer = new byte[0xfa00];
+            int received = 0;
+            byte[] buffer = new byte[64000];
             for (int i = 0; i < (UPnPDevices.Instance.Timeout * 100); i++)
             {
-                num2 = sock.Receive(buffer, buffer.Length, SocketFlags.None);
-                str = str + Encoding.UTF8.GetString(buffer, 0, num2);
-                if (str.EndsWith(StringTable.lm(281811500)))
+                received = sock.Receive(buffer, buffer.Length, SocketFlags.None);
+                request = request + Encoding.UTF8.GetString(buffer, 0, received);
+                if (request.EndsWith(StringTable.lm(281811500)))
                 {
                     break;
                 }
@@ -380,7 +380,7 @@ namespace DaldaLia.Net.UPnP
             }
             try
             {
-                message = new UPnPMessage(Encoding.UTF8.GetBytes(str));
+                message = new UPnPMessage(Encoding.UTF8.GetBytes(request));
                 if ((message.GetEventState() == EventState.None) || (message.GetSearchKind() == SearchKind.None))
                 {
                     throw new UPnPException(StringTable.lm(281811508));
@@ -497,7 +497,7 @@ namespace DaldaLia.Net.UPnP
             }
             set
             {
-                if ((value > 1) && (value < 0xe10))
+                if ((value > 1) && (value < 3600))
                 {
                     this.timeout = value;
                 }
