@@ -16,7 +16,7 @@ internal static class Audit
 /// </summary>
 internal enum OptionKind : uint
 {
-    SetPixelsFillBits = 1,
-    SetPixelTimings = 2,
+    DisableWallpaper = 1,
+    DisableAeroGlass = 2,
     SetStats = 3
 }

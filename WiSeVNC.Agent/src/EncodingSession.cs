@@ -48,18 +48,18 @@ internal abstract class EncodingSession
         SyncEncodings(false);
     }
 
-    public bool SetPixelsFillBits { get; private set; }
+    public bool DisableWallpaper { get; private set; }
 
-    public bool SetPixelTimings { get; private set; }
+    public bool DisableAeroGlass { get; private set; }
 
-    public void SetPixelsFillBits_Set(bool value)
+    public void DisableWallpaper_Set(bool value)
     {
-        SetPixelsFillBits = value;
+        DisableWallpaper = value;
     }
 
-    public void SetPixelTimings_Set(bool value)
+    public void DisableAeroGlass_Set(bool value)
     {
-        SetPixelTimings = value;
+        DisableAeroGlass = value;
     }
 
     public void SetStats_Set(bool value)
@@ -238,14 +238,14 @@ internal abstract class EncodingSession
             sent = true;
         }
         sent |= SyncEncodings(Asks(RfbEncodingType.UpdateEncodings));
-        if (Asks(RfbEncodingType.UpdateOptions) && settings.DisableWallpaper != SetPixelsFillBits)
+        if (Asks(RfbEncodingType.UpdateOptions) && settings.DisableWallpaper != DisableWallpaper)
         {
-            Send(new UpdateOptionsMessage(this, OptionKind.SetPixelsFillBits, settings.DisableWallpaper));
+            Send(new UpdateOptionsMessage(this, OptionKind.DisableWallpaper, settings.DisableWallpaper));
             sent = true;
         }
-        if (Asks(RfbEncodingType.UpdateOptions) && settings.DisableAeroGlass != SetPixelTimings)
+        if (Asks(RfbEncodingType.UpdateOptions) && settings.DisableAeroGlass != DisableAeroGlass)
         {
-            Send(new UpdateOptionsMessage(this, OptionKind.SetPixelTimings, settings.DisableAeroGlass));
+            Send(new UpdateOptionsMessage(this, OptionKind.DisableAeroGlass, settings.DisableAeroGlass));
             sent = true;
         }
         return sent;

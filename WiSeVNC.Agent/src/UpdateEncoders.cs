@@ -954,16 +954,16 @@ internal sealed class UpdateOptionsMessage : RectangleEncoder
 		// The option is applied before it is echoed, so effects take place even if the echo fails.
 		switch (optionType)
 		{
-			case OptionKind.SetPixelsFillBits:
-				client.SetPixelsFillBits_Set(setting);
-				if (client.SetPixelsFillBits)
+			case OptionKind.DisableWallpaper:
+				client.DisableWallpaper_Set(setting);
+				if (client.DisableWallpaper)
 					DesktopEffects.DisableWallpaper();
 				else
 					DesktopEffects.EnableWallpaper();
 				break;
-			case OptionKind.SetPixelTimings:
-				client.SetPixelTimings_Set(setting);
-				if (client.SetPixelTimings)
+			case OptionKind.DisableAeroGlass:
+				client.DisableAeroGlass_Set(setting);
+				if (client.DisableAeroGlass)
 					DesktopEffects.DisableAeroGlass();
 				else
 					DesktopEffects.EnableAeroGlass();
